@@ -1,0 +1,4 @@
+namespace PririRa.Shared
+{
+    public enum DragDirection { Up = 1, Right = 2, Down = 4, Left = 8 };
+}

@@ -1,0 +1,14 @@
+namespace PririRa.Shared
+{
+	public enum ReportSection
+	{
+		Titelblatt,
+		Impressum,
+		TOC,
+		Informationsseite,
+		Zustandsprotokoll,
+		Schlussbemerkung,
+		ZusatzbilderReport
+	}
+
+}

@@ -1,0 +1,9 @@
+namespace IxreTro.Reports.HG
+{
+    public class IxreTroReportsHG : DevExpress.ExpressApp.ModuleBase
+    {
+        public IxreTroReportsHG()
+        {
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using FENNELIX.Utils.Misc;
+using System.ServiceModel;
+
+namespace FENNELIX.Utils.AppServer
+{
+    [ServiceContract(CallbackContract = typeof(IClientCallback))]
+	public interface IAppService : IAppServiceBase
+	{
+        [OperationContract]
+        void ClientConnect(string clientId, string userName);
+
+        [OperationContract]
+        void ClientDisconnect(string clientId); 
+
+        [OperationContract(IsOneWay = true)]
+        void NotifyObjectsChanged(string clientId, ChangedObjectInfo[] changedObjectInfos);
+
+	    [OperationContract]
+	    void Ping();
+    }
+
+
+    public interface IClientCallback
+    {
+        [OperationContract(IsOneWay = true)]
+        void BroadcastObjectChanges(ChangedObjectInfo[] changedObjectInfos);
+
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace FENNELIX.Utils.Mail
+{
+	public interface IMailContextDefaults
+	{
+		MailContextInfo GetMailContextInfo();
+	}
+
+}

@@ -1,0 +1,7 @@
+namespace FENNELIX.Utils.MailMerge
+{
+    public  interface IMailMerge
+    {
+        MailMergeRecipient[] GetMailMergeRecipients(string recipientGroup = null);
+    }
+}

@@ -1,0 +1,7 @@
+namespace FENNELIX.Utils.Misc
+{
+    public interface IDefaultObject
+    {
+        bool IsDefault { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace FENNELIX.Utils.Misc
+{
+
+
+    public enum ReportExportFormat
+    {
+        Preview, Pdf, Excel, Word
+    }
+
+}

@@ -1,0 +1,10 @@
+namespace FENNELIX.Utils.Telephony
+{
+
+    public interface IPhoneCall
+    {
+        void CallStarted(CallInfoBaseEventArgs infos);
+        void CallEnded();
+    }
+
+}

@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace FENNELIX.Utils.Views
+{
+    public interface ICustomControlView
+    {
+        Image Icon { get;  }
+	}
+}

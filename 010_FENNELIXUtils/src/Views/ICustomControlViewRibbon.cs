@@ -1,0 +1,7 @@
+namespace FENNELIX.Utils.Views
+{
+    public interface ICustomControlViewRibbon
+    {
+        object RibbonControl { get; }
+    }
+}
