@@ -367,7 +367,7 @@ namespace ralnotra.Utils.ESR
                                 else
                                     fCurrency = ESRCurrency.EUR;
                                 fAmount = 0.0;
-                                i = 5;
+                                i = 4;
                             }
                             fRefNo = fIntCodeLine.Substring(i, fIntCodeLine.IndexOf("+") - i);
                             i = fIntCodeLine.IndexOf("+") + 1;

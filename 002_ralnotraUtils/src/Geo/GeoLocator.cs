@@ -163,7 +163,7 @@ namespace ralnotra.Utils.Geo
                 var c = bestResults.First().Result.Coordinate;
                 try
                 {
-                    address.SetCoordinates(c.Latitude, c.Longitude, c.Approximation ? CoordinateReliability.OneClick : CoordinateReliability.Precise);
+                    address.SetCoordinates(c.Latitude, c.Longitude, c.Approximation ? CoordinateReliability.Approximation : CoordinateReliability.SingleSource);
                 }
                 catch { }
             }
