@@ -3,7 +3,6 @@ using DevExpress.Xpo;
 using System.ServiceModel;
 using System.Collections.Generic;
 using System.Linq;
-using FENNELIX.Utils.XPCollectionClone;
 
 namespace FENNELIX.Utils.AppServer {
     public class ChangedObjectInfo {

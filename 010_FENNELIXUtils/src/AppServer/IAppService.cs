@@ -20,6 +20,14 @@ namespace FENNELIX.Utils.AppServer
     }
 
 
+    /// <summary>
+    /// The contract every application service shares; IAppService adds the client operations.
+    /// </summary>
+    [ServiceContract]
+    public interface IAppServiceBase
+    {
+    }
+
     public interface IClientCallback
     {
         [OperationContract(IsOneWay = true)]

@@ -7,6 +7,135 @@ using System.Collections;
 namespace FENNELIX.Utils.Mail
 {
 	/// <summary>
+	/// A mail message handed to the mail client through Simple MAPI (MAPISendMail), which shows
+	/// it in the client's compose window.
+	/// </summary>
+	public class MapiMailMessage
+	{
+		/// <summary>
+		/// The MAPI recipient classes.
+		/// </summary>
+		public enum RecipientType : int
+		{
+			To = 1,
+			CC = 2,
+			BCC = 3
+		}
+
+		private const int MAPI_LOGON_UI = 0x1;
+		private const int MAPI_DIALOG = 0x8;
+		private const int MAPI_USER_ABORT = 1;
+
+		public MapiMailMessage(string subject, string body) {
+			Subject = subject;
+			Body = body;
+			Recipients = new RecipientCollection();
+			Files = new List<string>();
+		}
+
+		public string Subject { get; set; }
+		public string Body { get; set; }
+		public RecipientCollection Recipients { get; private set; }
+		public List<string> Files { get; private set; }
+
+		/// <summary>
+		/// Hands the message to the mail client, which shows it for editing and sending. A user
+		/// who cancels is no error; any other MAPI error is thrown.
+		/// </summary>
+		public void ShowDialog() {
+			MAPIHelperInterop.MapiMessage message = new MAPIHelperInterop.MapiMessage();
+			message.Subject = Subject;
+			message.NoteText = Body;
+			using (RecipientCollection.InteropRecipientCollection recipients = Recipients.GetInteropRepresentation()) {
+				message.RecipientCount = Recipients.Count;
+				message.Recipients = recipients.Handle;
+				message.FileCount = Files.Count;
+				message.Files = AllocFiles();
+				try {
+					int error = MAPIHelperInterop.MAPISendMail(IntPtr.Zero, IntPtr.Zero, message, MAPI_DIALOG | MAPI_LOGON_UI, 0);
+					if (error != 0 && error != MAPI_USER_ABORT)
+						throw new ApplicationException("MAPISendMail failed with error " + error);
+				}
+				finally {
+					FreeFiles(message.Files);
+				}
+			}
+		}
+
+		private IntPtr AllocFiles() {
+			if (Files.Count == 0)
+				return IntPtr.Zero;
+			int size = Marshal.SizeOf(typeof(MAPIHelperInterop.MapiFileDesc));
+			IntPtr handle = Marshal.AllocHGlobal(Files.Count * size);
+			for (int i = 0; i < Files.Count; i++) {
+				MAPIHelperInterop.MapiFileDesc file = new MAPIHelperInterop.MapiFileDesc();
+				file.Position = -1;
+				file.Path = Files[i];
+				file.Name = System.IO.Path.GetFileName(Files[i]);
+				Marshal.StructureToPtr(file, (IntPtr)(handle.ToInt64() + i * size), false);
+			}
+			return handle;
+		}
+
+		private void FreeFiles(IntPtr handle) {
+			if (handle == IntPtr.Zero)
+				return;
+			int size = Marshal.SizeOf(typeof(MAPIHelperInterop.MapiFileDesc));
+			for (int i = 0; i < Files.Count; i++)
+				Marshal.DestroyStructure((IntPtr)(handle.ToInt64() + i * size), typeof(MAPIHelperInterop.MapiFileDesc));
+			Marshal.FreeHGlobal(handle);
+		}
+
+		/// <summary>
+		/// The Simple MAPI structures and the call that sends a message.
+		/// </summary>
+		internal class MAPIHelperInterop
+		{
+			[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+			public class MapiMessage
+			{
+				public int Reserved;
+				public string Subject;
+				public string NoteText;
+				public string MessageType;
+				public string DateReceived;
+				public string ConversationID;
+				public int Flags;
+				public IntPtr Originator;
+				public int RecipientCount;
+				public IntPtr Recipients;
+				public int FileCount;
+				public IntPtr Files;
+			}
+
+			[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+			public struct MapiRecipDesc
+			{
+				public int Reserved;
+				public int RecipientClass;
+				public string Name;
+				public string Address;
+				public int eIDSize;
+				public IntPtr EntryID;
+			}
+
+			[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+			public struct MapiFileDesc
+			{
+				public int Reserved;
+				public int Flags;
+				public int Position;
+				public string Path;
+				public string Name;
+				public IntPtr Type;
+			}
+
+			[DllImport("MAPI32.DLL", CharSet = CharSet.Ansi)]
+			public static extern int MAPISendMail(IntPtr session, IntPtr hwnd, MapiMessage message, int flags, int reserved);
+		}
+	}
+
+	/// <summary>
 	/// Represents a recipient within a MAPI mail message.
 	/// </summary>
 	public class Recipient
