@@ -17,6 +17,11 @@ namespace ralnotra.Utils.Phone.Providers
 
         int defaultCountryCode;
 
+        /// <summary>
+        /// The service address the phone number is appended to; echo112.com unless set otherwise.
+        /// </summary>
+        public static string ServiceUrl { get; set; } = "http://www.echo112.com/ajax-user-status/";
+
         //Im Jahr 2020 gab es folgende ESt-Vorwahlen: 0041 75, 76, 77, 78, 79
         public Echo112PhoneProvider(int providerQuality, string[] normalizedMobilePhonePrefixes = null, int defaultCountryCode = 41) : base(providerQuality)
         {
@@ -44,7 +49,7 @@ namespace ralnotra.Utils.Phone.Providers
             if (normalizedPhone.StartsWith("+" + defaultCountryCode.ToString()) && !allowedPrefixes.Any(p => normalizedPhone.StartsWith(p)))
                 return output;
 
-            var req = (HttpWebRequest)WebRequest.Create("http://www.echo112.com/ajax-user-status/" + normalizedPhone);
+            var req = (HttpWebRequest)WebRequest.Create(ServiceUrl + normalizedPhone);
             req.Proxy = System.Net.WebRequest.DefaultWebProxy;
 
             Stream strIn = null;

@@ -13,6 +13,11 @@ namespace ralnotra.Utils.Phone.Providers
 
         private string _ApiKey;
 
+        /// <summary>
+        /// The service address ({0} the phone, {1} the key); tel.search.ch unless set otherwise.
+        /// </summary>
+        public static string UrlScheme { get; set; } = urlScheme;
+
         public SearchCHPhoneProvider(int providerQuality, string apiKey) : base(providerQuality)
         {
             _ApiKey = apiKey;
@@ -29,7 +34,7 @@ namespace ralnotra.Utils.Phone.Providers
             var output = new List<PhoneBookEntry>();
 
             int status;
-            string dataResult = Downloader.DownloadString(string.Format(urlScheme,
+            string dataResult = Downloader.DownloadString(string.Format(UrlScheme,
                                normalizedPhone, _ApiKey), out status);
 
             if (status != 200)
