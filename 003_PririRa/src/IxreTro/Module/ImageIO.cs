@@ -172,8 +172,9 @@ namespace IxreTro.Module
             finally
             {
                 ms.Dispose();
-                var crc32 = new Crc32();
-                Result = BitConverter.ToUInt32(crc32.ComputeHash(imgBytes), 0);
+                var crc32 = new ICSharpCode.SharpZipLib.Checksum.Crc32();
+                crc32.Update(imgBytes);
+                Result = (UInt32)crc32.Value;
             }
 
             return Result;
