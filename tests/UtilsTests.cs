@@ -150,3 +150,48 @@ namespace IxreTro.Tests
         }
     }
 }
+
+namespace IxreTro.Tests
+{
+    using FENNELIX.Utils.Misc;
+    using FENNELIX.Utils.OrderedList;
+
+    public class OrderingAndDateTests
+    {
+        public class Item { public string Name { get; set; } public int Index { get; set; } }
+
+        static string Order(List<Item> items) => string.Join("", items.OrderBy(i => i.Index).Select(i => i.Name));
+
+        [Fact]
+        public void MovesItemsAndRenumbersInStepsOfTen()
+        {
+            var items = new List<Item> { new Item { Name = "a", Index = 3 }, new Item { Name = "b", Index = 7 }, new Item { Name = "c", Index = 50 } };
+            OrderedListHelper.Renumber(items);
+            Assert.Equal(new[] { 10, 20, 30 }, items.Select(i => i.Index));
+
+            OrderedListHelper.MoveUp(items[2], collection: items);
+            Assert.Equal("acb", Order(items));
+            OrderedListHelper.MoveDown(items[0], collection: items);
+            Assert.Equal("cab", Order(items));
+            OrderedListHelper.MoveToIndex(items[1], 5, collection: items);
+            Assert.Equal("bca", Order(items));
+            Assert.Equal(new[] { 10, 20, 30 }, items.Select(i => i.Index).OrderBy(i => i));
+            Assert.Equal(40, OrderedListHelper.GetIndexForLastPosition(null, collection: items));
+            Assert.Equal(0, OrderedListHelper.GetIndexForFirstPosition(null, collection: items));
+            Assert.Throws<ApplicationException>(() => OrderedListHelper.Renumber(new[] { "no index" }));
+        }
+
+        [Theory]
+        [InlineData(2024, 1, 10, 2, 3, "2024-2-3")]
+        [InlineData(2024, 12, 31, 1, 2, "2024-1-2")]
+        [InlineData(2021, 1, 1, 53, 5, "2021-53-5")]
+        [InlineData(2020, 3, 1, 9, 7, "2020-9-7")]
+        public void IsoWeekWeekdayAndDisplay(int y, int m, int d, int week, int weekDay, string display)
+        {
+            var date = new DateTime(y, m, d);
+            Assert.Equal(week, DateEx.ISOWeekNumber(date));
+            Assert.Equal(weekDay, DateEx.WeekDay(date));
+            Assert.Equal(display, DateEx.DisplayISODate(date));
+        }
+    }
+}
