@@ -44,10 +44,11 @@ namespace DevExpress.ExpressApp
         public TypeCollection AdditionalExportedTypes { get; } = new TypeCollection();
         public XafApplication Application { get; private set; }
 
-        /// <summary>The persistent classes of the module's assembly and its additional exported types.</summary>
+        /// <summary>The persistent classes of the module's assembly (not of the framework's) and its additional exported types.</summary>
         public virtual IEnumerable<Type> GetExportedTypes()
         {
-            return GetType().Assembly.GetTypes().Where(t => XPClass.IsPersistentType(t) && !t.IsGenericTypeDefinition).Concat(AdditionalExportedTypes).Distinct();
+            var own = GetType().Assembly == typeof(ModuleBase).Assembly ? new Type[0] : GetType().Assembly.GetTypes();
+            return own.Where(t => XPClass.IsPersistentType(t) && !t.IsGenericTypeDefinition).Concat(AdditionalExportedTypes).Distinct();
         }
         public virtual void Setup(XafApplication application) { Application = application; }
         public virtual void CustomizeTypesInfo(ITypesInfo typesInfo) { }

@@ -6,7 +6,10 @@ using DevExpress.XtraReports.UI;
 
 namespace DevExpress.ExpressApp.ReportsV2
 {
-    public sealed class ReportsModuleV2 : ModuleBase { }
+    public sealed class ReportsModuleV2 : ModuleBase
+    {
+        public ReportsModuleV2() { AdditionalExportedTypes.Add(typeof(ReportDataV2)); }
+    }
 
     /// <summary>Keeps a report's layout (as saved by the report) in a ReportDataV2's Content.</summary>
     public class ReportStorage

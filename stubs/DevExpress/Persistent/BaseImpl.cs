@@ -8,6 +8,7 @@ namespace DevExpress.Persistent.BaseImpl
     public enum OidInitializationMode { OnSaving, AfterConstruction }
 
     /// <summary>A persistent object with a Guid key (given after construction or when first saved).</summary>
+    [NonPersistent]
     public class BaseObject : XPBaseObject
     {
         public static OidInitializationMode OidInitializationMode { get; set; }

@@ -14,7 +14,10 @@ namespace DevExpress.Xpo
         void UpdateSchema(params Type[] types);
     }
 
-    /// <summary>One SQLite database. Connection string: "Data Source=file" (an "XpoProvider=..." part is ignored).</summary>
+    /// <summary>
+    /// One SQLite database over one connection (used under a lock). Connection string: "Data Source=file"
+    /// (an "XpoProvider=..." part is ignored).
+    /// </summary>
     public class SimpleDataLayer : IDataLayer
     {
         readonly SqliteConnection connection;
@@ -37,7 +40,7 @@ namespace DevExpress.Xpo
 
         internal void EnsureTable(XPClass table)
         {
-            lock (checkedTables)
+            lock (this)
             {
                 if (checkedTables.Contains(table.Table)) return;
                 var existing = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -69,17 +72,19 @@ namespace DevExpress.Xpo
 
         internal int Execute(string sql, params object[] values)
         {
-            using (var cmd = Command(sql, values)) return cmd.ExecuteNonQuery();
+            lock (this)
+                using (var cmd = Command(sql, values)) return cmd.ExecuteNonQuery();
         }
 
         internal object ExecuteScalar(string sql, string[] names, object[] values)
         {
-            using (var cmd = Command(sql))
-            {
-                for (int i = 0; i < (names?.Length ?? 0); i++) cmd.Parameters.AddWithValue(names[i], values[i]);
-                var result = cmd.ExecuteScalar();
-                return result is DBNull ? null : result;
-            }
+            lock (this)
+                using (var cmd = Command(sql))
+                {
+                    for (int i = 0; i < (names?.Length ?? 0); i++) cmd.Parameters.AddWithValue(names[i], values[i]);
+                    var result = cmd.ExecuteScalar();
+                    return result is DBNull ? null : result;
+                }
         }
 
         /// <summary>The rows of a table (optionally where one column has a value), as column/value maps.</summary>

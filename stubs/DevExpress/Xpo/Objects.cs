@@ -121,6 +121,7 @@ namespace DevExpress.Xpo
     }
 
     /// <summary>A persistent object with an integer key given when it is first written.</summary>
+    [NonPersistent]
     public class XPObject : XPBaseObject
     {
         public XPObject() { }
@@ -203,20 +204,26 @@ namespace DevExpress.Xpo
         object ICollection.SyncRoot { get { return this; } }
     }
 
+    interface IXPQueryRoot { IQueryable Objects(); }
+
     /// <summary>LINQ over the objects of the type in the session (read from the database when enumerated).</summary>
-    public class XPQuery<T> : IOrderedQueryable<T>
+    public class XPQuery<T> : IOrderedQueryable<T>, IXPQueryRoot
     {
         public XPQuery(Session session) { Session = session; Expression = Expression.Constant(this); }
         public Session Session { get; private set; }
         public Expression Expression { get; private set; }
         public Type ElementType { get { return typeof(T); } }
         public IQueryProvider Provider { get { return XPQueryProvider.Instance; } }
-        public IEnumerator<T> GetEnumerator() { return Session.GetObjectsInternal(typeof(T), null).Cast<T>().GetEnumerator(); }
+        IQueryable IXPQueryRoot.Objects() { return Session.GetObjectsInternal(typeof(T), null).Cast<T>().AsQueryable(); }
+        public IEnumerator<T> GetEnumerator() { return ((IXPQueryRoot)this).Objects().Cast<T>().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    /// <summary>Runs queries as LINQ to objects; Max/Min/Average of no elements give the default value (as a database would give null).</summary>
-    class XPQueryProvider : IQueryProvider
+    /// <summary>
+    /// Runs queries as LINQ to objects over the loaded objects; Max/Min/Average of no elements give the
+    /// default value (as a database gives null).
+    /// </summary>
+    class XPQueryProvider : ExpressionVisitor, IQueryProvider
     {
         public static readonly XPQueryProvider Instance = new XPQueryProvider();
         class Query<T> : IOrderedQueryable<T>
@@ -225,8 +232,13 @@ namespace DevExpress.Xpo
             public Expression Expression { get; private set; }
             public Type ElementType { get { return typeof(T); } }
             public IQueryProvider Provider { get { return Instance; } }
-            public IEnumerator<T> GetEnumerator() { return new EnumerableQuery<T>(Expression).AsEnumerable().GetEnumerator(); }
+            public IEnumerator<T> GetEnumerator() { return new EnumerableQuery<T>(Instance.Visit(Expression)).AsEnumerable().GetEnumerator(); }
             IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+        }
+        protected override Expression VisitConstant(ConstantExpression node)
+        {
+            var root = node.Value as IXPQueryRoot;
+            return root == null ? node : Expression.Constant(root.Objects(), typeof(IQueryable<>).MakeGenericType(((IQueryable)root).ElementType));
         }
         public IQueryable<TElement> CreateQuery<TElement>(Expression expression) { return new Query<TElement>(expression); }
         public IQueryable CreateQuery(Expression expression)
@@ -236,14 +248,15 @@ namespace DevExpress.Xpo
         }
         public TResult Execute<TResult>(Expression expression)
         {
-            try { return ((IQueryProvider)new EnumerableQuery<TResult>(expression)).Execute<TResult>(expression); }
-            catch (Exception e) when (e.GetBaseException() is InvalidOperationException && expression is MethodCallExpression
+            var e = Visit(expression);
+            try { return ((IQueryProvider)new EnumerableQuery<TResult>(e)).Execute<TResult>(e); }
+            catch (Exception x) when (x.GetBaseException() is InvalidOperationException && expression is MethodCallExpression
                                       && new[] { "Max", "Min", "Average" }.Contains(((MethodCallExpression)expression).Method.Name))
             {
                 return default(TResult);
             }
         }
-        public object Execute(Expression expression) { return ((IQueryProvider)new EnumerableQuery<object>(expression)).Execute(expression); }
+        public object Execute(Expression expression) { return Execute<object>(expression); }
     }
 
     /// <summary>The objects of a class fitting a criteria, seen as rows of the named properties.</summary>
