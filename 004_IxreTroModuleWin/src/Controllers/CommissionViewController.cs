@@ -8,7 +8,6 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using IxreTro.Module.BusinessObjects;
 using IxreTro.Module.Win.Reports;
 using PririRa.BO;
 using PririRa.Shared;

@@ -78,7 +78,7 @@ namespace IxreTro.Module.Win.Reports {
 			}
 			if (settings.IsZusatzbilderReportActive) {
 				if (prot.AdditionalPictures.Count > 0) {
-					AppendReport(uow, reportMap[ReportSection.Zusatzbilder], repMain, dsMain);
+					AppendReport(uow, reportMap[ReportSection.ZusatzbilderReport], repMain, dsMain);
 				}
 			}
 			if (settings.IsTOCActive)

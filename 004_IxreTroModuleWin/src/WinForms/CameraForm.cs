@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
 using DevExpress.Xpo;
-using DTO;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo.Helpers;
 

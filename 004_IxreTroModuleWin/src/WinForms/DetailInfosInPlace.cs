@@ -33,7 +33,7 @@ namespace IxreTro.Module.Win.WinForms {
 		/// </summary>
 		private void LoadDetailInfos() {
 			comboRissklasse.Items.Clear();
-			ComboHelper.InitializeFromEnumMap(comboRissklasse, new Dictionary<Rissklasse, String> { { Rissklasse.Custom, _DetailPicture.Picture.FreitextRissklasse } });
+			ComboHelper.InitializeFromEnumMap(comboRissklasse, new Dictionary<Rissklasse, String> { { Rissklasse.Unspecified, _DetailPicture.Picture.FreitextRissklasse } });
 			memo.Text = _DetailPicture.Bemerkungen;
 			ComboHelper.SelectByObject(comboRissklasse, _DetailPicture.Rissklasse);
 			lblPictureDisplayName.Text = String.Format("Detailfoto {0}", _DetailPicture.Number);

@@ -15,12 +15,12 @@ namespace IxreTro.Module.Win.WinForms {
 		/// hold must have an entry here, or the lookup in OnPaint throws.
 		/// </summary>
 		private readonly Dictionary<Rissklasse?, Color> colorMap = new Dictionary<Rissklasse?, Color> {
-			{ Rissklasse.Orange, Color.FromArgb(192, 242, 184, 153) },
-			{ Rissklasse.Riss, Color.FromArgb(192, 217, 242, 153) },
-			{ Rissklasse.RissUndProduktfehler, Color.FromArgb(192, 210, 153, 189) },
-			{ Rissklasse.Produktfehler, Color.FromArgb(192, 153, 211, 242) },
-			{ Rissklasse.NPB, Color.FromArgb(192, 255, 255, 255) },
-			{ Rissklasse.Custom, Color.FromArgb(192, 169, 67, 32) }
+			{ Rissklasse.Uebrig, Color.FromArgb(192, 242, 184, 153) },
+			{ Rissklasse.Fein, Color.FromArgb(192, 217, 242, 153) },
+			{ Rissklasse.Mittel, Color.FromArgb(192, 210, 153, 189) },
+			{ Rissklasse.Breit, Color.FromArgb(192, 153, 211, 242) },
+			{ Rissklasse.Klaffend, Color.FromArgb(192, 255, 255, 255) },
+			{ Rissklasse.Unspecified, Color.FromArgb(192, 169, 67, 32) }
 		};
 
 		public DraggableLabel() {
@@ -57,7 +57,7 @@ namespace IxreTro.Module.Win.WinForms {
 		event MouseEventHandler IDraggable.MouseUp { add { this.MouseUp += value; } remove { this.MouseUp -= value; } }
 
 		/// <summary>
-		/// Draws an ellipse coloured by the Rissklasse of a DetailPicture tag, with the NPB colour
+		/// Draws an ellipse coloured by the Rissklasse of a DetailPicture tag, with the Klaffend colour
 		/// for any other tag. Text is centred horizontally and inset 2 px top and bottom.
 		/// </summary>
 		protected override void OnPaint(PaintEventArgs e) {
@@ -66,7 +66,7 @@ namespace IxreTro.Module.Win.WinForms {
 			if (this.Tag is DetailPicture) {
 				mapped = colorMap[((DetailPicture)this.Tag).Rissklasse];
 			} else {
-				mapped = colorMap[Rissklasse.NPB];
+				mapped = colorMap[Rissklasse.Klaffend];
 			}
 			using (var brush = new SolidBrush(mapped)) {
 				g.FillEllipse(brush, e.ClipRectangle);
