@@ -77,6 +77,10 @@ namespace FENNELIX.Base {
         string NavCommandArgs { get; set; }
     }
 
+    public interface IConditionalDetailViews : DevExpress.ExpressApp.Model.IModelNode, DevExpress.ExpressApp.Model.IModelList<IConditionalDetailView> { }
+    public interface IXPPModelMember : DevExpress.ExpressApp.Model.IModelNode { }
+    public interface IXPPModelPropertyEditor : DevExpress.ExpressApp.Model.IModelNode { }
+
     public interface IModelColumnExtender {
         [DefaultValue(SummaryItemType.None)]
         SummaryItemType GroupFooterSummaryType { get; set; }

@@ -55,7 +55,7 @@ namespace FENNELIX.Base.OrderedList
 
                 ManualOrderAttribute manualOrder = null;
                 var propertySource = ((ListView)view).CollectionSource as PropertyCollectionSource;
-                if (propertySource != null && listModel.SortMode == ListViewSortMode.Default)
+                if (propertySource != null && listModel.SortMode == ListViewSortMode.Auto)
                 {
                     manualOrder = propertySource.MemberInfo.FindAttribute<ManualOrderAttribute>(true);
                     if (manualOrder != null)

@@ -116,7 +116,7 @@ namespace FENNELIX.Base.Security {
                 if ((!((ISecurityUserWithRoles)SecuritySystem.CurrentUser).Roles.
                     Any(r => restr.AllowedRoles.Contains(r.Name)))) {
                     // HideField keeps the item in place but disables it through Enabled = false.
-                    if (restr.RestrictionForOtherRoles == OtherRolesAccessType.HideField) {
+                    if (restr.RestrictionForOtherRoles == OtherRolesAccessType.ReadOnly) {
                         appearanceRules.Add(new RestrictedAppearanceRule {
                             DeclaringType = view.ObjectTypeInfo.Type,
                             Enabled = false,

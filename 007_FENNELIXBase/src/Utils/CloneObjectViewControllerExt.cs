@@ -12,7 +12,7 @@ namespace FENNELIX.Base.Utils {
             args.TargetObjectSpace = targetObjectSpace;
             // The source is fetched into the new target object space first, so the clone and the
             // objects it references belong to that space.
-            args.ClonedObject = cloner.CloneTo(targetObjectSpace.GetObject(args.SourceObject), args.TargetType);
+            args.ClonedObject = cloner.CloneTo((DevExpress.Xpo.IXPSimpleObject)targetObjectSpace.GetObject(args.SourceObject), args.TargetType);
         }
     }
 }

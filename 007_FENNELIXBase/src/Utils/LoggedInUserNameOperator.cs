@@ -10,7 +10,7 @@ namespace FENNELIX.Base.Utils {
         /// </summary>
         static LoggedInUserNameOperator() {
             try {
-                if (CriteriaOperator.GetCustomFunction("LoggedInUserNameOperator") == null) {
+                if (CriteriaOperator.GetCustomFunction("LoggedInUserName") == null) {
                     CriteriaOperator.RegisterCustomFunction(new LoggedInUserNameOperator());
                 }
             }

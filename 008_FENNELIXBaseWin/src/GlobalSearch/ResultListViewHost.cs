@@ -15,7 +15,7 @@ using FENNELIX.Utils.GlobalSearch;
 using ListView = DevExpress.ExpressApp.ListView;
 
 namespace FENNELIX.Base.Win.GlobalSearch {
-    public class ResultListViewHost : XtraUserControl {
+    public partial class ResultListViewHost : XtraUserControl {
         Frame _Frame;
         ListView _ListView;
 		

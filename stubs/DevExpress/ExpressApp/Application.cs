@@ -38,7 +38,7 @@ namespace DevExpress.ExpressApp
     }
 
     /// <summary>A part of the application: the modules it needs, its persistent types and database updaters.</summary>
-    public class ModuleBase : Component
+    public partial class ModuleBase : Component
     {
         public TypeCollection RequiredModuleTypes { get; } = new TypeCollection();
         public TypeCollection AdditionalExportedTypes { get; } = new TypeCollection();
@@ -61,7 +61,7 @@ namespace DevExpress.ExpressApp
     /// Setup, CustomizeTypesInfo and ExtendModelInterfaces and raises SetupComplete; UpdateDatabase()
     /// runs every module's updaters around the schema update; Logon() raises LoggedOn.
     /// </summary>
-    public class XafApplication : IDisposable
+    public partial class XafApplication : IDisposable
     {
         public string ApplicationName { get; set; }
         public string ConnectionString { get; set; }
@@ -91,6 +91,7 @@ namespace DevExpress.ExpressApp
             foreach (var m in Modules) m.Setup(this);
             foreach (var m in Modules) m.CustomizeTypesInfo(TypesInfo);
             foreach (var m in Modules) m.ExtendModelInterfaces(ModelInterfaceExtenders);
+            SetupViews();
             SetupComplete?.Invoke(this, EventArgs.Empty);
         }
 
@@ -134,7 +135,7 @@ namespace DevExpress.ExpressApp
     }
 
     /// <summary>The logged-on user (none unless the application sets one).</summary>
-    public static class SecuritySystem
+    public static partial class SecuritySystem
     {
         public static object CurrentUser { get; set; }
         public static string CurrentUserName { get { return CurrentUser?.ToString(); } }

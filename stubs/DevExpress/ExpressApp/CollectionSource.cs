@@ -40,10 +40,12 @@ namespace DevExpress.ExpressApp
         public abstract Type ObjectType { get; }
         public ITypeInfo ObjectTypeInfo { get { return XafTypesInfo.Instance.FindTypeInfo(ObjectType); } }
         public CriteriaDictionary Criteria { get; private set; }
+        /// <summary>The order of the objects (applied when the collection is next created).</summary>
+        public List<SortProperty> Sorting { get; } = new List<SortProperty>();
         public event EventHandler CollectionChanged;
 
         /// <summary>The objects (created on first use, then filtered by the criteria).</summary>
-        public object Collection
+        public IEnumerable Collection
         {
             get
             {
@@ -53,7 +55,7 @@ namespace DevExpress.ExpressApp
                     ApplyCriteriaCore(Criteria.Combined);
                     ApplyTopReturnedObjects();
                 }
-                return collection;
+                return (IEnumerable)collection;
             }
         }
         public IList List { get { return Collection as IList; } }
@@ -86,6 +88,7 @@ namespace DevExpress.ExpressApp
         protected override void ApplyCriteriaCore(CriteriaOperator criteria)
         {
             Collection.GetType().GetProperty("Criteria").SetValue(Collection, criteria, null);
+            Collection.GetType().GetProperty("Sorting").SetValue(Collection, new List<SortProperty>(Sorting), null);
         }
     }
 

@@ -39,6 +39,7 @@ namespace DevExpress.ExpressApp
         object ReloadObject(object obj);
         void SetModified(object obj);
         bool IsModified { get; }
+        IList ModifiedObjects { get; }
         bool IsDisposed { get; }
         event CancelEventHandler Committing;
         event EventHandler Committed;
@@ -72,6 +73,7 @@ namespace DevExpress.ExpressApp.Xpo
         public UnitOfWork Session { get; private set; }
         public bool IsDisposed { get; private set; }
         public bool IsModified { get { return modified || Session.HasChanges; } }
+        public IList ModifiedObjects { get { return Session.toSave.Concat(Session.toDelete).Distinct().ToList(); } }
 
         public event CancelEventHandler Committing;
         public event EventHandler Committed;

@@ -29,7 +29,7 @@ namespace DevExpress.ExpressApp.DC
         IEnumerable<IMemberInfo> Members { get; }
         IMemberInfo FindMember(string name);
         bool IsAssignableFrom(ITypeInfo typeInfo);
-        T FindAttribute<T>() where T : Attribute;
+        T FindAttribute<T>(bool recursive = true) where T : Attribute;
     }
 
     public interface IMemberInfo
@@ -77,7 +77,7 @@ namespace DevExpress.ExpressApp.DC
             public bool IsPersistent { get { return XPClass.IsPersistentType(Type) && !Type.IsDefined(typeof(NonPersistentAttribute), false); } }
             public IEnumerable<IMemberInfo> Members { get { return members.Values; } }
             public bool IsAssignableFrom(ITypeInfo typeInfo) { return typeInfo != null && Type.IsAssignableFrom(typeInfo.Type); }
-            public T FindAttribute<T>() where T : Attribute { return Type.GetCustomAttribute<T>(true); }
+            public T FindAttribute<T>(bool recursive = true) where T : Attribute { return Type.GetCustomAttribute<T>(recursive); }
 
             /// <summary>A member by name, or by path ("Owner.Name": the last member, reached through the others).</summary>
             public IMemberInfo FindMember(string name)

@@ -1,111 +1,166 @@
-// Stand-in for DevExpress XAF (outside code, not available here): the shapes of views, frames,
-// controllers and actions that the data modules' controllers use. Showing views is the
-// application's part and not done here.
+// Stand-in for DevExpress XAF (outside code, not available here): views. A view shows objects of an
+// object space: a ListView its collection source through a list editor, a DetailView one object through
+// its view items. CreateControls builds the controls (raising ControlsCreated); showing them is the
+// window's part.
 using System;
+using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
-using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.DC;
+using DevExpress.ExpressApp.Editors;
+using DevExpress.ExpressApp.Model;
+using DevExpress.ExpressApp.Utils;
 
 namespace DevExpress.ExpressApp
 {
+    public enum ViewType { Any, ListView, DetailView, DashboardView }
+    public enum Nesting { Any, Root, Nested }
+
     public abstract class View : IDisposable
     {
-        protected View(IObjectSpace objectSpace, string id) { ObjectSpace = objectSpace; Id = id; }
+        object currentObject;
+        protected View(bool isRoot) { IsRoot = isRoot; }
+        protected View(IObjectSpace objectSpace, string id, bool isRoot = true) : this(isRoot) { ObjectSpace = objectSpace; Id = id; }
+
         public string Id { get; set; }
-        public IObjectSpace ObjectSpace { get; private set; }
-        public virtual object CurrentObject { get; set; }
-        public virtual void Dispose() { }
+        public string Caption { get; set; }
+        public bool IsRoot { get; private set; }
+        public IObjectSpace ObjectSpace { get; protected set; }
+        public IModelView Model { get; protected set; }
+        public virtual ITypeInfo ObjectTypeInfo { get { return null; } }
+        public object Control { get; private set; }
+        public bool IsDisposed { get; private set; }
+        public BoolList AllowEdit { get; } = new BoolList();
+        public BoolList AllowNew { get; } = new BoolList();
+        public BoolList AllowDelete { get; } = new BoolList();
+
+        public event EventHandler CurrentObjectChanged;
+        public event EventHandler SelectionChanged;
+        public event EventHandler ControlsCreated;
+        public event EventHandler ModelSaved;
+        public event EventHandler Closed;
+
+        public virtual object CurrentObject
+        {
+            get { return currentObject; }
+            set { if (currentObject == value) return; currentObject = value; OnCurrentObjectChanged(); }
+        }
+        /// <summary>The objects the view's actions work on (the current object unless the view selects several).</summary>
+        public virtual IList SelectedObjects { get { return CurrentObject == null ? new object[0] : new[] { CurrentObject }; } }
+
+        protected virtual void OnCurrentObjectChanged() { CurrentObjectChanged?.Invoke(this, EventArgs.Empty); OnSelectionChanged(); }
+        protected void OnSelectionChanged() { SelectionChanged?.Invoke(this, EventArgs.Empty); }
+
+        public void CreateControls()
+        {
+            if (Control != null) return;
+            Control = CreateControlsCore();
+            ControlsCreated?.Invoke(this, EventArgs.Empty);
+        }
+        protected abstract object CreateControlsCore();
+        public void LoadModel() { LoadModelCore(); }
+        protected abstract void LoadModelCore();
+        public void Refresh() { RefreshCore(); }
+        protected abstract void RefreshCore();
+        public void SaveModel() { SaveModelCore(); ModelSaved?.Invoke(this, EventArgs.Empty); }
+        protected abstract void SaveModelCore();
+        /// <summary>Forgets the controls (their owner disposes them).</summary>
+        public virtual void BreakLinksToControls() { Control = null; }
+        public void Close() { Closed?.Invoke(this, EventArgs.Empty); Dispose(); }
+
+        /// <summary>Whether a controller or action with these targets applies to this view.</summary>
+        internal bool Fits(ViewType viewType, Type typeOfView, string viewId, Nesting nesting, Type objectType)
+        {
+            return (viewType == ViewType.Any || viewType.ToString() == GetType().Name || (viewType == ViewType.ListView && this is ListView) || (viewType == ViewType.DetailView && this is DetailView))
+                && (typeOfView == null || typeOfView.IsInstanceOfType(this))
+                && (string.IsNullOrEmpty(viewId) || viewId == Id)
+                && (nesting == Nesting.Any || (nesting == Nesting.Root) == IsRoot)
+                && (objectType == null || (ObjectTypeInfo != null && objectType.IsAssignableFrom(ObjectTypeInfo.Type)));
+        }
+
+        public virtual void Dispose()
+        {
+            if (IsDisposed) return;
+            IsDisposed = true;
+            BreakLinksToControls();
+        }
     }
+
     public abstract class ObjectView : View
     {
-        protected ObjectView(IObjectSpace objectSpace, Type objectType, string id) : base(objectSpace, id) { ObjectTypeInfo = XafTypesInfo.Instance.FindTypeInfo(objectType); }
-        public ITypeInfo ObjectTypeInfo { get; private set; }
-    }
-    public class ListView : ObjectView
-    {
-        public ListView(CollectionSourceBase collectionSource, string id) : base(collectionSource.ObjectSpace, collectionSource.ObjectType, id) { CollectionSource = collectionSource; }
-        public CollectionSourceBase CollectionSource { get; private set; }
-    }
-    public class DetailView : ObjectView
-    {
-        public DetailView(IObjectSpace objectSpace, object obj, string id) : base(objectSpace, obj.GetType(), id) { CurrentObject = obj; }
-    }
-
-    /// <summary>A window or nested frame showing a view with its controllers.</summary>
-    public class Frame : IDisposable
-    {
-        public Frame(XafApplication application, IEnumerable<Controller> controllers)
+        readonly ITypeInfo typeInfo;
+        protected ObjectView(IObjectSpace objectSpace, Type objectType, IModelObjectView model, bool isRoot) : base(objectSpace, model?.Id, isRoot)
         {
-            Application = application;
-            Controllers = controllers.ToList();
-            foreach (var c in Controllers) c.SetFrame(this);
+            typeInfo = XafTypesInfo.Instance.FindTypeInfo(objectType);
+            base.Model = model;
+            Caption = model?.Caption;
         }
-        public XafApplication Application { get; private set; }
-        public View View { get; protected set; }
-        public List<Controller> Controllers { get; private set; }
-        public T GetController<T>() where T : Controller { return Controllers.OfType<T>().FirstOrDefault(); }
-        public virtual void Dispose() { }
+        public override ITypeInfo ObjectTypeInfo { get { return typeInfo; } }
+        public new IModelObjectView Model { get { return (IModelObjectView)base.Model; } }
+        protected override void LoadModelCore() { }
+        protected override void SaveModelCore() { }
     }
 
-    public class Controller : Component
+    /// <summary>A view made of view items.</summary>
+    public abstract class CompositeView : ObjectView
     {
-        public Frame Frame { get; private set; }
-        public XafApplication Application { get { return Frame == null ? null : Frame.Application; } }
-        public List<ActionBase> Actions { get; } = new List<ActionBase>();
-        internal void SetFrame(Frame frame) { Frame = frame; OnFrameAssigned(); }
-        protected virtual void OnFrameAssigned() { }
-        protected virtual void OnActivated() { }
-        protected virtual void OnDeactivated() { }
+        protected CompositeView(IObjectSpace objectSpace, Type objectType, IModelObjectView model, bool isRoot) : base(objectSpace, objectType, model, isRoot) { }
+        public List<ViewItem> Items { get; } = new List<ViewItem>();
+        public IList<T> GetItems<T>() { return Items.OfType<T>().ToList(); }
+        public ViewItem FindItem(string id) { return Items.FirstOrDefault(i => i.Id == id); }
+        protected override void RefreshCore() { foreach (var p in Items.OfType<PropertyEditor>()) p.ReadValue(); }
+        public override void Dispose() { foreach (var i in Items) i.Dispose(); base.Dispose(); }
     }
 
-    /// <summary>A controller for views fitting its targets (view id, object type, view type).</summary>
-    public class ViewController : Controller
+    /// <summary>The objects of a collection source, shown by its list editor.</summary>
+    public class ListView : CompositeView
     {
-        public string TargetViewId { get; set; }
-        public Type TargetObjectType { get; set; }
-        public ViewType TargetViewType { get; set; }
-        public View View { get { return Frame == null ? null : Frame.View; } }
-        public IObjectSpace ObjectSpace { get { return View == null ? null : View.ObjectSpace; } }
-        protected virtual void OnViewControlsCreated() { }
-    }
-    public class ViewController<TView> : ViewController where TView : View
-    {
-        public new TView View { get { return base.View as TView; } }
-    }
-    public enum ViewType { Any, ListView, DetailView, DashboardView }
-}
-
-namespace DevExpress.ExpressApp.Actions
-{
-    public abstract class ActionBase : Component
-    {
-        protected ActionBase(Controller owner, string id) { Id = id; owner?.Actions.Add(this); }
-        public string Id { get; private set; }
-        public string Caption { get; set; }
-    }
-
-    public class ChoiceActionItem
-    {
-        public ChoiceActionItem(string caption, object data) { Caption = caption; Data = data; }
-        public string Caption { get; set; }
-        public object Data { get; set; }
+        public ListView(IModelListView model, CollectionSourceBase collectionSource, ListEditor editor, bool isRoot)
+            : base(collectionSource.ObjectSpace, collectionSource.ObjectType, model, isRoot)
+        {
+            CollectionSource = collectionSource;
+            Editor = editor;
+            if (editor != null)
+            {
+                editor.FocusedObjectChanged += (s, e) => CurrentObject = editor.FocusedObject;
+                editor.SelectionChanged += (s, e) => OnSelectionChanged();
+                collectionSource.CollectionChanged += (s, e) => editor.DataSource = collectionSource.Collection;
+            }
+        }
+        public CollectionSourceBase CollectionSource { get; private set; }
+        public ListEditor Editor { get; private set; }
+        public new IModelListView Model { get { return (IModelListView)base.Model; } }
+        public override IList SelectedObjects { get { return Editor != null ? Editor.GetSelectedObjects() : base.SelectedObjects; } }
+        protected override object CreateControlsCore()
+        {
+            if (Editor == null) return null;
+            var control = Editor.CreateControls();
+            Editor.DataSource = CollectionSource.Collection;
+            return control;
+        }
+        protected override void RefreshCore() { CollectionSource.Reload(); Editor?.Refresh(); }
+        public override void Dispose() { Editor?.Dispose(); CollectionSource.Dispose(); base.Dispose(); }
     }
 
-    public class SingleChoiceAction : ActionBase
+    /// <summary>One object, shown by one view item per visible member.</summary>
+    public class DetailView : CompositeView
     {
-        public SingleChoiceAction(Controller owner, string id) : base(owner, id) { }
-        public List<ChoiceActionItem> Items { get; } = new List<ChoiceActionItem>();
-    }
-}
-
-namespace DevExpress.ExpressApp.SystemModule
-{
-    /// <summary>Offers New for the view's class; its items' Data are the types that can be created.</summary>
-    public class NewObjectViewController : ViewController
-    {
-        public NewObjectViewController() { NewObjectAction = new SingleChoiceAction(this, "New"); }
-        public SingleChoiceAction NewObjectAction { get; private set; }
+        public DetailView(IModelDetailView model, IObjectSpace objectSpace, object obj, bool isRoot)
+            : base(objectSpace, obj.GetType(), model, isRoot)
+        {
+            CurrentObject = obj;
+        }
+        public new IModelDetailView Model { get { return (IModelDetailView)base.Model; } }
+        protected override void OnCurrentObjectChanged()
+        {
+            foreach (var i in Items) i.CurrentObject = CurrentObject;
+            base.OnCurrentObjectChanged();
+        }
+        /// <summary>The items' controls, in item order (laid out by the window).</summary>
+        protected override object CreateControlsCore()
+        {
+            foreach (var i in Items) { i.CurrentObject = CurrentObject; i.CreateControl(); }
+            return Items.Select(i => i.Control).Where(c => c != null).ToList();
+        }
     }
 }

@@ -90,7 +90,7 @@ namespace DevExpress.Persistent.Base
             return (IXPSimpleObject)Activator.CreateInstance(type, session);
         }
 
-        public object CloneTo(object sourceObject, Type targetType) { return InternalCloneTo((IXPSimpleObject)sourceObject, targetType); }
+        public IXPSimpleObject CloneTo(IXPSimpleObject sourceObject, Type targetType) { return InternalCloneTo(sourceObject, targetType); }
 
         protected virtual IXPSimpleObject InternalCloneTo(IXPSimpleObject sourceObject, Type targetType)
         {

@@ -142,6 +142,7 @@ namespace DevExpress.Xpo
         int stamp = -1;
         bool loaded;
         CriteriaOperator criteria, filter;
+        IList<SortProperty> sorting = new List<SortProperty>();
 
         public XPCollection(Session session) : this(session, (CriteriaOperator)null) { }
         public XPCollection(Session session, CriteriaOperator criteria) { Session = session; this.criteria = criteria; }
@@ -151,6 +152,10 @@ namespace DevExpress.Xpo
         public Session Session { get; private set; }
         public CriteriaOperator Criteria { get { return criteria; } set { criteria = value; stamp = -1; } }
         public CriteriaOperator Filter { get { return filter; } set { filter = value; stamp = -1; } }
+        /// <summary>The order of the items (by property paths); none keeps the loading order.</summary>
+        public IList<SortProperty> Sorting { get { return sorting; } set { sorting = value ?? new List<SortProperty>(); stamp = -1; } }
+        /// <summary>Raised when Add or Remove changed the collection.</summary>
+        public event ListChangedEventHandler ListChanged;
 
         List<T> Items
         {
@@ -161,7 +166,11 @@ namespace DevExpress.Xpo
                 if (member != null) { source = Session.Associated(owner, member, !loaded); loaded = true; }
                 else if (!loaded) { source = Session.GetObjectsInternal(typeof(T), criteria); loaded = true; }
                 else source = Session.Visible(typeof(T)).Where(o => CriteriaOperator.Fit(criteria, o));
-                items = source.Where(o => CriteriaOperator.Fit(filter, o)).Cast<T>().ToList();
+                var fitting = source.Where(o => CriteriaOperator.Fit(filter, o));
+                foreach (var s in sorting.Reverse())
+                    fitting = s.Direction == DB.SortingDirection.Ascending ? fitting.OrderBy(o => CriteriaOperator.GetPath(o, s.PropertyName), SortProperty.Comparer)
+                        : fitting.OrderByDescending(o => CriteriaOperator.GetPath(o, s.PropertyName), SortProperty.Comparer);
+                items = fitting.Cast<T>().ToList();
                 stamp = Session.Stamp;
                 return items;
             }
@@ -174,12 +183,15 @@ namespace DevExpress.Xpo
         {
             if (member != null) XPClass.Get(owner.GetType()).BackReference(member).SetValue(item, owner);
             stamp = -1;
+            ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemAdded, IndexOf(item)));
         }
         public bool Remove(T item)
         {
             if (member == null || !Contains(item)) return false;
+            int index = IndexOf(item);
             XPClass.Get(owner.GetType()).BackReference(member).SetValue(item, null);
             stamp = -1;
+            ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
             return true;
         }
         public bool Contains(T item) { return Items.Contains(item); }

@@ -30,6 +30,7 @@ namespace DevExpress.XtraBars {
 		public string Caption { get; set; }
 		public string Hint { get; set; }
 		public bool Enabled { get; set; } = true;
+		public bool Visible { get; set; } = true;
 		public object Tag { get; set; }
 		public Image Glyph { get; set; }
 		public event ItemClickEventHandler ItemClick;

@@ -132,6 +132,9 @@ namespace DevExpress.XtraGrid.Views.Base {
 		public object CellValue { get; }
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public bool Handled { get; set; }
+		internal Action Draw;
+		/// <summary>Paints the cell as the grid would (so a handler can draw over it and set Handled).</summary>
+		public void DefaultDraw() => Draw?.Invoke();
 	}
 	public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
 }
@@ -205,7 +208,7 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		}
 		void CellPaint(object s, DataGridViewCellPaintingEventArgs e) {
 			if (CustomDrawCell == null || e.RowIndex < 0 || e.ColumnIndex < 0) return;
-			var a = new Base.RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, e.RowIndex, Columns[e.ColumnIndex], e.Value);
+			var a = new Base.RowCellCustomDrawEventArgs(e.Graphics, e.CellBounds, e.RowIndex, Columns[e.ColumnIndex], e.Value) { Draw = () => e.Paint(e.ClipBounds, DataGridViewPaintParts.All) };
 			CustomDrawCell(this, a);
 			e.Handled = a.Handled;
 		}
