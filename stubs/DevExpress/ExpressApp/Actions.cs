@@ -56,13 +56,14 @@ namespace DevExpress.ExpressApp.Actions
 
         void OnStateChanged(object sender, EventArgs e) { Changed?.Invoke(this, EventArgs.Empty); }
 
-        /// <summary>Sets Active and Enabled from the controller, the frame's view and its selection.</summary>
+        /// <summary>Sets Active from the controller and the frame's view, and (when active) Enabled from the view's selection.</summary>
         public void UpdateState()
         {
             var view = Controller?.Frame?.View;
             Active["Controller active"] = Controller != null && Controller.IsActivated;
             Active["View fits"] = view == null ? TargetViewType == ViewType.Any && TargetObjectType == null
                 : view.Fits(TargetViewType, TypeOfView, TargetViewId, TargetViewNesting, TargetObjectType);
+            if (!Active) return;
             var selected = view?.SelectedObjects ?? new object[0];
             Enabled["Selection"] = SelectionDependencyType == SelectionDependencyType.Independent
                 || (SelectionDependencyType == SelectionDependencyType.RequireSingleObject ? selected.Count == 1 : selected.Count > 0);

@@ -113,6 +113,7 @@ namespace DevExpress.ExpressApp.Editors
                 var source = new PropertyCollectionSource(View.ObjectSpace, ObjectType, CurrentObject, MemberInfo);
                 ListView = app.CreateListView(model.Id, source, false);
                 Frame = app.CreateNestedFrame(this, TemplateContext.NestedFrame);
+                Frame.CreateTemplate();
                 Frame.SetView(ListView);
                 ListView.CreateControls();
             }

@@ -70,7 +70,7 @@ namespace DevExpress.ExpressApp
         public void SetTemplate(IFrameTemplate template)
         {
             Template = template;
-            TemplateChanged?.Invoke(this, EventArgs.Empty);
+            if (template != null) TemplateChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public virtual void Dispose()
@@ -127,8 +127,8 @@ namespace DevExpress.ExpressApp
     }
 
     /// <summary>
-    /// Shows a view: into the source frame (Current, or Default from a root view) or into a new window;
-    /// ShowWindow (the platform's part) puts a new window on screen.
+    /// Shows a view: into the source window (TargetWindow.Current) or into a new window with the given and
+    /// (CreateAllControllers) all other controllers; ShowWindow (the platform's part) puts it on screen.
     /// </summary>
     public class ShowViewStrategyBase
     {
@@ -137,7 +137,7 @@ namespace DevExpress.ExpressApp
         public virtual void ShowView(ShowViewParameters parameters, ShowViewSource source)
         {
             var frame = source?.SourceFrame;
-            bool here = frame is Window && (parameters.TargetWindow == TargetWindow.Current || (parameters.TargetWindow == TargetWindow.Default && frame.View != null && frame.View.IsRoot && frame.Context == TemplateContext.ApplicationWindow));
+            bool here = frame is Window && parameters.TargetWindow == TargetWindow.Current;
             if (!here)
             {
                 var controllers = parameters.CreateAllControllers ? Application.CreateControllers(typeof(Controller)) : new List<Controller>();
@@ -197,12 +197,14 @@ namespace DevExpress.ExpressApp
 
         /// <summary>
         /// One instance of every concrete controller class of the modules' assemblies deriving from baseType
-        /// (a class another found class derives from is left out: the derived one takes its place).
+        /// (a class another found class derives from is left out: the derived one takes its place; dialog
+        /// controllers are added by whoever shows a dialog).
         /// </summary>
         public List<Controller> CreateControllers(Type baseType)
         {
             var types = ModuleAssemblies.SelectMany(a => a.GetTypes())
-                .Where(t => baseType.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null).ToList();
+                .Where(t => baseType.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null
+                    && !typeof(SystemModule.DialogController).IsAssignableFrom(t)).ToList();
             return types.Where(t => !types.Any(o => o != t && o.IsSubclassOf(t)))
                 .Select(t => { var c = (Controller)Activator.CreateInstance(t); c.Application = this; return c; }).ToList();
         }

@@ -403,8 +403,10 @@ namespace DevExpress.ExpressApp.Model.Core
             [typeof(IModelBOModelClassMembers)] = (c, list) =>
             {
                 var ti = ((IModelClass)list.Parent).TypeInfo;
+                bool framework = ti.Type.Assembly == typeof(ModelNode).Assembly;
                 foreach (var p in ti.Type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(p => p.GetIndexParameters().Length == 0))
                 {
+                    if (framework && !ti.FindMember(p.Name).IsPersistent) continue; // the base classes' own state (Session, IsLoading...)
                     var m = c.Add(list, typeof(IModelMember), p.Name, p.GetCustomAttributes(typeof(ModelDefaultAttribute), true));
                     m.Values["Name"] = p.Name;
                     m.Values["Type"] = p.PropertyType;

@@ -18,6 +18,10 @@ namespace DevExpress.ExpressApp.Win
     public class WinApplication : XafApplication
     {
         protected override ListEditor CreateListEditor(IModelListView model, CollectionSourceBase collectionSource) { return new Editors.GridListEditor(model); }
+        public override IFrameTemplate CreateTemplate(TemplateContext context)
+        {
+            return context == TemplateContext.ApplicationWindow ? new Templates.MainFormTemplateBase() : context == TemplateContext.NestedFrame ? new Templates.NestedFrameTemplate() : null;
+        }
     }
 }
 
@@ -29,6 +33,13 @@ namespace DevExpress.ExpressApp.Win.Templates
         public MainFormTemplateBase() { DocumentManager = new DocumentManager { ContainerControl = this }; }
         public DocumentManager DocumentManager { get; private set; }
         public string Caption { get { return Text; } set { Text = value; } }
+    }
+
+    /// <summary>The control of a nested frame (its toolbar can be hidden).</summary>
+    public class NestedFrameTemplate : XtraEditors.XtraUserControl, IFrameTemplate, ISupportActionsToolbarVisibility
+    {
+        public bool ToolbarVisible { get; private set; } = true;
+        public void SetVisible(bool isVisible) { ToolbarVisible = isVisible; }
     }
 
     public interface IBarActionItemsFactoryProvider
