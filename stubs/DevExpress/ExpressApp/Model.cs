@@ -199,6 +199,7 @@ namespace DevExpress.ExpressApp.Model
     [DomainLogic(typeof(IModelClass))]
     public static class ModelClassLogic
     {
+        public static string Get_Name(IModelClass c) { return c.TypeInfo.FullName; }
         public static IModelClass Get_BaseClass(IModelClass c) { var b = c.TypeInfo.Type.BaseType; return b == null ? null : c.Application.BOModel[b.FullName]; }
         public static CalculatedModelNodeList<IModelMember> Get_AllMembers(IModelClass c)
         {

@@ -71,7 +71,7 @@ namespace DevExpress.ExpressApp
         /// <summary>Whether a controller or action with these targets applies to this view.</summary>
         internal bool Fits(ViewType viewType, Type typeOfView, string viewId, Nesting nesting, Type objectType)
         {
-            return (viewType == ViewType.Any || viewType.ToString() == GetType().Name || (viewType == ViewType.ListView && this is ListView) || (viewType == ViewType.DetailView && this is DetailView))
+            return (viewType == ViewType.Any || (viewType == ViewType.ListView && this is ListView) || (viewType == ViewType.DetailView && this is DetailView))
                 && (typeOfView == null || typeOfView.IsInstanceOfType(this))
                 && (string.IsNullOrEmpty(viewId) || viewId == Id)
                 && (nesting == Nesting.Any || (nesting == Nesting.Root) == IsRoot)
