@@ -28,6 +28,7 @@ namespace DevExpress.XtraEditors {
 			properties.OwnerEdit = this;
 		}
 		protected virtual RepositoryItem CreateRepositoryItem() => new RepositoryItem();
+		protected override Size DefaultSize => new Size(100, 20);
 		public RepositoryItem Properties => properties;
 		public UserLookAndFeel LookAndFeel => properties.LookAndFeel;
 		public bool ReadOnly { get => properties.ReadOnly; set => properties.ReadOnly = value; }

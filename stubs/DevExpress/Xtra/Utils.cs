@@ -103,6 +103,30 @@ namespace DevExpress.Utils.Controls {
 			SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.OptimizedDoubleBuffer
 				| ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
 		}
+
+		/// <summary>Paints the control and its child controls into the bitmap (Mono's own leaves the children out).</summary>
+		public new void DrawToBitmap(Bitmap bitmap, Rectangle targetBounds) {
+			using (var g = Graphics.FromImage(bitmap)) {
+				g.SetClip(targetBounds);
+				g.TranslateTransform(targetBounds.X, targetBounds.Y);
+				PaintTree(this, g);
+			}
+		}
+		void PaintTree(Control c, Graphics g) {
+			using (var e = new PaintEventArgs(g, new Rectangle(Point.Empty, c.Size))) {
+				if (c.BackColor.A == 255) InvokePaintBackground(c, e);
+				InvokePaint(c, e);
+			}
+			for (int i = c.Controls.Count - 1; i >= 0; i--) { // back to front
+				var child = c.Controls[i];
+				if (!child.Visible) continue;
+				var state = g.Save();
+				g.TranslateTransform(child.Left, child.Top);
+				g.IntersectClip(new Rectangle(Point.Empty, child.Size));
+				PaintTree(child, g);
+				g.Restore(state);
+			}
+		}
 	}
 }
 
