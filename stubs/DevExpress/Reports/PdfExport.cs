@@ -71,6 +71,7 @@ namespace DevExpress.XtraReports.UI {
 				}
 				foreach (var mark in p.Bookmarks) doc.Outlines.Add(mark, pp);
 			}
+			if (pages.Count == 0) doc.AddPage(); // an empty report still gives a (blank) PDF
 			doc.Save(stream, false);
 		}
 
