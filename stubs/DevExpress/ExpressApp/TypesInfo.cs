@@ -15,14 +15,6 @@ namespace DevExpress.ExpressApp.DC
         public string DisplayName { get; private set; }
     }
 
-    /// <summary>The class implements members (Get_X static methods) of the given model interface.</summary>
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class DomainLogicAttribute : Attribute
-    {
-        public DomainLogicAttribute(Type interfaceType) { InterfaceType = interfaceType; }
-        public Type InterfaceType { get; private set; }
-    }
-
     public interface ITypesInfo
     {
         ITypeInfo FindTypeInfo(Type type);
