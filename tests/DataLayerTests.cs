@@ -84,7 +84,7 @@ namespace IxreTro.Tests
         [Fact]
         public void DebugSeedDbFillsAnEmptyDatabase()
         {
-            typeof(SharedUtil).GetField("winModuleAssembly", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, GetType().Assembly);
+            Assert.NotNull(typeof(IxreTro.Module.Win.IxreTroWindowsFormsModule).Assembly); // the program loads the module holding the sample pictures
             SharedUtil.DebugSeedDb(NewProvider().CreateObjectSpace());
             SharedUtil.DebugSeedDb(NewProvider().CreateObjectSpace());
 

@@ -193,6 +193,8 @@ namespace DevExpress.ExpressApp.Actions
         public PopupWindowShowAction(IContainer container) : base(container) { }
         public PopupWindowShowAction(Controller owner, string id, string category) : base(owner, id, category) { }
         public PopupWindowShowAction(Controller owner, string id, PredefinedCategory category) : base(owner, id, category) { }
+        public string AcceptButtonCaption { get; set; }
+        public string CancelButtonCaption { get; set; }
         public event CustomizePopupWindowParamsEventHandler CustomizePopupWindowParams;
         public event PopupWindowShowActionExecuteEventHandler Execute;
 

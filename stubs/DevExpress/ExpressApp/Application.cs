@@ -150,6 +150,7 @@ namespace DevExpress.ExpressApp.Updating
         public ModuleUpdater(IObjectSpace objectSpace, Version currentDBVersion) { ObjectSpace = objectSpace; CurrentDBVersion = currentDBVersion; }
         public IObjectSpace ObjectSpace { get; private set; }
         public Version CurrentDBVersion { get; private set; }
+        public static readonly ModuleUpdater[] EmptyModuleUpdaters = new ModuleUpdater[0];
         public virtual void UpdateDatabaseBeforeUpdateSchema() { }
         public virtual void UpdateDatabaseAfterUpdateSchema() { }
     }

@@ -37,6 +37,17 @@ namespace DevExpress.ExpressApp.SystemModule
         public IObjectSpace ObjectSpace { get; private set; }
     }
 
+    /// <summary>Save: commits the changes of the view's object space.</summary>
+    public class ModificationsController : ViewController
+    {
+        public ModificationsController()
+        {
+            SaveAction = new SimpleAction(this, "Save", PredefinedCategory.Edit) { Caption = "Save", ImageName = "MenuBar_Save" };
+            SaveAction.Execute += (s, e) => View.ObjectSpace.CommitChanges();
+        }
+        public SimpleAction SaveAction { get; private set; }
+    }
+
     /// <summary>
     /// New: its items are the view's class and the classes derived from it (CollectDescendantTypes), and in
     /// root views the other creatable classes (CollectCreatableItemTypes). Running it creates the object

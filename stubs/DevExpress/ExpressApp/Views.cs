@@ -115,6 +115,8 @@ namespace DevExpress.ExpressApp
     /// <summary>The objects of a collection source, shown by its list editor.</summary>
     public class ListView : CompositeView
     {
+        /// <summary>The detail view of the current object, where the list shows one beside it.</summary>
+        public DetailView EditView { get; set; }
         public ListView(IModelListView model, CollectionSourceBase collectionSource, ListEditor editor, bool isRoot)
             : base(collectionSource.ObjectSpace, collectionSource.ObjectType, model, isRoot)
         {

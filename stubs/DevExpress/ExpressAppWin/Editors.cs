@@ -57,6 +57,14 @@ namespace DevExpress.ExpressApp.Win.Editors
         }
     }
 
+    /// <summary>Edits a date with a DateEdit.</summary>
+    public class DatePropertyEditor : DXPropertyEditor
+    {
+        public DatePropertyEditor(Type objectType, IModelMemberViewItem model) : base(objectType, model) { }
+        public new DateEdit Control { get { return (DateEdit)base.Control; } }
+        protected override object CreateControlCore() { return new DateEdit(); }
+    }
+
     /// <summary>Chooses an object (from DataSource) in a drop-down list; its text is the object's display text.</summary>
     public class LookupEdit : PopupBaseEdit
     {

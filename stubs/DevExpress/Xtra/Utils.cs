@@ -93,7 +93,11 @@ namespace DevExpress.Utils {
 namespace DevExpress.Utils.Svg {
 	/// <summary>A vector image from a resource; it is kept but not drawn here.</summary>
 	[Serializable]
-	public class SvgImage { }
+	/// <summary>An SVG picture, kept as its text (it is not drawn).</summary>
+	public class SvgImage {
+		public SvgImage(System.IO.Stream stream) { Text = new System.IO.StreamReader(stream).ReadToEnd(); }
+		public string Text { get; }
+	}
 }
 
 namespace DevExpress.Utils.Controls {

@@ -149,7 +149,7 @@ namespace PririRa.Shared
         /// <summary>
         /// Concatenates a number of non-empty strings using a delimiter.
         /// </summary>
-        public static string ConcatWithDelimiter(IEnumerable<string> strings, string delimiter = " – ", string defaultString = "")
+        public static string ConcatWithDelimiter(this IEnumerable<string> strings, string delimiter = " – ", string defaultString = "")
         {
             List<string> l = new List<string>();
             foreach (var s in strings) AddIfNotNullOrEmpty(l, s);
