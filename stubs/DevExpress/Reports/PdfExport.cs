@@ -15,7 +15,10 @@ using PdfSharp.Pdf;
 
 namespace DevExpress.XtraReports.UI {
 	public partial class XtraReport {
+		/// <summary>Writes the PDF file, creating its folder when missing.</summary>
 		public void ExportToPdf(string path) {
+			var dir = Path.GetDirectoryName(path);
+			if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
 			using (var file = File.Create(path)) ExportToPdf(file);
 		}
 		/// <summary>Writes the pages (made now if CreateDocument was not called) with their bookmarks as PDF outlines.</summary>

@@ -113,12 +113,13 @@ namespace DevExpress.XtraReports.UI {
 			return Convert.ChangeType(s, t, inv);
 		}
 
-		/// <summary>A type by "Full.Name, Assembly": loaded assemblies first, then Assembly.dll beside the program or in Reports/.</summary>
+		/// <summary>A type by "Full.Name, Assembly": the loaded assembly of that name first, then Assembly.dll beside the program or in Reports/.</summary>
 		public static Type FindType(string name) {
 			if (string.IsNullOrEmpty(name)) return null;
 			var parts = name.Split(new[] { ',' }, 2);
 			var full = parts[0].Trim();
-			var found = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(full, false)).FirstOrDefault(t => t != null);
+			var found = AppDomain.CurrentDomain.GetAssemblies().Where(a => parts.Length < 2 || a.GetName().Name == parts[1].Trim())
+				.Select(a => a.GetType(full, false)).FirstOrDefault(t => t != null);
 			if (found != null || parts.Length < 2) return found;
 			var dir = AppDomain.CurrentDomain.BaseDirectory;
 			var file = new[] { dir, Path.Combine(dir, "Reports") }.Select(d => Path.Combine(d, parts[1].Trim() + ".dll")).FirstOrDefault(File.Exists);
