@@ -44,8 +44,8 @@ namespace IxreTro.Reports {
 			var t = new XRTable { LocationF = new PointF(0, y), SizeF = new SizeF(W, captionsAndValues.Length * 11) };
 			for (int i = 0; i + 1 < captionsAndValues.Length; i += 2) {
 				var row = new XRTableRow { SizeF = new SizeF(W, 22) };
-				row.Controls.Add(Set(new XRTableCell { SizeF = new SizeF(200, 22), Font = F(10, true) }, "Text", captionsAndValues[i]));
-				row.Controls.Add(Set(new XRTableCell { SizeF = new SizeF(W - 200, 22), Font = F(10), Multiline = true }, "Text", captionsAndValues[i + 1]));
+				row.Controls.Add(Set(new XRTableCell { SizeF = new SizeF(230, 22), Font = F(10, true) }, "Text", captionsAndValues[i]));
+				row.Controls.Add(Set(new XRTableCell { SizeF = new SizeF(W - 230, 22), Font = F(10), Multiline = true }, "Text", captionsAndValues[i + 1]));
 				t.Rows.Add(row);
 			}
 			return t;
