@@ -117,7 +117,7 @@ namespace DevExpress.ExpressApp.Editors
                 Frame.SetView(ListView);
                 ListView.CreateControls();
             }
-            return ListView?.Control;
+            return (Frame?.Template as System.Windows.Forms.Control) ?? ListView?.Control;
         }
         protected override void ReadValueCore() { }
         protected override void WriteValueCore() { }
@@ -135,6 +135,9 @@ namespace DevExpress.ExpressApp.Editors
         public event EventHandler FocusedObjectChanged;
         public event EventHandler SelectionChanged;
         public event EventHandler ControlsCreated;
+        /// <summary>Raised when the user asks to open the focused object (e.g. a double click).</summary>
+        public event EventHandler ProcessSelectedItem;
+        protected void OnProcessSelectedItem() { ProcessSelectedItem?.Invoke(this, EventArgs.Empty); }
 
         public object DataSource
         {

@@ -70,6 +70,7 @@ namespace DevExpress.ExpressApp
         public void SetTemplate(IFrameTemplate template)
         {
             Template = template;
+            (template as IFrameTemplateHost)?.SetFrame(this);
             if (template != null) TemplateChanged?.Invoke(this, EventArgs.Empty);
         }
 
@@ -81,22 +82,29 @@ namespace DevExpress.ExpressApp
         }
     }
 
+    /// <summary>A template that shows its frame (toolbar, view) and follows its changes.</summary>
+    internal interface IFrameTemplateHost { void SetFrame(Frame frame); }
+
     /// <summary>A frame shown as a window of its own (the main window or a popup).</summary>
     public class Window : Frame
     {
+        bool closing;
         public Window(XafApplication application, TemplateContext context, IEnumerable<Controller> controllers, bool isMain, bool isModal)
             : base(application, context, controllers) { IsMain = isMain; IsModal = isModal; foreach (var c in Controllers) c.UpdateActivation(); }
         public bool IsMain { get; private set; }
         public bool IsModal { get; private set; }
         public event EventHandler Closed;
-        /// <summary>Closes the window: its template (if it is a form) and the view.</summary>
+        /// <summary>Closes the window: its template (if it is a form), the view and a root view's object space.</summary>
         public void Close()
         {
+            if (closing) return;
+            closing = true;
             (Template as System.Windows.Forms.Form)?.Close();
             var view = View;
             Closed?.Invoke(this, EventArgs.Empty);
             Dispose();
             view?.Close();
+            if (view != null && view.IsRoot && !IsMain) view.ObjectSpace?.Dispose();
         }
     }
 
@@ -144,7 +152,9 @@ namespace DevExpress.ExpressApp
                 frame = Application.CreateWindow(parameters.Context == TemplateContext.Undefined ? TemplateContext.View : parameters.Context,
                     parameters.Controllers.Concat(controllers), false, parameters.TargetWindow == TargetWindow.NewModalWindow);
             }
+            var old = frame.View;
             frame.SetView(parameters.CreatedView);
+            if (old != null && old != parameters.CreatedView) old.Close();
             Application.OnViewShown(frame);
             if (!here) ShowWindow((Window)frame);
         }
@@ -202,12 +212,17 @@ namespace DevExpress.ExpressApp
         /// </summary>
         public List<Controller> CreateControllers(Type baseType)
         {
-            var types = ModuleAssemblies.SelectMany(a => a.GetTypes())
-                .Where(t => baseType.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null
-                    && !typeof(SystemModule.DialogController).IsAssignableFrom(t)).ToList();
-            return types.Where(t => !types.Any(o => o != t && o.IsSubclassOf(t)))
-                .Select(t => { var c = (Controller)Activator.CreateInstance(t); c.Application = this; return c; }).ToList();
+            List<Type> found;
+            if (!controllerTypes.TryGetValue(baseType, out found))
+            {
+                var types = ModuleAssemblies.SelectMany(a => a.GetTypes())
+                    .Where(t => baseType.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null
+                        && !typeof(SystemModule.DialogController).IsAssignableFrom(t)).ToList();
+                controllerTypes[baseType] = found = types.Where(t => !types.Any(o => o != t && o.IsSubclassOf(t))).ToList();
+            }
+            return found.Select(t => { var c = (Controller)Activator.CreateInstance(t); c.Application = this; return c; }).ToList();
         }
+        readonly Dictionary<Type, List<Type>> controllerTypes = new Dictionary<Type, List<Type>>();
 
         public virtual IFrameTemplate CreateTemplate(TemplateContext context) { return null; }
         public Frame CreateFrame(TemplateContext context) { return new Frame(this, context, CreateControllers(typeof(Controller))); }

@@ -187,12 +187,18 @@ namespace DevExpress.ExpressApp.Model
         string ImageName { get; set; }
         IModelView View { get; set; }
     }
-    public interface IModelNavigationItems : IModelNode, IModelList<IModelNavigationItem> { }
+    public interface IModelNavigationItems : IModelNode, IModelList<IModelNavigationItem>
+    {
+        /// <summary>The item whose view the main window shows first.</summary>
+        IModelNavigationItem StartupNavigationItem { get; set; }
+    }
 
     public static class ModelNodeExtensions
     {
         /// <summary>The listed children of the node that are of type T.</summary>
         public static IEnumerable<T> GetNodes<T>(this IModelNode node) { return ((ModelNode)node).Nodes.OfType<T>(); }
+        /// <summary>Adds a listed child of type T with the given Id (e.g. a navigation item).</summary>
+        public static T AddNode<T>(this IModelNode node, string id) where T : IModelNode { var n = (ModelNode)node; return (T)(object)n.Context.Add(n, typeof(T), id); }
     }
 
     /// <summary>Defaults of the model's own nodes.</summary>
@@ -451,8 +457,8 @@ namespace DevExpress.ExpressApp.Model.Core
             {
                 foreach (var cls in ((IModelApplication)list.Parent).BOModel)
                 {
-                    var nav = cls.TypeInfo.FindAttribute<NavigationItemAttribute>();
-                    if (nav != null ? nav.IsNavigationItem : cls.TypeInfo.FindAttribute<DefaultClassOptionsAttribute>() != null)
+                    var nav = cls.TypeInfo.FindAttribute<NavigationItemAttribute>(false);
+                    if (nav != null ? nav.IsNavigationItem : cls.TypeInfo.FindAttribute<DefaultClassOptionsAttribute>(false) != null)
                         c.Add(list, typeof(IModelNavigationItem), cls.TypeInfo.Name).Values["View"] = cls.DefaultListView;
                 }
             },

@@ -37,15 +37,47 @@ namespace DevExpress.ExpressApp.SystemModule
         public IObjectSpace ObjectSpace { get; private set; }
     }
 
-    /// <summary>Save: commits the changes of the view's object space.</summary>
+    /// <summary>Save: commits the changes of the detail view's object space.</summary>
     public class ModificationsController : ViewController
     {
         public ModificationsController()
         {
-            SaveAction = new SimpleAction(this, "Save", PredefinedCategory.Edit) { Caption = "Save", ImageName = "MenuBar_Save" };
+            SaveAction = new SimpleAction(this, "Save", PredefinedCategory.Edit) { Caption = "Save", ImageName = "MenuBar_Save", TargetViewType = ViewType.DetailView };
             SaveAction.Execute += (s, e) => View.ObjectSpace.CommitChanges();
         }
         public SimpleAction SaveAction { get; private set; }
+    }
+
+    /// <summary>Delete: the selected objects, once the Delete rules allow it; a root view saves at once (a detail view then closes).</summary>
+    public class DeleteObjectsViewController : ViewController
+    {
+        public DeleteObjectsViewController()
+        {
+            DeleteAction = new SimpleAction(this, "Delete", PredefinedCategory.Edit)
+            { Caption = "Delete", ConfirmationMessage = "Delete the selected object(s)?", SelectionDependencyType = SelectionDependencyType.RequireMultipleObjects };
+            DeleteAction.Execute += (s, e) =>
+            {
+                var objects = e.SelectedObjects.Cast<object>().ToList();
+                foreach (var o in objects) Persistent.Validation.Validator.RuleSet.Validate(ObjectSpace, o, Persistent.Validation.DefaultContexts.Delete);
+                ObjectSpace.Delete(objects);
+                if (View.IsRoot) ObjectSpace.CommitChanges();
+                if (View is DetailView) (Frame as Window)?.Close(); else View.Refresh();
+            };
+        }
+        public SimpleAction DeleteAction { get; private set; }
+    }
+
+    /// <summary>Close: closes a window other than the main one.</summary>
+    public class CloseWindowController : WindowController
+    {
+        public CloseWindowController()
+        {
+            TargetWindowType = WindowType.Child;
+            CloseAction = new SimpleAction(this, "Close", PredefinedCategory.View) { Caption = "Close" };
+            CloseAction.Execute += (s, e) => Window.Close();
+        }
+        public SimpleAction CloseAction { get; private set; }
+        protected override void OnActivated() { base.OnActivated(); CloseAction.Active["Dialog"] = Window.GetController<DialogController>() == null; }
     }
 
     /// <summary>
@@ -107,6 +139,9 @@ namespace DevExpress.ExpressApp.SystemModule
             };
         }
         public SimpleAction ProcessCurrentObjectAction { get; private set; }
+        protected override void OnActivated() { base.OnActivated(); if (View.Editor != null) View.Editor.ProcessSelectedItem += Process; }
+        protected override void OnDeactivated() { if (View?.Editor != null) View.Editor.ProcessSelectedItem -= Process; base.OnDeactivated(); }
+        void Process(object sender, EventArgs e) { if (ProcessCurrentObjectAction.Active && ProcessCurrentObjectAction.Enabled) ProcessCurrentObjectAction.DoExecute(); }
     }
 
     public class CustomShowNavigationItemEventArgs : HandledEventArgs

@@ -46,3 +46,35 @@ namespace DevExpress.Persistent.Validation
         }
     }
 }
+
+namespace DevExpress.ExpressApp.Validation
+{
+    using DevExpress.ExpressApp.Xpo;
+    using DevExpress.Persistent.Validation;
+
+    /// <summary>Checks the Save rules of the changed (not deleted) objects before a window's object space commits.</summary>
+    public class PersistenceValidationController : ViewController
+    {
+        IObjectSpace os;
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            if (!(Frame is Window)) return;
+            os = ObjectSpace;
+            os.Committing += Validate;
+        }
+        protected override void OnDeactivated()
+        {
+            if (os != null) os.Committing -= Validate;
+            os = null;
+            base.OnDeactivated();
+        }
+        void Validate(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            var session = (os as XPObjectSpace)?.Session;
+            var current = View is DetailView && View.CurrentObject != null ? new[] { View.CurrentObject } : new object[0];
+            foreach (var o in os.ModifiedObjects.Cast<object>().Concat(current).Distinct().Where(o => session == null || !session.IsObjectToDelete(o)).ToList())
+                Validator.RuleSet.Validate(os, o, DefaultContexts.Save);
+        }
+    }
+}

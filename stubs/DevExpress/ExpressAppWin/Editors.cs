@@ -119,6 +119,7 @@ namespace DevExpress.ExpressApp.Win.Editors
                 GridView.Columns.AddVisible(column.PropertyName, column.Caption).VisibleIndex = column.Index;
             Grid.CurrentCellChanged += (s, e) => FocusedObject = GridView.GetFocusedRow();
             Grid.SelectionChanged += (s, e) => OnSelectionChanged();
+            Grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) { FocusedObject = GridView.GetRow(e.RowIndex); OnProcessSelectedItem(); } };
             return Grid;
         }
         protected override void AssignDataSourceToControl(object dataSource) { Grid.DataSource = dataSource; }

@@ -2,6 +2,7 @@
 // (grid list editors), the main form template with its document manager, toolbar items made for actions
 // by a replaceable factory, and the toolbar visibility controller.
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.Editors;
@@ -14,13 +15,51 @@ using DevExpress.XtraBars.Docking2010;
 
 namespace DevExpress.ExpressApp.Win
 {
-    /// <summary>An application whose list views show their objects in grids.</summary>
+    /// <summary>
+    /// An application whose list views show their objects in grids and whose detail views edit each member
+    /// with an editor for its type. Start() sets it up (unless done), updates the database, logs on and runs
+    /// the main window.
+    /// </summary>
     public class WinApplication : XafApplication
     {
+        public WinApplication() { ShowViewStrategy = new Templates.WinShowViewStrategy(this); }
         protected override ListEditor CreateListEditor(IModelListView model, CollectionSourceBase collectionSource) { return new Editors.GridListEditor(model); }
         public override IFrameTemplate CreateTemplate(TemplateContext context)
         {
             return context == TemplateContext.ApplicationWindow ? new Templates.MainFormTemplateBase() : context == TemplateContext.NestedFrame ? new Templates.NestedFrameTemplate() : null;
+        }
+
+        public void Start()
+        {
+            if (Model == null) Setup();
+            UpdateDatabase();
+            Logon();
+            ShowMainWindow();
+            System.Windows.Forms.Application.Run((Form)MainWindow.Template);
+        }
+
+        /// <summary>Creates the main window (its controllers, its form) and shows the startup navigation item's view in it.</summary>
+        public void ShowMainWindow()
+        {
+            MainWindow = CreateWindow(TemplateContext.ApplicationWindow, CreateControllers(typeof(Controller)), true);
+            MainWindow.CreateTemplate();
+            ((Templates.MainFormTemplateBase)MainWindow.Template).ShowNavigationItem(Model.NavigationItems.StartupNavigationItem);
+        }
+
+        protected override ViewItem CreateViewItem(IModelViewItem model, System.Type objectType)
+        {
+            var item = base.CreateViewItem(model, objectType);
+            var member = model as IModelMemberViewItem;
+            if (item != null || member?.ModelMember == null) return item;
+            var t = System.Nullable.GetUnderlyingType(member.ModelMember.Type) ?? member.ModelMember.Type;
+            if (t == typeof(string)) return new Editors.StringPropertyEditor(objectType, member);
+            if (t == typeof(System.DateTime)) return new Editors.DatePropertyEditor(objectType, member);
+            if (t == typeof(bool)) return new Editors.BooleanPropertyEditor(objectType, member);
+            if (t.IsEnum) return new Editors.EnumPropertyEditor(objectType, member);
+            if (typeof(System.Drawing.Image).IsAssignableFrom(t)) return new Editors.ImagePropertyEditor(objectType, member);
+            if (t.IsPrimitive || t == typeof(decimal)) return new Editors.NumericPropertyEditor(objectType, member);
+            if (DevExpress.Xpo.XPClass.IsPersistentType(t)) return new Editors.LookupPropertyEditor(objectType, member);
+            return null;
         }
     }
 }
@@ -28,18 +67,50 @@ namespace DevExpress.ExpressApp.Win
 namespace DevExpress.ExpressApp.Win.Templates
 {
     /// <summary>The main window's form: its caption is the window caption, its documents (views and custom forms) are tabs.</summary>
-    public class MainFormTemplateBase : XtraEditors.XtraForm, IWindowTemplate
+    public class MainFormTemplateBase : XtraEditors.XtraForm, IWindowTemplate, IFrameTemplateHost
     {
-        public MainFormTemplateBase() { DocumentManager = new DocumentManager { ContainerControl = this }; }
+        readonly ListBox navigation = new ListBox { Dock = DockStyle.Left, Width = 200, IntegralHeight = false };
+        SingleChoiceAction navigationAction;
+        public MainFormTemplateBase()
+        {
+            DocumentManager = new DocumentManager { ContainerControl = this };
+            Size = new System.Drawing.Size(1200, 800);
+            Controls.Add(FramePanel);
+            Controls.Add(navigation);
+            navigation.SelectedIndexChanged += (s, e) =>
+            {
+                var item = navigation.SelectedItem as ChoiceActionItem;
+                if (item != null && navigationAction != null) FramePanel.Run(navigationAction, () => navigationAction.DoExecute(item));
+            };
+        }
         public DocumentManager DocumentManager { get; private set; }
+        public FramePanel FramePanel { get; } = new FramePanel();
+        public ListBox Navigation { get { return navigation; } }
         public string Caption { get { return Text; } set { Text = value; } }
+        /// <summary>Shows the frame; the navigation list holds the items of its ShowNavigationItem action.</summary>
+        public void SetFrame(Frame frame)
+        {
+            FramePanel.SetFrame(frame);
+            navigationAction = frame.Actions.OfType<SingleChoiceAction>().FirstOrDefault(a => a.Id == "ShowNavigationItem");
+            navigation.Items.Clear();
+            if (navigationAction != null) navigation.Items.AddRange(navigationAction.Items.ToArray());
+        }
+        /// <summary>Selects the item made from the navigation node (the first item without one), which shows its view.</summary>
+        public void ShowNavigationItem(IModelNavigationItem node)
+        {
+            var item = navigation.Items.Cast<ChoiceActionItem>().FirstOrDefault(i => node == null || i.Model == node);
+            if (item != null) navigation.SelectedItem = item;
+        }
     }
 
-    /// <summary>The control of a nested frame (its toolbar can be hidden).</summary>
-    public class NestedFrameTemplate : XtraEditors.XtraUserControl, IFrameTemplate, ISupportActionsToolbarVisibility
+    /// <summary>The control of a nested frame: its toolbar (which can be hidden) over its list.</summary>
+    public class NestedFrameTemplate : XtraEditors.XtraUserControl, IFrameTemplate, ISupportActionsToolbarVisibility, IFrameTemplateHost
     {
+        public NestedFrameTemplate() { Controls.Add(FramePanel); }
+        public FramePanel FramePanel { get; } = new FramePanel();
         public bool ToolbarVisible { get; private set; } = true;
-        public void SetVisible(bool isVisible) { ToolbarVisible = isVisible; }
+        public void SetVisible(bool isVisible) { ToolbarVisible = isVisible; FramePanel.Toolbar.Visible = isVisible; }
+        public void SetFrame(Frame frame) { FramePanel.SetFrame(frame); }
     }
 
     public interface IBarActionItemsFactoryProvider
