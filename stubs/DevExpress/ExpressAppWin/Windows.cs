@@ -120,16 +120,16 @@ namespace DevExpress.ExpressApp.Win.Templates
             popupButtons.Controls.Add(button);
         }
 
-        /// <summary>The detail view's items one under the other: a caption and its editor, or a nested list across the width.</summary>
+        /// <summary>The detail view's items one under the other: a caption and its editor; then the nested lists across the width.</summary>
         static Control LayOut(DetailView view)
         {
             var panel = new Panel { AutoScroll = true };
             int y = 8, width = 860;
-            foreach (var item in view.Items)
+            foreach (var item in view.Items.OrderBy(i => i is ListPropertyEditor))
             {
                 var control = item.Control as Control;
                 if (control == null) continue;
-                var label = new Label { Text = item.Caption, AutoSize = false, Width = 200, Height = 20, Location = new Point(8, y + 3) };
+                var label = new Label { Text = item.Caption ?? item.Id, AutoSize = false, Width = 200, Height = 20, Location = new Point(8, y + 3) };
                 panel.Controls.Add(label);
                 if (item is ListPropertyEditor)
                 {

@@ -275,11 +275,11 @@ namespace DevExpress.XtraEditors {
 		public event EventHandler CheckedChanged;
 		public bool Checked { get => box.Checked; set => box.Checked = value; }
 		public CheckState CheckState { get => box.CheckState; set => box.CheckState = value; }
-		public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
+		public override string Text { get => Properties.Caption ?? ""; set => Properties.Caption = value; }
 		protected override void ShowValue(object value) => box.Checked = value is bool b && b;
 		protected internal override void OnPropertiesChanged() {
 			base.OnPropertiesChanged();
-			box.Text = Properties.Caption;
+			box.Text = Properties.Caption ?? "";
 			box.CheckAlign = Properties.GlyphAlignment == HorzAlignment.Far ? ContentAlignment.MiddleRight : ContentAlignment.MiddleLeft;
 			box.AutoCheck = !Properties.ReadOnly;
 		}
