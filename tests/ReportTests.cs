@@ -26,7 +26,6 @@ namespace IxreTro.Tests
         public ReportTests()
         {
             if (Assembly.GetEntryAssembly() == null) AppDomain.CurrentDomain.ExecuteAssembly(GetType().Assembly.Location);
-            typeof(SharedUtil).GetField("winModuleAssembly", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, GetType().Assembly);
             SharedUtil.ClientName = "FENROMEX";
             SharedUtil.LocalAppDataClient = dir;
             SharedUtil.ImagesFolder = Path.Combine(dir, "Images");

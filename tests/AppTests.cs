@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Serialization;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Editors;
+using DevExpress.ExpressApp.SystemModule;
+using DevExpress.Persistent.Validation;
+using DevExpress.XtraEditors;
+using FENNELIX.Settings;
+using IxreTro.Module;
+using IxreTro.Module.DTO;
+using IxreTro.Module.Settings;
+using IxreTro.Module.Win.Controllers;
+using IxreTro.Win;
+using PririRa.BO;
+using Xunit;
+
+namespace IxreTro.Tests
+{
+    /// <summary>The application class started on a temporary database (under Xvfb): updaters, main window, controllers, rules.</summary>
+    public class AppTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "ixretro-app-" + Guid.NewGuid().ToString("N"));
+
+        public AppTests()
+        {
+            if (Assembly.GetEntryAssembly() == null) AppDomain.CurrentDomain.ExecuteAssembly(GetType().Assembly.Location);
+            SharedUtil.ClientName = "FENROMEX";
+            SharedUtil.LocalAppDataClient = dir;
+            SharedUtil.DefaultExtPicFolder = Path.Combine(dir, "ExtPic");
+            foreach (var f in new[] { "Images", "ReportRepx", "Assets", "Temp" }) Directory.CreateDirectory(Path.Combine(dir, f));
+            SharedUtil.ImagesFolder = Path.Combine(dir, "Images");
+            SharedUtil.ReportRepxFolder = Path.Combine(dir, "ReportRepx");
+            SharedUtil.AssetsFolder = Path.Combine(dir, "Assets");
+            SharedUtil.TempFolder = Path.Combine(dir, "Temp");
+            ImageIO.StoredPictureHeight = 300;
+        }
+        public void Dispose()
+        {
+            AutoMapper.Mapper.Reset();
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        IxreTroWindowsFormsApplication Create()
+        {
+            AutoMapper.Mapper.Reset(); // the module's Setup initializes it, once per application
+            return new IxreTroWindowsFormsApplication { ConnectionString = "Data Source=" + Path.Combine(dir, "db.sqlite") };
+        }
+        IxreTroWindowsFormsApplication Started()
+        {
+            var app = Create();
+            app.Setup();
+            app.UpdateDatabase();
+            return app;
+        }
+        static Window Show(XafApplication app, View view)
+        {
+            var window = app.CreateWindow(TemplateContext.View, app.CreateControllers(typeof(Controller)), false);
+            window.SetView(view);
+            view.CreateControls();
+            return window;
+        }
+
+        [Fact]
+        public void StartUpdatesTheDatabaseAndShowsTheCommissions()
+        {
+            var xml = Path.Combine(SharedUtil.GetExecutableDirectory(), SharedUtil.CustomSettingsFileName);
+            using (var w = new StreamWriter(xml))
+                new XmlSerializer(typeof(CustomSettingsDTO)).Serialize(w, new CustomSettingsDTO { IsTitelblattActive = true, WatermarkTitelblattAlignment = System.Drawing.ContentAlignment.TopLeft });
+            var app = Create();
+            int rows = -1;
+            string[] navigation = null;
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                System.Windows.Forms.Application.Idle -= idle;
+                var form = (DevExpress.ExpressApp.Win.Templates.MainFormTemplateBase)app.MainWindow.Template;
+                navigation = form.Navigation.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                rows = ((ListView)app.MainWindow.View).CollectionSource.GetCount();
+                app.MainWindow.Close();
+            };
+            System.Windows.Forms.Application.Idle += idle;
+            try { app.Start(); } finally { File.Delete(xml); }
+
+            Assert.Equal(1, rows);
+            Assert.Empty(new[] { "Commission", "Protocol", "Standort", "Textbaustein", "CustomSettings" }.Except(navigation));
+            var os = app.CreateObjectSpace();
+            var settings = os.GetObjects<CustomSettings>().Single();
+            Assert.True(settings.IsTitelblattActive);
+            Assert.False(settings.IsTOCActive);
+            Assert.Equal(System.Drawing.ContentAlignment.TopLeft, settings.WatermarkTitelblattAlignment);
+            Assert.Contains("IxreTroReportsFENROMEX,", settings.ReportModuleVersions);
+            Assert.Equal(SharedUtil.DefaultExtPicFolder, os.FindObject<StringSetting>(CriteriaOperator.Parse("FullName = ?", SettingsHandler.ExternalPictureDirectory)).Value);
+            Assert.Equal(new[] { "Chur", "Flims", "Küblis", "Meilen", "Musterdorf", "Thusis", "Zofingen" }, os.GetObjects<Standort>().Select(s => s.Ort).OrderBy(o => o));
+            Assert.Equal("Berichtbez", os.GetObjects<Commission>().Single(c => c.Auftragsnummer == "Auf123").Protocols.Single().Bezeichnung);
+        }
+
+        [Fact]
+        public void ControllersActivateForTheirViews()
+        {
+            var app = Started();
+            var os = app.CreateObjectSpace();
+            var commission = os.GetObjects<Commission>().Single();
+            var window = Show(app, app.CreateDetailView(os, commission));
+            Assert.True(window.GetController<CommissionViewController>().IsActivated);
+            Assert.False(window.GetController<ProtocolController>().IsActivated);
+            Assert.True(window.Actions.Single(a => a.Caption == "Alle Berichte ausgeben").Active);
+            var lists = ((DetailView)window.View).GetItems<ListPropertyEditor>();
+            var protocols = lists.Single(l => l.PropertyName == "Protocols").Frame;
+            Assert.True(protocols.Actions.Single(a => a.Caption == "Aufnahmen / Kamera").Active);
+            Assert.True(protocols.Actions.Single(a => a.Caption == "Zusatzfotos").Active);
+            Assert.True(lists.Single(l => l.PropertyName == "TextbausteinLinks").Frame.GetController<TextbausteinLinkListController>().IsActivated);
+            Assert.False(protocols.GetController<TextbausteinLinkListController>().IsActivated);
+
+            var protocol = Show(app, app.CreateDetailView(os, commission.Protocols.Single()));
+            Assert.True(protocol.GetController<ProtocolController>().IsActivated);
+            Assert.Equal(new[] { "Aufnahmen/Kamera", "Zusatzfoto aufnehmen", "Zusatzfotos importieren" },
+                protocol.GetController<ProtocolController>().Actions.Where(a => a.Active).Select(a => a.Caption).OrderBy(c => c));
+            var settings = Show(app, app.CreateListView(os, typeof(CustomSettings), true));
+            Assert.False(settings.GetController<CustomSettingsController>().IsActivated);
+            settings.SetView(app.CreateDetailView(os, os.GetObjects<CustomSettings>().Single()));
+            Assert.True(settings.GetController<CustomSettingsController>().IsActivated);
+        }
+
+        [Fact]
+        public void RulesRefuseSavesAndDeletes()
+        {
+            var app = Started();
+            var os = app.CreateObjectSpace();
+            var window = Show(app, app.CreateDetailView(os, os.CreateObject<Protocol>()));
+            var save = window.GetController<ModificationsController>().SaveAction;
+            var refused = Assert.Throws<ValidationException>(() => save.DoExecute());
+            Assert.Contains("Bitte wählen Sie einen Standort", refused.Message);
+            Assert.Contains("Bitte wählen Sie ein Aufnahmedatum", refused.Message);
+
+            var editors = ((DetailView)window.View).GetItems<PropertyEditor>();
+            Assert.True(editors.Single(p => p.Id == "AufnahmedatumVon").AllowEdit);
+            ((CheckEdit)editors.Single(p => p.Id == "IsAufnahmezeitEnabled").Control).Checked = false;
+            Assert.False(editors.Single(p => p.Id == "AufnahmedatumVon").AllowEdit);
+            Assert.True(((BaseEdit)editors.Single(p => p.Id == "AufnahmedatumBis").Control).ReadOnly);
+
+            var protocol = (Protocol)window.View.CurrentObject;
+            protocol.Buerostandort = os.GetObjects<Standort>().First();
+            protocol.Aufnahmedatum = DateTime.Today;
+            save.DoExecute();
+            Assert.False(app.CreateObjectSpace().GetObjectByKey<Protocol>(protocol.Oid).IsAufnahmezeitEnabled);
+
+            var second = Show(app, app.CreateDetailView(os, os.CreateObject<CustomSettings>()));
+            Assert.Equal("Another CustomSettings already exists.", Assert.Throws<ValidationException>(() => second.GetController<ModificationsController>().SaveAction.DoExecute()).Message);
+            os.Rollback();
+            var first = Show(app, app.CreateDetailView(os, os.GetObjects<CustomSettings>().Single()));
+            Assert.Equal("Cannot delete CustomSettings.", Assert.Throws<ValidationException>(() => first.GetController<DeleteObjectsViewController>().DeleteAction.DoExecute()).Message);
+            Assert.Single(app.CreateObjectSpace().GetObjects<CustomSettings>());
+        }
+    }
+}
