@@ -119,6 +119,7 @@ namespace DevExpress.ExpressApp.Win.Editors
                 GridView.Columns.AddVisible(column.PropertyName, column.Caption).VisibleIndex = column.Index;
             Grid.CurrentCellChanged += (s, e) => FocusedObject = GridView.GetFocusedRow();
             Grid.SelectionChanged += (s, e) => OnSelectionChanged();
+            if (GridView.Columns.Count > 8) Grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
             Grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) { FocusedObject = GridView.GetRow(e.RowIndex); OnProcessSelectedItem(); } };
             return Grid;
         }

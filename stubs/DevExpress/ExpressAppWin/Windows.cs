@@ -123,8 +123,8 @@ namespace DevExpress.ExpressApp.Win.Templates
         /// <summary>The detail view's items one under the other: a caption and its editor; then the nested lists across the width.</summary>
         static Control LayOut(DetailView view)
         {
-            var panel = new Panel { AutoScroll = true };
             int y = 8, width = 860;
+            var panel = new Panel { AutoScroll = true, Width = width };
             foreach (var item in view.Items.OrderBy(i => i is ListPropertyEditor))
             {
                 var control = item.Control as Control;
@@ -135,14 +135,13 @@ namespace DevExpress.ExpressApp.Win.Templates
                 {
                     label.Font = new Font(label.Font, FontStyle.Bold);
                     y += 24;
-                    control.SetBounds(8, y, width - 16, 200);
+                    control.SetBounds(8, y, width - 30, 200);
                 }
-                else control.SetBounds(215, y, width - 230, Math.Max(control.Height, 20));
+                else control.SetBounds(215, y, width - 245, Math.Max(control.Height, 20));
                 control.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
                 panel.Controls.Add(control);
                 y += control.Height + 6;
             }
-            panel.Width = width;
             return panel;
         }
     }

@@ -112,13 +112,15 @@ namespace DevExpress.XtraEditors {
 		protected readonly TextBox Box = new TextBox();
 		public TextEdit() {
 			Host(Box);
-			Box.TextChanged += (s, e) => SetValueFromInner(Box.Text);
+			Box.TextChanged += (s, e) => OnBoxTextChanged();
 			Height = Box.PreferredHeight;
 		}
 		protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTextEdit();
 		public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
 		public override string Text { get => Box.Text; set => Box.Text = value; }
 		protected override void ShowValue(object value) => Box.Text = Convert.ToString(value);
+		/// <summary>Typed text becomes the value (a date edit's value is a date).</summary>
+		protected virtual void OnBoxTextChanged() => SetValueFromInner(Box.Text);
 		protected internal override void OnPropertiesChanged() {
 			base.OnPropertiesChanged();
 			Box.ReadOnly = Properties.ReadOnly || (Properties as RepositoryItemButtonEdit)?.TextEditStyle > TextEditStyles.Standard;
@@ -188,6 +190,7 @@ namespace DevExpress.XtraEditors {
 		public new RepositoryItemDateEdit Properties => (RepositoryItemDateEdit)base.Properties;
 		public DateTime DateTime { get => EditValue is DateTime d ? d : DateTime.MinValue; set => EditValue = value; }
 		protected override void ShowValue(object value) => Box.Text = value is DateTime d ? d.ToShortDateString() : "";
+		protected override void OnBoxTextChanged() { if (DateTime.TryParse(Box.Text, out var d)) SetValueFromInner(d); }
 		protected override Control CreatePopupControl() {
 			var cal = new MonthCalendar { MaxSelectionCount = 1 };
 			if (EditValue is DateTime d) cal.SetDate(d);
