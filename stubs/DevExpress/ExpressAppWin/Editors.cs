@@ -119,7 +119,11 @@ namespace DevExpress.ExpressApp.Win.Editors
                 GridView.Columns.AddVisible(column.PropertyName, column.Caption).VisibleIndex = column.Index;
             Grid.CurrentCellChanged += (s, e) => FocusedObject = GridView.GetFocusedRow();
             Grid.SelectionChanged += (s, e) => OnSelectionChanged();
-            if (GridView.Columns.Count > 8) Grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
+            if (GridView.Columns.Count > 8)
+            {
+                Grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
+                foreach (var c in GridView.Columns) c.Width = 110;
+            }
             Grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) { FocusedObject = GridView.GetRow(e.RowIndex); OnProcessSelectedItem(); } };
             return Grid;
         }
