@@ -26,6 +26,7 @@ namespace IxreTro.Tests
         public ReportTests()
         {
             if (Assembly.GetEntryAssembly() == null) AppDomain.CurrentDomain.ExecuteAssembly(GetType().Assembly.Location);
+            typeof(SharedUtil).GetField("winModuleAssembly", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, typeof(IxreTro.Module.Win.Reports.ReportUtil).Assembly);
             SharedUtil.ClientName = "FENROMEX";
             SharedUtil.LocalAppDataClient = dir;
             SharedUtil.ImagesFolder = Path.Combine(dir, "Images");

@@ -154,7 +154,11 @@ namespace DevExpress.ExpressApp
             }
             var old = frame.View;
             frame.SetView(parameters.CreatedView);
-            if (old != null && old != parameters.CreatedView) old.Close();
+            if (old != null && old != parameters.CreatedView)
+            {
+                old.Close();
+                if (old.IsRoot && old.ObjectSpace != parameters.CreatedView.ObjectSpace) old.ObjectSpace?.Dispose();
+            }
             Application.OnViewShown(frame);
             if (!here) ShowWindow((Window)frame);
         }

@@ -47,7 +47,7 @@ namespace DevExpress.ExpressApp.Win.Templates
 
         void Frame_ViewChanged(object sender, EventArgs e)
         {
-            toolbar.Items.Clear();
+            foreach (var item in toolbar.Items.Cast<ToolStripItem>().ToList()) item.Dispose();
             popupButtons.Controls.Clear();
             content.Controls.Clear();
             var view = frame.View;
