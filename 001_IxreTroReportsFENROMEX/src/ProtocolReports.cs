@@ -5,6 +5,8 @@ using System.Drawing;
 using System.Drawing.Printing;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
+using IxreTro.Module.Win.Reports;
+using PririRa.BO;
 
 namespace IxreTro.Reports {
 	/// <summary>Building blocks of the layouts, in hundredths of an inch on A4.</summary>
@@ -147,12 +149,14 @@ namespace IxreTro.Reports {
 				R.P("[Image]", 20, 5, 200, 150),
 				R.L("=Concat('Detail ', [Number], ', Rissklasse: ', [Rissklasse])", 240, 5, 427, 20, R.F(10, true)),
 				R.L("=[Bemerkungen]", 240, 27, 427, 20, R.F(10))), "Visible", "=[ShowInReport]");
+			var picture = R.P("[Image]", 0, 58, 400, 300); // drawn with its flags where this class runs, plain from the layout alone
+			picture.BeforePrint += (s, e) => picture.Image = ReportUtil.ImageWithFlags((Picture)picture.Report.GetCurrentRow());
 			R.Page(this, R.Set(R.B<ReportHeaderBand>(70, R.L("=[SectionTitle]", 0, 0, R.W, 35, R.F(18, true)), R.L("=[ObjektDisplayName]", 0, 40, R.W, 25, R.F(12))), "Bookmark", "=[SectionTitle]"),
 				R.Sub("Pictures",
 					R.B<DetailBand>(400,
 						R.L("=Concat('Bild ', [Number], ': ', [Bezeichnung], ' ', [BezeichnungZusatz])", 0, 10, R.W, 22, R.F(11, true)),
 						R.L("=Concat('Stockwerk: ', [Stockwerk], '   Ausrichtung: ', [Ausrichtung], '   Kilometrierung: ', [Kilometrierung], '   Strassenabschnitt: ', [Strassenabschnitt])", 0, 34, R.W, 20, R.F(9)),
-						R.P("[Image]", 0, 58, 400, 300),
+						picture,
 						R.L("=[Bemerkungen]", 0, 362, R.W, 20, R.F(10))),
 					R.Sub("DetailPictures", detail)),
 				R.Set(R.B<ReportFooterBand>(40, R.L("Legende Rissklassen: Fein, Mittel, Breit, Klaffend", 0, 10, R.W, 20, R.F(9))), "Visible", "=[PrintLegende]"),
