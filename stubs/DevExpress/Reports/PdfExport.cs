@@ -123,7 +123,7 @@ namespace DevExpress.XtraReports.UI {
 
 		void DrawImage(XGraphics g, ImageBrick b, XRect r) {
 			var img = b.Image;
-			var natural = new XSize(img.Width * 72.0 / img.HorizontalResolution, img.Height * 72.0 / img.VerticalResolution);
+			var natural = NaturalSize(img);
 			XRect target;
 			switch (b.Sizing) {
 				case ImageSizeMode.StretchImage: case ImageSizeMode.AutoSize: target = r; break;
@@ -138,6 +138,12 @@ namespace DevExpress.XtraReports.UI {
 			g.Restore();
 		}
 
+		/// <summary>The image's size in points; an image that gives no resolution (0 under libgdiplus) counts as 96 dpi.</summary>
+		static XSize NaturalSize(Image img) {
+			double dx = img.HorizontalResolution > 0 ? img.HorizontalResolution : 96, dy = img.VerticalResolution > 0 ? img.VerticalResolution : 96;
+			return new XSize(img.Width * 72.0 / dx, img.Height * 72.0 / dy);
+		}
+
 		/// <summary>The image scaled to fit r (at most maxScale, 0 = natural size), placed by col/row (0 near, 1 center, 2 far).</summary>
 		static XRect Fit(XRect r, XSize s, double maxScale, int col, int row) {
 			double f = maxScale == 0 ? 1 : Math.Min(maxScale, Math.Min(r.Width / s.Width, r.Height / s.Height));
@@ -147,7 +153,7 @@ namespace DevExpress.XtraReports.UI {
 
 		void DrawWatermark(XGraphics g, Watermark wm, RectangleF page) {
 			var img = wm.Image;
-			var natural = new XSize(img.Width * 72.0 / img.HorizontalResolution, img.Height * 72.0 / img.VerticalResolution);
+			var natural = NaturalSize(img);
 			int bit = 0;
 			while (1 << bit < (int)wm.ImageAlign) bit++;
 			var r = P(page);
