@@ -49,6 +49,10 @@ namespace FENNELIX.Base {
             extenders.Add<IModelNavigationItem, IXPPModelNavigationItem>();
         }
 
+        public override void AddGeneratorUpdaters(DevExpress.ExpressApp.Model.Core.ModelNodesGeneratorUpdaters updaters) {
+            base.AddGeneratorUpdaters(updaters);
+            updaters.Add(new FENNELIX.Base.Utils.BOModelNodesGeneratorUpdater());
+        }
         public override void Setup(XafApplication application) {
             app = application;
             base.Setup(application);

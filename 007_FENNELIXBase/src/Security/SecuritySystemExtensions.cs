@@ -41,7 +41,7 @@ namespace FENNELIX.Base.Security
 
             if(secSystem.User is ISecurityUserWithRoles)
             {
-                foreach (ISecurityRole role in ((ISecurityUserWithRoles)SecuritySystem.CurrentUser).Roles)
+                foreach (ISecurityRole role in ((ISecurityUserWithRoles)secSystem.User).Roles)
                 {
                     if (role is SecuritySystemRoleBase && !result)
                     {
@@ -62,7 +62,7 @@ namespace FENNELIX.Base.Security
         {
             // Security user could either by a user or an operation state machine            
             if (secSystem.User is ISecurityUserWithRoles)
-                return ((ISecurityUserWithRoles)SecuritySystem.CurrentUser).Roles.Select(i => i.Name).ToArray();
+                return ((ISecurityUserWithRoles)secSystem.User).Roles.Select(i => i.Name).ToArray();
 
             return new string[0];
         }

@@ -201,7 +201,7 @@ namespace DevExpress.ExpressApp
         {
             var manager = new ApplicationModulesManager(Modules);
             foreach (var m in Modules) m.Setup(manager);
-            Model = ModelNode.CreateApplication(Modules.SelectMany(m => m.GetExportedTypes()).Distinct(), ModelInterfaceExtenders, ModuleAssemblies);
+            Model = ModelNode.CreateApplication(Modules.SelectMany(m => m.GetExportedTypes()).Distinct(), ModelInterfaceExtenders, ModuleAssemblies, DevExpress.ExpressApp.Model.Core.ModelNodesGeneratorUpdaters.Collect(Modules));
             Utils.CaptionHelper.ApplicationModel = Model;
         }
 

@@ -279,12 +279,12 @@ namespace DevExpress.ExpressApp.Model.Core
         public override string ToString() { return Id; }
 
         /// <summary>Creates the model's root over the given business types; nothing else is generated until asked for.</summary>
-        public static IModelApplication CreateApplication(IEnumerable<Type> types, ModelInterfaceExtenders extenders, IEnumerable<Assembly> logicAssemblies)
+        public static IModelApplication CreateApplication(IEnumerable<Type> types, ModelInterfaceExtenders extenders, IEnumerable<Assembly> logicAssemblies, ModelNodesGeneratorUpdaters updaters = null)
         {
             var all = new List<Type>();
             foreach (var t in types)
                 for (var b = t; b != null && b != typeof(object) && !all.Contains(b); b = b.BaseType) all.Add(b);
-            var context = new ModelContext { Types = all, Extenders = extenders };
+            var context = new ModelContext { Types = all, Extenders = extenders, Updaters = updaters };
             foreach (var c in logicAssemblies.Concat(new[] { typeof(ModelNode).Assembly }).Distinct().SelectMany(a => a.GetTypes()))
                 foreach (DomainLogicAttribute d in c.GetCustomAttributes(typeof(DomainLogicAttribute), false))
                     context.Logic.Add(Tuple.Create(d.InterfaceType, c));
@@ -298,7 +298,12 @@ namespace DevExpress.ExpressApp.Model.Core
             var logic = Context.FindLogic(GetType(), p.Name);
             if (logic != null) return logic.Invoke(null, new object[] { this });
             if (typeof(IModelNode).IsAssignableFrom(p.PropertyType) && !p.CanWrite)
-                return Values[p.Name] = Context.Create(p.PropertyType, this, p.Name);
+            {
+                var node = Context.Create(p.PropertyType, this, p.Name);
+                Values[p.Name] = node;
+                Context.Updaters?.Update(node);
+                return node;
+            }
             var d = p.GetCustomAttribute<DefaultValueAttribute>();
             if (d != null) return ModelContext.Convert(d.Value, p.PropertyType);
             return p.PropertyType.IsValueType ? Activator.CreateInstance(p.PropertyType) : null;
@@ -332,6 +337,7 @@ namespace DevExpress.ExpressApp.Model.Core
     {
         public List<Type> Types;
         public ModelInterfaceExtenders Extenders;
+        public ModelNodesGeneratorUpdaters Updaters;
         public readonly List<Tuple<Type, Type>> Logic = new List<Tuple<Type, Type>>();
         readonly Dictionary<Tuple<Type, string>, MethodInfo> logicCache = new Dictionary<Tuple<Type, string>, MethodInfo>();
 
