@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Xml.Serialization;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.Persistent.Validation;
@@ -154,6 +155,29 @@ namespace IxreTro.Tests
             var first = Show(app, app.CreateDetailView(os, os.GetObjects<CustomSettings>().Single()));
             Assert.Equal("Cannot delete CustomSettings.", Assert.Throws<ValidationException>(() => first.GetController<DeleteObjectsViewController>().DeleteAction.DoExecute()).Message);
             Assert.Single(app.CreateObjectSpace().GetObjects<CustomSettings>());
+        }
+        [Fact]
+        public void TextbausteineArePickedInAPopupAndLinkedAfterTheLast()
+        {
+            var app = Started();
+            app.ShowViewStrategy = new ShowViewStrategyBase(app);
+            var os = app.CreateObjectSpace();
+            foreach (var t in new[] { "A", "B" }) os.CreateObject<Textbaustein>().Titel = t;
+            os.CommitChanges();
+            var commission = os.GetObjects<Commission>().Single();
+            var links = ((DetailView)Show(app, app.CreateDetailView(os, commission)).View).GetItems<ListPropertyEditor>().Single(l => l.PropertyName == "TextbausteinLinks").Frame;
+            Frame popup = null;
+            app.ViewShown += (s, e) => popup = e.TargetFrame;
+            foreach (var title in new[] { "B", "A" })
+            {
+                ((PopupWindowShowAction)links.Actions.Single(a => a.Caption == "Textbausteine")).ShowPopupWindow();
+                var all = (ListView)popup.View;
+                Assert.Equal(2, all.CollectionSource.GetCount());
+                all.Editor.FocusedObject = all.CollectionSource.List.Cast<Textbaustein>().Single(t => t.Titel == title);
+                popup.GetController<DialogController>().AcceptAction.DoExecute();
+            }
+            var read = app.CreateObjectSpace().GetObjectByKey<Commission>(commission.Oid).TextbausteinLinks;
+            Assert.Equal(new[] { "B:1", "A:2" }, read.OrderBy(l => l.Index).Select(l => l.Textbaustein.Titel + ":" + l.Index));
         }
     }
 }

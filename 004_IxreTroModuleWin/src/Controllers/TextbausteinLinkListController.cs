@@ -45,7 +45,7 @@ namespace IxreTro.Module.Win.Controllers {
             if (lst.Count > 0) {
                 var uow = SharedUtil.GetUnitOfWork(ObjectSpace);
                 commission = uow.GetObjectByKey<Commission>(commission.Oid);
-                var newIndex = uow.Query<TextbausteinLink>().Where(tl => tl.Commission.Oid == commission.Oid).Max(tl => tl.Index);
+                var newIndex = uow.Query<TextbausteinLink>().Where(tl => tl.Commission.Oid == commission.Oid).Max(tl => (int?)tl.Index) ?? 0;
                 foreach (Textbaustein item in lst) {
                     var nitem = uow.GetObjectByKey<Textbaustein>(item.Oid);
                     CreateTextbausteinLink(nitem, ++newIndex);
