@@ -157,7 +157,7 @@ namespace IxreTro.Tests
             Assert.Single(app.CreateObjectSpace().GetObjects<CustomSettings>());
         }
         [Fact]
-        public void TextbausteineArePickedInAPopupAndLinkedAfterTheLast()
+        public void TextbausteineArePickedInAPopupLinkedAfterTheLastAndMoved()
         {
             var app = Started();
             app.ShowViewStrategy = new ShowViewStrategyBase(app);
@@ -178,6 +178,14 @@ namespace IxreTro.Tests
             }
             var read = app.CreateObjectSpace().GetObjectByKey<Commission>(commission.Oid).TextbausteinLinks;
             Assert.Equal(new[] { "B:1", "A:2" }, read.OrderBy(l => l.Index).Select(l => l.Textbaustein.Titel + ":" + l.Index));
+
+            var ordered = links.GetController<FENNELIX.Base.OrderedList.OrderedListViewController>();
+            links.View.CurrentObject = commission.TextbausteinLinks.Single(l => l.Textbaustein.Titel == "A");
+            ordered.MoveUpAction.DoExecute();
+            ordered.BeforeMove += (object s, object o, ref bool cancel) => cancel = true;
+            ordered.MoveDownAction.DoExecute();
+            read = app.CreateObjectSpace().GetObjectByKey<Commission>(commission.Oid).TextbausteinLinks;
+            Assert.Equal(new[] { "A:10", "B:20" }, read.OrderBy(l => l.Index).Select(l => l.Textbaustein.Titel + ":" + l.Index));
         }
     }
 }
