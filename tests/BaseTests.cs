@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.CloneObject;
+using DevExpress.ExpressApp.Editors;
+using DevExpress.ExpressApp.Security;
+using DevExpress.ExpressApp.Security.Strategy;
+using DevExpress.ExpressApp.SystemModule;
+using DevExpress.Persistent.Base;
+using DevExpress.Persistent.BaseImpl;
+using DevExpress.Xpo;
+using belreLix.Base;
+using FENNELIX.Base;
+using FENNELIX.Base.Helpers;
+using FENNELIX.Base.NavCommands;
+using FENNELIX.Base.Security;
+using FENNELIX.Base.Utils;
+using FENNELIX.Base.Win;
+using FENNELIX.Utils.GlobalSearch;
+using FENNELIX.Utils.Misc;
+using Xunit;
+
+namespace IxreTro.Tests
+{
+    /// <summary>A class as a module using FENNELIX.Base would hand in: default object, duration, restricted field, pick list, clone hooks.</summary>
+    [DefaultClassOptions, GlobalSearch(true, "IsDefault = true")]
+    public class Chore : BaseObject, IDefaultObject, IDuration, ICloneSupport
+    {
+        public Chore(Session s) : base(s) { }
+        public static List<string> CloneCalls = new List<string>();
+        string name, secret; bool isDefault; TimeSpan duration; PickListItem color;
+        public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
+        public bool IsDefault { get { return isDefault; } set { SetPropertyValue("IsDefault", ref isDefault, value); } }
+        public TimeSpan Duration { get { return duration; } set { SetPropertyValue("Duration", ref duration, value); } }
+        [RoleRestriction("Boss", OtherRolesAccessType.ReadOnly)]
+        public string Secret { get { return secret; } set { SetPropertyValue("Secret", ref secret, value); } }
+        [PickList("Colors")]
+        public PickListItem Color { get { return color; } set { SetPropertyValue("Color", ref color, value); } }
+        public void BeginUseAsCloneSource() { CloneCalls.Add("begin source " + Name); }
+        public void EndUseAsCloneSource(object clone) { CloneCalls.Add("end source " + ((Chore)clone).Name); }
+        public void BeginUseAsCloneDestination() { CloneCalls.Add("begin destination"); }
+        public void EndUseAsCloneDestination(object source) { CloneCalls.Add("end destination " + Name); }
+    }
+    public class ChoreModule : ModuleBase { }
+
+    /// <summary>FENNELIX.Base's controllers on views the application stand-in creates, over a temporary SQLite file.</summary>
+    public class BaseTests : IDisposable
+    {
+        readonly string file = Path.Combine(Path.GetTempPath(), "base-" + Guid.NewGuid().ToString("N") + ".sqlite");
+        public void Dispose() { SecuritySystem.Instance = null; SecuritySystem.CurrentUser = null; File.Delete(file); }
+
+        class App : XafApplication { }
+        XafApplication Start()
+        {
+            var app = new App { ConnectionString = "Data Source=" + file };
+            app.Modules.AddRange(new ModuleBase[] { new FENNELIXMainBaseModule(), new FENNELIXMainWindowsFormsModule(), new ChoreModule() });
+            app.Setup();
+            app.UpdateDatabase();
+            return app;
+        }
+        static Window Show(XafApplication app, View view)
+        {
+            var window = app.CreateWindow(TemplateContext.View, app.CreateControllers(typeof(Controller)), false);
+            window.SetView(view);
+            view.CreateControls();
+            return window;
+        }
+
+        [Fact]
+        public void MakeDefaultKeepsOneDefault()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var list = Show(app, app.CreateListView(os, typeof(Chore), true));
+            var created = new List<Chore>();
+            IObjectSpace newSpace = null;
+            list.GetController<NewObjectViewController>().ObjectCreated += (s, e) => { created.Add((Chore)e.CreatedObject); newSpace = e.ObjectSpace; };
+            var make = list.GetController<IsDefaultObjectViewController>();
+            Assert.True(make.IsActivated);
+            list.GetController<NewObjectViewController>().NewObjectAction.DoExecute(null);
+            Assert.True(created.Single().IsDefault);
+            newSpace.CommitChanges();
+            var second = os.CreateObject<Chore>();
+            os.CommitChanges();
+            list.View.CurrentObject = second;
+            ((DevExpress.ExpressApp.Actions.SimpleAction)make.Actions.Single(a => a.Caption == "Make Default")).DoExecute();
+            Assert.Equal(new[] { false, true }, os.GetObjects<Chore>().OrderBy(c => c == second).Select(c => c.IsDefault));
+            os.Delete(second);
+            Assert.True(os.GetObjects<Chore>().Single(c => c != second).IsDefault);
+        }
+
+        [Fact]
+        public void TimeIsMeasuredBetweenStartAndSave()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var chore = os.CreateObject<Chore>();
+            var window = Show(app, app.CreateDetailView(os, chore));
+            var timer = window.GetController<TimeMeasureViewController>();
+            var start = (DevExpress.ExpressApp.Actions.SimpleAction)timer.Actions.Single(a => a.Caption == "Start");
+            var stop = timer.Actions.Single(a => a.Caption == "Stop");
+            Assert.True(start.Enabled && !stop.Enabled);
+            start.DoExecute();
+            Assert.True(!start.Enabled && stop.Enabled);
+            System.Threading.Thread.Sleep(700);
+            os.CommitChanges();
+            Assert.Equal(TimeSpan.FromSeconds(1), app.CreateObjectSpace().GetObjectByKey<Chore>(chore.Oid).Duration);
+            Assert.False(Show(app, app.CreateListView(os, typeof(Chore), true)).GetController<TimeMeasureViewController>().IsActivated);
+        }
+
+        [Fact]
+        public void RestrictedFieldIsReadOnlyForOtherRoles()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var security = new SecurityStrategy();
+            security.Logon(new SecuritySystemUser("anna", new SecuritySystemRoleBase { Name = "Clerk" }));
+            Assert.False(security.IsUserAdmin());
+            Assert.True(security.IsUserInAnyRole(new[] { "Boss", "clerk " }));
+            Func<bool> secretEditable = () => ((DetailView)Show(app, app.CreateDetailView(os, os.CreateObject<Chore>())).View)
+                .GetItems<PropertyEditor>().Single(p => p.Id == "Secret").AllowEdit;
+            Assert.False(secretEditable());
+            security.Logon(new SecuritySystemUser("bob", new SecuritySystemRoleBase { Name = "Boss" }));
+            Assert.Equal(new[] { "Boss" }, security.GetUserRoleNames());
+            Assert.True(secretEditable());
+            security.Logon(new SecuritySystemUser("root", new SecuritySystemRoleBase { Name = "Admins", IsAdministrative = true }));
+            Assert.True(SecuritySystemExtensions.IsCurrentUserAdmin() && secretEditable());
+        }
+
+        [Fact]
+        public void PickListLimitsTheLookupToItsList()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var session = ((DevExpress.ExpressApp.Xpo.XPObjectSpace)os).Session;
+            var red = PickList.FindOrCreateItem(session, "Colors", "Red");
+            PickList.FindOrCreateItem(session, "Sizes", "Large");
+            os.CommitChanges();
+            var member = app.Model.BOModel[typeof(Chore).FullName].AllMembers.Single(m => m.Name == "Color");
+            Assert.Equal("PickList.Name=='Colors'", member.GetValue<string>("DataSourceCriteria"));
+            var view = (DetailView)Show(app, app.CreateDetailView(os, os.CreateObject<Chore>())).View;
+            var lookup = view.GetItems<PropertyEditor>().Single(p => p.Id == "Color");
+            Assert.Equal(new object[] { red }, ((System.Collections.IList)((DevExpress.ExpressApp.Win.Editors.LookupEdit)lookup.Control).DataSource).Cast<object>());
+        }
+
+        [Fact]
+        public void CloningCallsTheHooksInOrder()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var chore = os.CreateObject<Chore>();
+            chore.Name = "Sweep";
+            os.CommitChanges();
+            var window = Show(app, app.CreateDetailView(os, chore));
+            Chore.CloneCalls.Clear();
+            var clone = window.GetController<CloneObjectViewController>();
+            Assert.IsType<CloneObjectViewControllerExt>(clone);
+            clone.CloneObjectAction.DoExecute(clone.CloneObjectAction.Items[0]);
+            Assert.Equal(new[] { "begin source Sweep", "begin destination", "end destination Sweep", "end source Sweep" }, Chore.CloneCalls);
+        }
+
+        class Handler : INavCommandHandler
+        {
+            public string Args;
+            public string Command { get { return "Open"; } }
+            public void ExecuteCommand(string cmdArgs, DevExpress.ExpressApp.Actions.SimpleActionExecuteEventArgs e, ref bool cancelDefault) { Args = cmdArgs; }
+        }
+
+        [Fact]
+        public void NavigationCommandGoesToItsHandler()
+        {
+            var app = Start();
+            var item = (IXPPModelNavigationItem)app.Model.NavigationItems.Single(n => n.Id == "Chore");
+            item.NavCommand = "open";
+            item.NavCommandArgs = "today";
+            var handler = new Handler();
+            NavCommandsController.RegisterNavCommandHandler(handler);
+            try
+            {
+                var main = app.CreateWindow(TemplateContext.ApplicationWindow, app.CreateControllers(typeof(Controller)), true);
+                var show = main.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+                show.DoExecute(show.Items.Single(i => i.Model == item));
+                Assert.Equal("today", handler.Args);
+                Assert.Null(main.View);
+            }
+            finally { NavCommandsController.UnRegisterNavCommandHandler(handler); }
+        }
+    }
+}
