@@ -51,7 +51,7 @@ namespace IxreTro.Tests
         readonly string file = Path.Combine(Path.GetTempPath(), "base-" + Guid.NewGuid().ToString("N") + ".sqlite");
         public void Dispose() { SecuritySystem.Instance = null; SecuritySystem.CurrentUser = null; File.Delete(file); }
 
-        class App : XafApplication { }
+        class App : DevExpress.ExpressApp.Win.WinApplication { }
         XafApplication Start()
         {
             var app = new App { ConnectionString = "Data Source=" + file };
