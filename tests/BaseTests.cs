@@ -18,6 +18,7 @@ using FENNELIX.Base.NavCommands;
 using FENNELIX.Base.Security;
 using FENNELIX.Base.Utils;
 using FENNELIX.Base.Win;
+using FENNELIX.Base.Win.GlobalSearch;
 using FENNELIX.Utils.GlobalSearch;
 using FENNELIX.Utils.Misc;
 using Xunit;
@@ -186,6 +187,34 @@ namespace IxreTro.Tests
                 Assert.Null(main.View);
             }
             finally { NavCommandsController.UnRegisterNavCommandHandler(handler); }
+        }
+        [Fact]
+        public void GlobalSearchShowsHitsPerClassAndOpensThem()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            foreach (var n in new[] { "Sweep floor", "Sweep yard", "Wash" }) { var c = os.CreateObject<Chore>(); c.Name = n; c.IsDefault = n != "Sweep yard"; }
+            os.CommitChanges();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
+            var main = app.CreateWindow(TemplateContext.ApplicationWindow, app.CreateControllers(typeof(Controller)), true);
+            var search = (GlobalSearchWinWindowController)main.GetController<FENNELIX.Base.GlobalSearch.GlobalSearchWindowController>();
+            var action = (DevExpress.ExpressApp.Actions.SimpleAction)search.Actions.Single(a => a.Caption == "Global Search");
+            Assert.True(action.Active && action.Shortcut == "CtrlF");
+            action.DoExecute();
+            search.SearchText.Text = "sweep";
+            search.SearchButton.PerformClick();
+            while (!search.SearchButton.Enabled) System.Windows.Forms.Application.DoEvents();
+            var host = (ResultListViewHost)search.Results.Controls.Cast<System.Windows.Forms.Control>().Single();
+            Func<System.Windows.Forms.Control, IEnumerable<System.Windows.Forms.Control>> all = null;
+            all = c => new[] { c }.Concat(c.Controls.Cast<System.Windows.Forms.Control>().SelectMany(all));
+            var grid = all(host).OfType<DevExpress.XtraGrid.GridControl>().Single();
+            Assert.Equal(1, grid.RowCount);
+            View opened = null;
+            app.ViewShown += (s, e) => opened = e.TargetFrame.View;
+            typeof(System.Windows.Forms.DataGridView).GetMethod("OnCellDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(grid, new object[] { new System.Windows.Forms.DataGridViewCellEventArgs(0, 0) });
+            Assert.Equal("Sweep floor", ((Chore)((DetailView)opened).CurrentObject).Name);
+            search.SearchForm.Close();
         }
     }
 }
