@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.Win.Templates;
 using DevExpress.ExpressApp.CloneObject;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Security;
@@ -215,6 +218,39 @@ namespace IxreTro.Tests
                 .Invoke(grid, new object[] { new System.Windows.Forms.DataGridViewCellEventArgs(0, 0) });
             Assert.Equal("Sweep floor", ((Chore)((DetailView)opened).CurrentObject).Name);
             search.SearchForm.Close();
+        }
+        [Fact]
+        public void ModalPopupCreatesAnObjectAndPicksFromASearchedList()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var owner = Show(app, app.CreateListView(os, typeof(Chore), true)).GetController<IsDefaultObjectViewController>();
+            Window popup = null;
+            app.ViewShown += (s, e) => popup = (Window)e.TargetFrame;
+            Action<Action> whenShown = act => { EventHandler idle = null; idle = (s, e) => { System.Windows.Forms.Application.Idle -= idle; act(); }; System.Windows.Forms.Application.Idle += idle; };
+            Chore saved = null; Chore[] picked = null; int unsearched = -1;
+            var add = new SimpleAction(owner, "AddChore", PredefinedCategory.View);
+            add.Execute += (s, e) => new ModalPopup<Chore>().Show(e, (o, space) => saved = o);
+            whenShown(() => { ((Chore)popup.View.CurrentObject).Name = "Dust"; popup.GetController<DialogController>().AcceptAction.DoExecute(); });
+            add.DoExecute();
+            Assert.Equal("Dust", app.CreateObjectSpace().GetObjectByKey<Chore>(saved.Oid).Name);
+
+            var other = app.CreateObjectSpace();
+            foreach (var n in new[] { "Mop", "Brush" }) { var c = other.CreateObject<Chore>(); c.Name = n; c.IsDefault = n == "Brush"; }
+            other.CommitChanges();
+            var pick = new SimpleAction(owner, "PickChore", PredefinedCategory.View);
+            pick.Execute += (s, e) => ModalPopup<Chore>.ShowListSelection(e, "Chore_ListView", (a, space) => picked = a, CriteriaOperator.Parse("IsDefault = false"));
+            whenShown(() =>
+            {
+                var list = (ListView)popup.View;
+                unsearched = list.CollectionSource.GetCount();
+                ((LookupFormTemplate)popup.Template).Search("us");
+                list.Editor.FocusedObject = list.CollectionSource.List.Cast<object>().Single();
+                popup.GetController<DialogController>().AcceptAction.DoExecute();
+            });
+            pick.DoExecute();
+            Assert.Equal(0, unsearched);
+            Assert.Equal(saved.Oid, picked.Single().Oid);
         }
     }
 }

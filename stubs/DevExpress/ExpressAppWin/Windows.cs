@@ -169,7 +169,7 @@ namespace DevExpress.ExpressApp.Win.Templates
         protected override void ShowWindow(Window window)
         {
             var from = source;
-            var form = new ViewFormTemplate();
+            var form = window.Context == TemplateContext.LookupWindow ? new LookupFormTemplate() : new ViewFormTemplate();
             window.SetTemplate(form);
             form.FormClosed += (s, e) =>
             {
