@@ -252,5 +252,31 @@ namespace IxreTro.Tests
             Assert.Equal(0, unsearched);
             Assert.Equal(saved.Oid, picked.Single().Oid);
         }
+        [Fact]
+        public void NestedSearchAndCreationLimitFollowTheModel()
+        {
+            var app = Start();
+            ((IXPPModelClass)app.Model.BOModel[typeof(PickListItem).FullName]).DefaultListView_NestedTextSearch = true;
+            ((IXPPModelClass)app.Model.BOModel[typeof(Chore).FullName]).DisableCreationByUser = true;
+            var ignored = typeof(LimitNewObjectChoiceViewController).GetField("globalIgnoreList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            ignored.SetValue(null, null); // filled once per process, from the first application's model
+            try
+            {
+                var os = app.CreateObjectSpace();
+                var session = ((DevExpress.ExpressApp.Xpo.XPObjectSpace)os).Session;
+                PickList.FindOrCreateItem(session, "Colors", "Red");
+                var blue = PickList.FindOrCreateItem(session, "Colors", "Blue");
+                os.CommitChanges();
+                var items = ((DetailView)Show(app, app.CreateDetailView(os, blue.PickList)).View).GetItems<ListPropertyEditor>().Single().Frame;
+                var search = (ParametrizedAction)items.Actions.Single(a => a.Id == "NestedListViewFullTextSearchAction");
+                Assert.True(search.Active);
+                search.DoExecute("Blu");
+                Assert.Equal(new object[] { blue }, ((ListView)items.View).CollectionSource.List.Cast<object>());
+                var news = Show(app, app.CreateListView(os, typeof(Chore), true)).GetController<NewObjectViewController>().NewObjectAction.Items;
+                Assert.DoesNotContain(news, i => (Type)i.Data == typeof(Chore));
+                Assert.Contains(Show(app, app.CreateListView(os, typeof(PickList), true)).GetController<NewObjectViewController>().NewObjectAction.Items, i => (Type)i.Data == typeof(PickList));
+            }
+            finally { ignored.SetValue(null, null); }
+        }
     }
 }
