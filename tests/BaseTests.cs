@@ -47,7 +47,8 @@ namespace IxreTro.Tests
         public void BeginUseAsCloneDestination() { CloneCalls.Add("begin destination"); }
         public void EndUseAsCloneDestination(object source) { CloneCalls.Add("end destination " + Name); }
     }
-    public class ChoreModule : ModuleBase { }
+    [ImageName("Close")] public class ChoreModule : ModuleBase { }
+    [ImageName("Close")] public enum ChoreKind { Inside, Outside }
 
     /// <summary>FENNELIX.Base's controllers on views the application stand-in creates, over a temporary SQLite file.</summary>
     public class BaseTests : IDisposable
@@ -277,6 +278,13 @@ namespace IxreTro.Tests
                 Assert.Contains(Show(app, app.CreateListView(os, typeof(PickList), true)).GetController<NewObjectViewController>().NewObjectAction.Items, i => (Type)i.Data == typeof(PickList));
             }
             finally { ignored.SetValue(null, null); }
+        }
+        [Fact]
+        public void ImageHelperGivesTheNamedIcons()
+        {
+            Assert.Equal(48, ImageHelper.GetEnumIcon(typeof(ChoreKind)).Height);
+            Assert.Same(ImageHelper.GetEnumIcon(typeof(ChoreKind)), ImageHelper.GetClassIcon(typeof(ChoreModule)));
+            Assert.Null(ImageHelper.GetClassIcon(typeof(Chore)));
         }
     }
 }

@@ -9,7 +9,7 @@ using DevExpress.Xpo;
 
 namespace DevExpress.Persistent.Base
 {
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Enum)]
     public sealed class ImageNameAttribute : Attribute
     {
         public ImageNameAttribute(string imageName) { ImageName = imageName; }
