@@ -87,7 +87,7 @@ namespace IxreTro.Tests
             try { app.Start(); } finally { File.Delete(xml); }
 
             Assert.Equal(1, rows);
-            Assert.Empty(new[] { "Commission", "Protocol", "Standort", "Textbaustein", "CustomSettings" }.Except(navigation));
+            Assert.Empty(new[] { "Commission", "Protocol", "Standort", "Textbaustein", "CustomSettings", "PickList" }.Except(navigation));
             var os = app.CreateObjectSpace();
             var settings = os.GetObjects<CustomSettings>().Single();
             Assert.True(settings.IsTitelblattActive);
