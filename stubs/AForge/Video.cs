@@ -68,7 +68,7 @@ namespace AForge.Video.DirectShow {
 		public VideoCaptureDevice() : this(FilterInfoCollection.CameraMoniker) { }
 		public VideoCaptureDevice(string deviceMoniker) {
 			Source = deviceMoniker;
-			VideoCapabilities = new[] { new VideoCapabilities(640, 480), new VideoCapabilities(800, 600), new VideoCapabilities(1280, 720), new VideoCapabilities(1280, 960) };
+			VideoCapabilities = new[] { new VideoCapabilities(640, 480), new VideoCapabilities(800, 600), new VideoCapabilities(1280, 720) }; // 4:3 up to 800x600: a larger frame would be scaled by GetThumbnailImage, whose bitmap has no resolution under libgdiplus
 			VideoResolution = VideoCapabilities[0];
 		}
 		public event NewFrameEventHandler NewFrame;
@@ -96,6 +96,7 @@ namespace AForge.Video.DirectShow {
 			using (var source = !string.IsNullOrEmpty(path) && File.Exists(path) ? Image.FromFile(path) : null) {
 				do {
 					using (var frame = new Bitmap(size.Width, size.Height)) {
+						frame.SetResolution(96, 96); // a new Bitmap has none under libgdiplus
 						using (var g = Graphics.FromImage(frame)) {
 							if (source != null) DrawImage(g, source, size); else DrawTestPicture(g, size, frames);
 						}
