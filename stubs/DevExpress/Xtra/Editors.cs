@@ -3,6 +3,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
@@ -95,13 +96,19 @@ namespace DevExpress.XtraEditors {
 		public int SplitterPosition { get => position; set { position = Math.Max(0, value); PerformLayout(); } }
 		public SplitFixedPanel FixedPanel { get => fixedPanel; set { fixedPanel = value; PerformLayout(); } }
 		public void BeginInit() { }
-		public void EndInit() { }
+		/// <summary>The designer places the panels' children before it sizes the container: lay the panels out now and
+		/// put the children back where the designer put them, so their anchors keep the designed margins.</summary>
+		public void EndInit() {
+			var placed = Panel1.Controls.Cast<Control>().Concat(Panel2.Controls.Cast<Control>()).Where(c => c.Dock == DockStyle.None).Select(c => new { c, c.Bounds }).ToList();
+			LayoutPanels();
+			foreach (var p in placed) p.c.Bounds = p.Bounds;
+		}
 
 		int Total => horizontal ? Width : Height;
 		int Panel1Size => Math.Max(0, Math.Min(fixedPanel == SplitFixedPanel.Panel2 ? Total - SplitterSize - position : position, Total - SplitterSize));
 
-		protected override void OnLayout(LayoutEventArgs e) {
-			base.OnLayout(e);
+		protected override void OnLayout(LayoutEventArgs e) { base.OnLayout(e); LayoutPanels(); }
+		void LayoutPanels() {
 			int p1 = Panel1Size, p2 = Math.Max(0, Total - p1 - SplitterSize);
 			if (horizontal) {
 				Panel1.SetBounds(0, 0, p1, Height);
