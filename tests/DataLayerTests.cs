@@ -16,6 +16,7 @@ using Xunit;
 namespace IxreTro.Tests
 {
     /// <summary>The business objects, settings and helpers on a temporary SQLite file.</summary>
+    [Collection("SharedUtil folders")]
     public class DataLayerTests : IDisposable
     {
         static DataLayerTests()

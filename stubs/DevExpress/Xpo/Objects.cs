@@ -252,6 +252,14 @@ namespace DevExpress.Xpo
             var root = node.Value as IXPQueryRoot;
             return root == null ? node : Expression.Constant(root.Objects(), typeof(IQueryable<>).MakeGenericType(((IQueryable)root).ElementType));
         }
+        /// <summary>A member of a missing reference is null, as a database joins it (p.Protocol.Oid of a picture without protocol).</summary>
+        protected override Expression VisitMember(MemberExpression node)
+        {
+            var inner = Visit(node.Expression);
+            var access = node.Update(inner);
+            if (inner == null || inner.Type.IsValueType || inner is ConstantExpression || inner is ParameterExpression) return access;
+            return Expression.Condition(Expression.ReferenceEqual(inner, Expression.Constant(null, inner.Type)), Expression.Default(node.Type), access);
+        }
         public IQueryable<TElement> CreateQuery<TElement>(Expression expression) { return new Query<TElement>(expression); }
         public IQueryable CreateQuery(Expression expression)
         {
