@@ -17,7 +17,6 @@ using Xunit;
 namespace IxreTro.Tests
 {
     /// <summary>The picture capture screen (MainForm) and the protocol's additional pictures, under Xvfb.</summary>
-    [Collection("SharedUtil folders")]
     public class CaptureTests : IDisposable
     {
         static CaptureTests() { new IxreTroModule().Dispose(); }
@@ -36,7 +35,7 @@ namespace IxreTro.Tests
             connection = "Data Source=" + Path.Combine(dir, "db.sqlite");
         }
 
-        public void Dispose() { form?.Dispose(); try { Directory.Delete(dir, true); } catch (IOException) { } }
+        public void Dispose() { form?.Dispose(); AutoMapper.Mapper.Reset(); try { Directory.Delete(dir, true); } catch (IOException) { } }
 
         static Bitmap Pic(int width, int height)
         {

@@ -16,7 +16,6 @@ using Xunit;
 namespace IxreTro.Tests
 {
     /// <summary>The business objects, settings and helpers on a temporary SQLite file.</summary>
-    [Collection("SharedUtil folders")]
     public class DataLayerTests : IDisposable
     {
         static DataLayerTests()
