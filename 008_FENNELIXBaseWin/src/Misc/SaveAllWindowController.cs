@@ -18,6 +18,16 @@ namespace FENNELIX.Base.Win.Misc {
             RegisterActions(components);
         }
         static List<ObjectView> views = new List<ObjectView>();
+        protected override void OnActivated() {
+            base.OnActivated();
+            Application.ViewCreated += SaveAllWindowController_ViewCreated;
+            Application.ViewShown += SaveAllWindowController_ViewShown;
+        }
+        protected override void OnDeactivated() {
+            Application.ViewCreated -= SaveAllWindowController_ViewCreated;
+            Application.ViewShown -= SaveAllWindowController_ViewShown;
+            base.OnDeactivated();
+        }
         void SaveAllWindowController_ViewShown(object sender, ViewShownEventArgs e) {
             WindowTemplateController ctrl = e.TargetFrame.GetController<WindowTemplateController>();
             if(ctrl != null) {

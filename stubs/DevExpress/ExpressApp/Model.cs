@@ -146,6 +146,8 @@ namespace DevExpress.ExpressApp.Model
         IModelColumns Columns { get; }
         IModelSorting Sorting { get; }
         bool IsFooterVisible { get; set; }
+        /// <summary>The list editor set in the model (null: the platform's grid).</summary>
+        Type EditorType { get; set; }
     }
     public interface IModelDetailView : IModelObjectView
     {
@@ -163,6 +165,8 @@ namespace DevExpress.ExpressApp.Model
         string PropertyName { get; set; }
         IModelMember ModelMember { get; }
         bool AllowEdit { get; set; }
+        /// <summary>The editor: set in the model, else the one the member's [EditorAlias] or type registers (see EditorChoice).</summary>
+        Type PropertyEditorType { get; set; }
     }
     public interface IModelPropertyEditor : IModelMemberViewItem { }
     public interface IModelViewItems : IModelNode, IModelList<IModelViewItem> { }

@@ -286,10 +286,15 @@ namespace DevExpress.ExpressApp.SystemModule
             base.OnActivated();
             Frame.ViewChanged += Frame_Changed;
             Frame.TemplateChanged += Frame_Changed;
+            System.Windows.Forms.Application.Idle += Idle;
             UpdateWindowCaption();
         }
+        bool? shownModified;
+        /// <summary>While idle: the caption is made again when the view's changes were saved or begun.</summary>
+        void Idle(object sender, EventArgs e) { if (Frame?.View?.ObjectSpace != null && Frame.View.ObjectSpace.IsModified != shownModified) UpdateWindowCaption(); }
         protected override void OnDeactivated()
         {
+            System.Windows.Forms.Application.Idle -= Idle;
             Frame.ViewChanged -= Frame_Changed;
             Frame.TemplateChanged -= Frame_Changed;
             base.OnDeactivated();
@@ -300,6 +305,7 @@ namespace DevExpress.ExpressApp.SystemModule
             var parts = new[] { Frame.View?.Caption, Application.Model?.Title ?? Application.ApplicationName }.Where(p => !string.IsNullOrEmpty(p));
             var args = new CustomizeWindowCaptionEventArgs(new WindowCaption(string.Join(" - ", parts)));
             CustomizeWindowCaption?.Invoke(this, args);
+            shownModified = Frame.View?.ObjectSpace?.IsModified;
             var template = Frame.Template as Templates.IWindowTemplate;
             if (template != null) template.Caption = args.WindowCaption.Text;
         }

@@ -95,7 +95,19 @@ namespace DevExpress.ExpressApp.Win.Editors
             var helper = new LookupEditorHelper(Application, view.ObjectSpace, XafTypesInfo.Instance.FindTypeInfo(MemberInfo.MemberType), Model);
             Control.DataSource = helper.CreateCollectionSource(CurrentObject).List;
         }
-        protected override void OnControlCreated() { base.OnControlCreated(); OnCurrentObjectChanged(); }
+        protected override void OnControlCreated()
+        {
+            base.OnControlCreated();
+            OnCurrentObjectChanged();
+            Control.KeyDown += (s, e) => { if (e.KeyData == (Keys.Control | Keys.Shift | Keys.Enter)) OpenObject(); };
+        }
+        /// <summary>Shows the chosen object in a detail view of its own window (Ctrl+Shift+Enter).</summary>
+        void OpenObject()
+        {
+            if (PropertyValue == null) return;
+            var os = Application.CreateObjectSpace();
+            Application.ShowViewStrategy.ShowView(new ShowViewParameters(Application.CreateDetailView(os, os.GetObject(PropertyValue))), new ShowViewSource(null, null));
+        }
     }
 
     /// <summary>A list editor whose control shows the objects in columns.</summary>

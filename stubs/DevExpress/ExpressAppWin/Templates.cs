@@ -23,7 +23,7 @@ namespace DevExpress.ExpressApp.Win
     public class WinApplication : XafApplication
     {
         public WinApplication() { ShowViewStrategy = new Templates.WinShowViewStrategy(this); }
-        protected override ListEditor CreateListEditor(IModelListView model, CollectionSourceBase collectionSource) { return new Editors.GridListEditor(model); }
+        protected override ListEditor CreateListEditor(IModelListView model, CollectionSourceBase collectionSource) { return model.EditorType != null ? (ListEditor)System.Activator.CreateInstance(model.EditorType, model) : new Editors.GridListEditor(model); }
         public override IFrameTemplate CreateTemplate(TemplateContext context)
         {
             return context == TemplateContext.ApplicationWindow ? new Templates.MainFormTemplateBase() : context == TemplateContext.NestedFrame ? new Templates.NestedFrameTemplate() : null;
@@ -51,6 +51,7 @@ namespace DevExpress.ExpressApp.Win
             var item = base.CreateViewItem(model, objectType);
             var member = model as IModelMemberViewItem;
             if (item != null || member?.ModelMember == null) return item;
+            if (member.PropertyEditorType != null) return (ViewItem)System.Activator.CreateInstance(member.PropertyEditorType, objectType, member);
             var t = System.Nullable.GetUnderlyingType(member.ModelMember.Type) ?? member.ModelMember.Type;
             if (t == typeof(string)) return new Editors.StringPropertyEditor(objectType, member);
             if (t == typeof(System.DateTime)) return new Editors.DatePropertyEditor(objectType, member);

@@ -35,6 +35,15 @@ namespace DevExpress.ExpressApp.Win.Templates
             Controls.Add(toolbar);
         }
         public ToolStrip Toolbar { get { return toolbar; } }
+        /// <summary>A key that is an active simple action's Shortcut (e.g. "CtrlShiftS") runs the action.</summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            var action = frame?.Actions.OfType<SimpleAction>().FirstOrDefault(a => a.Active && a.Enabled && !string.IsNullOrEmpty(a.Shortcut)
+                && (Keys)Enum.Parse(typeof(Keys), a.Shortcut.Replace("Ctrl", "Control,").Replace("Shift", "Shift,").Replace("Alt", "Alt,")) == keyData);
+            if (action == null) return base.ProcessCmdKey(ref msg, keyData);
+            Run(action, action.DoExecute);
+            return true;
+        }
 
         public void SetFrame(Frame frame)
         {

@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.Editors;
+using DevExpress.ExpressApp.SystemModule;
+using DevExpress.ExpressApp.Win;
+using DevExpress.ExpressApp.Win.Editors;
+using DevExpress.Persistent.Base;
+using DevExpress.Persistent.BaseImpl;
+using DevExpress.Utils;
+using DevExpress.Xpo;
+using DevExpress.XtraEditors;
+using FENNELIX.Base;
+using FENNELIX.Base.Helpers;
+using FENNELIX.Base.Win;
+using FENNELIX.Base.Win.PropertyEditors;
+using FENNELIX.Utils.Mail;
+using FENNELIX.Utils.Misc;
+using Xunit;
+
+namespace IxreTro.Tests
+{
+    public class Gadget : BaseObject, IMailContextDefaults
+    {
+        public Gadget(Session session) : base(session) { }
+        string name, member;
+        int level;
+        PickList list;
+        TimeSpan duration;
+        public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
+        [TrackBarSettings(0, 50, 5)] public int Level { get { return level; } set { SetPropertyValue("Level", ref level, value); } }
+        [EditorAlias("ClassMemberEditor"), ClassMemberEditorSettings("TargetType")]
+        public string Member { get { return member; } set { SetPropertyValue("Member", ref member, value); } }
+        [NonPersistent] public Type TargetType { get { return typeof(PickList); } }
+        [NonPersistent] public TimeSpan Duration { get { return duration; } set { SetPropertyValue("Duration", ref duration, value); } }
+        public PickList List { get { return list; } set { SetPropertyValue("List", ref list, value); } }
+        public MailContextInfo GetMailContextInfo() { return new MailContextInfo("kunde@example.org", "Gadget " + Name, "Hallo"); }
+    }
+    public class GadgetModule : ModuleBase { }
+
+    /// <summary>FENNELIX.Base.Win in a WinForms application (under Xvfb) over a temporary SQLite file.</summary>
+    public class BaseWinTests : IDisposable
+    {
+        readonly string file = Path.Combine(Path.GetTempPath(), "basewin-" + Guid.NewGuid().ToString("N") + ".sqlite");
+        public void Dispose() { File.Delete(file); }
+
+        class App : WinApplication { }
+        WinApplication Start(EventHandler setupComplete = null)
+        {
+            var app = new App { ConnectionString = "Data Source=" + file };
+            app.Modules.Add(new FENNELIXMainBaseModule());
+            app.Modules.Add(new FENNELIXMainWindowsFormsModule());
+            app.Modules.Add(new GadgetModule());
+            if (setupComplete != null) app.SetupComplete += setupComplete;
+            app.Setup();
+            app.UpdateDatabase();
+            return app;
+        }
+        [Fact]
+        public void SaveAllSavesEveryModifiedWindowAndMarksItsCaption()
+        {
+            var app = Start();
+            app.ShowMainWindow();
+            var os1 = app.CreateObjectSpace();
+            var os2 = app.CreateObjectSpace();
+            var a = os1.CreateObject<Gadget>();
+            var b = os2.CreateObject<Gadget>();
+            app.ShowViewStrategy.ShowView(new ShowViewParameters(app.CreateDetailView(os1, a)), new ShowViewSource(null, null));
+            app.ShowViewStrategy.ShowView(new ShowViewParameters(app.CreateDetailView(os2, b)), new ShowViewSource(null, null));
+            a.Name = "a";
+            b.Name = "b";
+            var forms = Application.OpenForms.OfType<DevExpress.ExpressApp.Win.Templates.ViewFormTemplate>().ToList();
+            Application.RaiseIdle(EventArgs.Empty);
+            Assert.All(forms, f => Assert.StartsWith("* ", f.Text));
+
+            app.MainWindow.Actions.OfType<SimpleAction>().Single(x => x.Id == "SaveAll").DoExecute();
+            Assert.Equal(new[] { "a", "b" }, app.CreateObjectSpace().GetObjects<Gadget>().Select(g => g.Name).OrderBy(n => n));
+            Application.RaiseIdle(EventArgs.Empty);
+            Assert.All(forms, f => { Assert.False(f.Text.StartsWith("*")); f.Close(); });
+        }
+
+        [Fact]
+        public void ModelFontAndOtherObjectSpacesRefreshedAfterACommit()
+        {
+            var app = Start((s, e) => ((IXPPModelOptionsWin)((XafApplication)s).Model.Options).FontSize = 13);
+            Assert.Equal(13, AppearanceObject.DefaultFont.Size);
+            AppearanceObject.DefaultFont = Control.DefaultFont;
+
+            var os1 = app.CreateObjectSpace();
+            os1.CreateObject<Gadget>().Name = "old";
+            os1.CommitChanges();
+            var os2 = app.CreateObjectSpace();
+            var held = os2.GetObjects<Gadget>().Single();
+            os1.GetObjects<Gadget>().Single().Name = "new";
+            os1.CommitChanges();
+            Assert.Equal("new", held.Name);
+        }
+
+        [Fact]
+        public void EditorsChosenByAttributesAndModel()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var gadget = os.CreateObject<Gadget>();
+            var model = app.Model.Views["Gadget_DetailView"];
+            var level = ((DevExpress.ExpressApp.Model.IModelDetailView)model).Items.OfType<DevExpress.ExpressApp.Model.IModelMemberViewItem>().Single(i => i.PropertyName == "Level");
+            Assert.Null(level.PropertyEditorType);
+            level.PropertyEditorType = typeof(TrackBarPropertyEditor);
+            var view = app.CreateDetailView(os, gadget);
+            view.CreateControls();
+            var editors = view.GetItems<PropertyEditor>();
+
+            var time = Assert.IsType<TimeSpanPropertyEditor>(editors.Single(e => e.Id == "Duration"));
+            ((TimeEdit)time.Control).EditValue = DateTime.Today.AddHours(9.5);
+            Assert.Equal(TimeSpan.FromHours(9.5), gadget.Duration);
+            var bar = (TrackBarControl)Assert.IsType<TrackBarPropertyEditor>(editors.Single(e => e.Id == "Level")).Control;
+            Assert.Equal(50, bar.Properties.Maximum);
+            bar.Value = 20;
+            Assert.Equal(20, gadget.Level);
+            var picker = (FENNELIXFieldPicker)Assert.IsType<FieldPickerPropertyEditor>(editors.Single(e => e.Id == "Member")).Control;
+            Assert.Equal(typeof(PickList), picker.Properties.ClassType);
+            Assert.IsType<StringPropertyEditor>(editors.Single(e => e.Id == "Name"));
+        }
+
+        [Fact]
+        public void SendMailWritesTheObjectsMailContext()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var gadget = os.CreateObject<Gadget>();
+            gadget.Name = "X1";
+            var window = app.CreateWindow(TemplateContext.View, app.CreateControllers(typeof(Controller)), false);
+            window.SetView(app.CreateDetailView(os, gadget));
+            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            MailContextInfo.MacMailExportDir = dir;
+            try { window.Actions.OfType<SimpleAction>().Single(a => a.Id == "SendEMail").DoExecute(); }
+            finally { MailContextInfo.MacMailExportDir = null; }
+            var context = File.ReadAllText(Path.Combine(dir, "MailContext.txt"), Encoding.Unicode);
+            Assert.Contains("Gadget X1", context);
+            Assert.Contains("kunde@example.org", context);
+        }
+    }
+}
