@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using DevExpress.ExpressApp;
@@ -9,6 +10,8 @@ using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Win;
 using DevExpress.ExpressApp.Win.Editors;
+using DevExpress.ExpressApp.Model;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.Utils;
@@ -143,6 +146,91 @@ namespace IxreTro.Tests
             var context = File.ReadAllText(Path.Combine(dir, "MailContext.txt"), Encoding.Unicode);
             Assert.Contains("Gadget X1", context);
             Assert.Contains("kunde@example.org", context);
+        }
+
+        static void Raise(Control c, string method, EventArgs e) { typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e }); }
+        static Window Shown(XafApplication app, DevExpress.ExpressApp.View view)
+        {
+            var window = app.CreateWindow(TemplateContext.View, app.CreateControllers(typeof(Controller)), false);
+            var form = new DevExpress.ExpressApp.Win.Templates.ViewFormTemplate();
+            window.SetTemplate(form);
+            window.SetView(view);
+            form.Show();
+            return window;
+        }
+
+        [Fact]
+        public void GridTakesGroupFootersAndSortLockFromTheModel()
+        {
+            var app = Start();
+            var model = (IModelListView)app.Model.Views["Gadget_ListView"];
+            ((IModelListViewExtender)model).IsGroupFooterVisible = true;
+            ((IModelColumnExtender)model.Columns["Level"]).GroupFooterSummaryType = DevExpress.Data.SummaryItemType.Sum;
+            ((IXPPModelListView)model).AllowSorting = false;
+            var window = Shown(app, app.CreateListView(app.CreateObjectSpace(), typeof(Gadget), true));
+            var grid = ((GridListEditor)((DevExpress.ExpressApp.ListView)window.View).Editor).GridView;
+            Assert.Equal(new[] { "Level:Sum" }, grid.GroupSummary.Select(g => g.FieldName + ":" + g.SummaryType));
+            Assert.False(grid.OptionsCustomization.AllowSort);
+            Assert.True(grid.OptionsCustomization.AllowGroup);
+            grid.GroupSummary[0].SummaryType = DevExpress.Data.SummaryItemType.Max;
+            window.View.SaveModel();
+            Assert.Equal(DevExpress.Data.SummaryItemType.Max, ((IModelColumnExtender)model.Columns["Level"]).GroupFooterSummaryType);
+            ((Form)window.Template).Close();
+        }
+
+        [Fact]
+        public void LookupButtonOpensTheObjectAndFocusedEditorsAreHighlighted()
+        {
+            var app = Start();
+            app.ShowMainWindow();
+            var os = app.CreateObjectSpace();
+            var gadget = os.CreateObject<Gadget>();
+            gadget.List = os.CreateObject<PickList>();
+            gadget.List.Name = "Farben";
+            os.CommitChanges();
+            var window = Shown(app, app.CreateDetailView(os, gadget));
+            var editors = ((DetailView)window.View).GetItems<PropertyEditor>();
+            var lookup = (LookupEdit)editors.Single(e => e.Id == "List").Control;
+            var button = lookup.Properties.Buttons.Cast<EditorButton>().Single(b => (string)b.Tag == "OpenObject");
+            int before = Application.OpenForms.Count;
+            lookup.PerformClick(button);
+            var opened = Application.OpenForms.OfType<DevExpress.ExpressApp.Win.Templates.ViewFormTemplate>().Last();
+            Assert.Equal(before + 1, Application.OpenForms.Count);
+            opened.Close();
+
+            var name = (BaseEdit)editors.Single(e => e.Id == "Name").Control;
+            name.Focus();
+            Assert.Contains(name.Controls.Cast<Control>().Concat(new[] { name }), c => c.BackColor == FENNELIX.ERP.Win.Tools.HighlightPropertyEditorController.HighlightColor);
+            ((Form)window.Template).Close();
+        }
+
+        [Fact]
+        public void DraggedRowIsMovedToTheDropLine()
+        {
+            var app = Start();
+            var os = app.CreateObjectSpace();
+            var session = ((DevExpress.ExpressApp.Xpo.XPObjectSpace)os).Session;
+            foreach (var n in new[] { "a", "b", "c" }) PickList.FindOrCreateItem(session, "L", n);
+            os.CommitChanges();
+            var list = os.GetObjects<PickList>().Single();
+            var window = Shown(app, app.CreateDetailView(os, list));
+            var nested = ((DetailView)window.View).GetItems<ListPropertyEditor>().Single().Frame;
+            Assert.True(((DevExpress.ExpressApp.Win.Templates.NestedFrameTemplate)nested.Template).ToolbarVisible);
+            var grid = ((GridListEditor)((DevExpress.ExpressApp.ListView)nested.View).Editor).Grid;
+            Application.RaiseIdle(EventArgs.Empty);
+            int column = grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index;
+            var from = grid.GetCellDisplayRectangle(column, 2, false);
+            var to = grid.GetCellDisplayRectangle(column, 0, false);
+            Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0));
+            var over = grid.PointToScreen(new System.Drawing.Point(to.X + 2, to.Y + 2));
+            var data = new DataObject(((DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView).CalcHitInfo(new System.Drawing.Point(from.X + 2, from.Y + 2)));
+            Raise(grid, "OnDragOver", new DragEventArgs(data, 1, over.X, over.Y, DragDropEffects.All, DragDropEffects.None));
+            var shot = new System.Drawing.Bitmap(grid.Width, grid.Height);
+            grid.DrawToBitmap(shot, new System.Drawing.Rectangle(0, 0, grid.Width, grid.Height));
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), shot.GetPixel(to.X + 5, to.Y).ToArgb()); // the drop line over the first row
+            Raise(grid, "OnDragDrop", new DragEventArgs(data, 1, over.X, over.Y, DragDropEffects.All, DragDropEffects.Move));
+            Assert.Equal(new[] { "c", "a", "b" }, list.Items.OrderBy(i => i.Index).Select(i => i.Name));
+            ((Form)window.Template).Close();
         }
     }
 }
