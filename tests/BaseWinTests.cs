@@ -72,11 +72,12 @@ namespace IxreTro.Tests
             var os2 = app.CreateObjectSpace();
             var a = os1.CreateObject<Gadget>();
             var b = os2.CreateObject<Gadget>();
+            var before = Application.OpenForms.Cast<Form>().ToList();
             app.ShowViewStrategy.ShowView(new ShowViewParameters(app.CreateDetailView(os1, a)), new ShowViewSource(null, null));
             app.ShowViewStrategy.ShowView(new ShowViewParameters(app.CreateDetailView(os2, b)), new ShowViewSource(null, null));
             a.Name = "a";
             b.Name = "b";
-            var forms = Application.OpenForms.OfType<DevExpress.ExpressApp.Win.Templates.ViewFormTemplate>().ToList();
+            var forms = Application.OpenForms.OfType<DevExpress.ExpressApp.Win.Templates.ViewFormTemplate>().Except(before).ToList();
             Application.RaiseIdle(EventArgs.Empty);
             Assert.All(forms, f => Assert.StartsWith("* ", f.Text));
 
@@ -230,6 +231,78 @@ namespace IxreTro.Tests
             Assert.Equal(System.Drawing.Color.Red.ToArgb(), shot.GetPixel(to.X + 5, to.Y).ToArgb()); // the drop line over the first row
             Raise(grid, "OnDragDrop", new DragEventArgs(data, 1, over.X, over.Y, DragDropEffects.All, DragDropEffects.Move));
             Assert.Equal(new[] { "c", "a", "b" }, list.Items.OrderBy(i => i.Index).Select(i => i.Name));
+            ((Form)window.Template).Close();
+        }
+
+        [Fact]
+        public void NavigationCommandsShowACustomViewAndACustomForm()
+        {
+            var app = Start();
+            var view = (FENNELIX.Base.IXPPModelNavigationItem)app.Model.NavigationItems.AddNode<IModelNavigationItem>("Calendar");
+            view.NavCommand = "ShowCustomView";
+            view.NavCommandArgs = typeof(MonthCalendar).FullName;
+            var form = (FENNELIX.Base.IXPPModelNavigationItem)app.Model.NavigationItems.AddNode<IModelNavigationItem>("Form");
+            form.NavCommand = "ShowCustomControl";
+            form.NavCommandArgs = typeof(Form).FullName;
+            app.ShowMainWindow();
+            var main = (DevExpress.ExpressApp.Win.Templates.MainFormTemplateBase)app.MainWindow.Template;
+            main.Show();
+            var nav = app.MainWindow.GetController<ShowNavigationItemController>().ShowNavigationItemAction;
+            nav.DoExecute(nav.Items.Single(i => i.Model == view));
+            var shown = Application.OpenForms.OfType<DevExpress.ExpressApp.Win.Templates.ViewFormTemplate>().Last();
+            Assert.NotNull(FindControl<MonthCalendar>(shown));
+            shown.Close();
+
+            nav.DoExecute(nav.Items.Single(i => i.Model == form));
+            Assert.IsType<Form>(main.DocumentManager.View.Documents.Single().Control);
+            var report = new Form { Text = "Bericht" };
+            FENNELIX.Base.Win.CustomView.CustomControlHandler.ShowCustomForm(report, app, null, "report");
+            Assert.Same(report, FENNELIX.Base.Win.CustomView.CustomControlHandler.FindCustomForm("report"));
+            main.DocumentManager.View.ActivateDocument(main.DocumentManager.View.Documents[0].Control);
+            Assert.True(FENNELIX.Base.Win.CustomView.CustomControlHandler.TryActivateCustomForm("report"));
+            Assert.Same(report, main.DocumentManager.View.ActiveDocument.Control);
+            Assert.False(FENNELIX.Base.Win.CustomView.CustomControlHandler.TryActivateCustomForm("none"));
+            main.Close();
+        }
+        static T FindControl<T>(Control c) where T : Control { return c as T ?? c.Controls.Cast<Control>().Select(FindControl<T>).FirstOrDefault(f => f != null); }
+
+        [Fact]
+        public void MouseWheelScrollsTheScrollableControl()
+        {
+            var box = new XtraScrollableControl { Size = new System.Drawing.Size(100, 100), AutoScroll = true };
+            var child = new Panel { Size = new System.Drawing.Size(50, 1000) };
+            box.Controls.Add(child);
+            var form = new Form();
+            form.Controls.Add(box);
+            form.Show();
+            new FENNELIX.Base.Win.Misc.ScrollHelper(box).EnableScrollOnMouseWheel();
+            Raise(child, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 5, 5, -120));
+            Assert.Equal(box.VerticalScroll.LargeChange, box.VerticalScroll.Value);
+            Assert.True(box.VerticalScroll.Value > 0);
+            Raise(child, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 5, 5, 120));
+            Assert.Equal(0, box.VerticalScroll.Value);
+            form.Close();
+        }
+
+        [Fact]
+        public void CheckedListEditsACollection()
+        {
+            var app = Start();
+            ((IModelListView)app.Model.Views["PickList_Items_ListView"]).EditorType = typeof(CheckedListEditor);
+            var os = app.CreateObjectSpace();
+            var session = ((DevExpress.ExpressApp.Xpo.XPObjectSpace)os).Session;
+            var a = PickList.FindOrCreateItem(session, "A", "a").PickList;
+            var b = PickList.FindOrCreateItem(session, "B", "b");
+            os.CommitChanges();
+            var window = Shown(app, app.CreateDetailView(os, a));
+            var nested = ((DetailView)window.View).GetItems<ListPropertyEditor>().Single();
+            var box = (CheckedListBoxControl)nested.ListView.Control;
+            Assert.Equal(new[] { "a:True", "b:False" }, box.Items.Cast<CheckedListBoxItem>().Select((i, n) => ((PickListItem)i.Value).Name + ":" + box.GetItemChecked(n)).OrderBy(d => d));
+            box.SetItemChecked(box.Items.Cast<CheckedListBoxItem>().ToList().FindIndex(i => i.Value == b), true);
+            Assert.Same(a, b.PickList);
+            Assert.True(os.IsModified);
+            for (int i = 0; i < 20 && ((DevExpress.ExpressApp.Win.Templates.NestedFrameTemplate)nested.Frame.Template).ToolbarVisible; i++) { System.Threading.Thread.Sleep(10); Application.DoEvents(); }
+            Assert.False(((DevExpress.ExpressApp.Win.Templates.NestedFrameTemplate)nested.Frame.Template).ToolbarVisible);
             ((Form)window.Template).Close();
         }
     }

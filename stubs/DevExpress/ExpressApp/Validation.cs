@@ -59,7 +59,7 @@ namespace DevExpress.ExpressApp.Validation
         protected override void OnActivated()
         {
             base.OnActivated();
-            if (!(Frame is Window)) return;
+            if (!(Frame is Window) || ObjectSpace == null) return;
             os = ObjectSpace;
             os.Committing += Validate;
         }
