@@ -44,6 +44,11 @@ namespace IxreTro.Tests
         public MailContextInfo GetMailContextInfo() { return new MailContextInfo("kunde@example.org", "Gadget " + Name, "Hallo"); }
     }
     public class GadgetModule : ModuleBase { }
+    public class NoteEditor : WinPropertyEditor
+    {
+        public NoteEditor(Type objectType, DevExpress.ExpressApp.Model.IModelMemberViewItem model) : base(objectType, model) { }
+        protected override object CreateControlCore() { return new FENNELIX.Base.Win.RichEdit.RichEditContainer(); }
+    }
 
     /// <summary>FENNELIX.Base.Win in a WinForms application (under Xvfb) over a temporary SQLite file.</summary>
     public class BaseWinTests : IDisposable
@@ -189,6 +194,7 @@ namespace IxreTro.Tests
             gadget.List = os.CreateObject<PickList>();
             gadget.List.Name = "Farben";
             os.CommitChanges();
+            ((IModelDetailView)app.Model.Views["Gadget_DetailView"]).Items.OfType<IModelMemberViewItem>().Single(i => i.PropertyName == "Member").PropertyEditorType = typeof(NoteEditor);
             var window = Shown(app, app.CreateDetailView(os, gadget));
             var editors = ((DetailView)window.View).GetItems<PropertyEditor>();
             var lookup = (LookupEdit)editors.Single(e => e.Id == "List").Control;
@@ -202,6 +208,12 @@ namespace IxreTro.Tests
             var name = (BaseEdit)editors.Single(e => e.Id == "Name").Control;
             name.Focus();
             Assert.Contains(name.Controls.Cast<Control>().Concat(new[] { name }), c => c.BackColor == FENNELIX.ERP.Win.Tools.HighlightPropertyEditorController.HighlightColor);
+            var rich = ((FENNELIX.Base.Win.RichEdit.RichEditContainer)editors.Single(e => e.Id == "Member").Control).RichEditControl;
+            var color = rich.BackColor;
+            rich.Focus();
+            Assert.Equal(FENNELIX.ERP.Win.Tools.HighlightPropertyEditorController.HighlightColor, rich.ActiveView.BackColor);
+            name.Focus();
+            Assert.Equal(color, rich.BackColor);
             ((Form)window.Template).Close();
         }
 
