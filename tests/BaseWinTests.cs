@@ -44,6 +44,11 @@ namespace IxreTro.Tests
         public MailContextInfo GetMailContextInfo() { return new MailContextInfo("kunde@example.org", "Gadget " + Name, "Hallo"); }
     }
     public class GadgetModule : ModuleBase { }
+    public class GadgetToggleController : ViewController
+    {
+        public GadgetToggleController() { TargetObjectType = typeof(Gadget); Toggle = new FENNELIX.Base.Actions.CheckableSimpleAction(this, "Toggle", PredefinedCategory.View); }
+        public FENNELIX.Base.Actions.CheckableSimpleAction Toggle { get; private set; }
+    }
     public class NoteEditor : WinPropertyEditor
     {
         public NoteEditor(Type objectType, DevExpress.ExpressApp.Model.IModelMemberViewItem model) : base(objectType, model) { }
@@ -185,7 +190,7 @@ namespace IxreTro.Tests
         }
 
         [Fact]
-        public void LookupButtonOpensTheObjectAndFocusedEditorsAreHighlighted()
+        public void DetailViewLookupButtonHighlightAndCheckableToolbarItem()
         {
             var app = Start();
             app.ShowMainWindow();
@@ -208,6 +213,11 @@ namespace IxreTro.Tests
             var name = (BaseEdit)editors.Single(e => e.Id == "Name").Control;
             name.Focus();
             Assert.Contains(name.Controls.Cast<Control>().Concat(new[] { name }), c => c.BackColor == FENNELIX.ERP.Win.Tools.HighlightPropertyEditorController.HighlightColor);
+            var toggle = ((DevExpress.ExpressApp.Win.Templates.ViewFormTemplate)window.Template).FramePanel.Toolbar.Items.OfType<ToolStripButton>().Single(b => b.Name == "Toggle");
+            toggle.PerformClick();
+            Assert.True(toggle.Checked && window.GetController<GadgetToggleController>().Toggle.Checked);
+            window.GetController<GadgetToggleController>().Toggle.Checked = false;
+            Assert.False(toggle.Checked);
             var rich = ((FENNELIX.Base.Win.RichEdit.RichEditContainer)editors.Single(e => e.Id == "Member").Control).RichEditControl;
             var color = rich.BackColor;
             rich.Focus();

@@ -111,6 +111,8 @@ namespace DevExpress.ExpressApp.Win.Templates
                 var bar = BarActionItemsFactoryProvider.Instance.CreateBarActionItemsFactory(barManager).CreateItem(action);
                 item = new ToolStripButton(action.Caption ?? action.Id) { ToolTipText = action.ToolTip };
                 item.Click += (s, e) => Run(action, () => bar.Control.PerformClick());
+                var check = bar.Control as BarCheckItem;
+                if (check != null) { var button = (ToolStripButton)item; button.Checked = check.Checked; check.CheckedChanged += (s, e) => button.Checked = check.Checked; }
             }
             item.Name = action.Id;
             EventHandler update = (s, e) => { item.Visible = action.Active; item.Enabled = action.Enabled; };
