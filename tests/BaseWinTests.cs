@@ -41,7 +41,7 @@ namespace IxreTro.Tests
         [NonPersistent] public Type TargetType { get { return typeof(PickList); } }
         [NonPersistent] public TimeSpan Duration { get { return duration; } set { SetPropertyValue("Duration", ref duration, value); } }
         public PickList List { get { return list; } set { SetPropertyValue("List", ref list, value); } }
-        public MailContextInfo GetMailContextInfo() { return new MailContextInfo("kunde@example.org", "Gadget " + Name, "Hallo"); }
+        public MailContextInfo GetMailContextInfo() { return new MailContextInfo(Name + "@example.org", "Gadget " + Name, "Hallo"); }
     }
     public class GadgetModule : ModuleBase { }
     public class GadgetToggleController : ViewController
@@ -145,18 +145,25 @@ namespace IxreTro.Tests
         {
             var app = Start();
             var os = app.CreateObjectSpace();
-            var gadget = os.CreateObject<Gadget>();
-            gadget.Name = "X1";
-            var window = app.CreateWindow(TemplateContext.View, app.CreateControllers(typeof(Controller)), false);
-            window.SetView(app.CreateDetailView(os, gadget));
-            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            MailContextInfo.MacMailExportDir = dir;
-            try { window.Actions.OfType<SimpleAction>().Single(a => a.Id == "SendEMail").DoExecute(); }
-            finally { MailContextInfo.MacMailExportDir = null; }
-            var context = File.ReadAllText(Path.Combine(dir, "MailContext.txt"), Encoding.Unicode);
-            Assert.Contains("Gadget X1", context);
-            Assert.Contains("kunde@example.org", context);
+            os.CreateObject<Gadget>().Name = "x1";
+            os.CreateObject<Gadget>().Name = "x2";
+            os.CommitChanges();
+            Func<DevExpress.ExpressApp.View, string> send = view =>
+            {
+                var window = Shown(app, view);
+                ((view as DevExpress.ExpressApp.ListView)?.Editor as GridListEditor)?.Grid.SelectAll();
+                var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(dir);
+                MailContextInfo.MacMailExportDir = dir;
+                try { window.Actions.OfType<SimpleAction>().Single(a => a.Id == "SendEMail").DoExecute(); }
+                finally { MailContextInfo.MacMailExportDir = null; ((Form)window.Template).Close(); }
+                return File.ReadAllText(Path.Combine(dir, "MailContext.txt"), Encoding.Unicode);
+            };
+            var one = send(app.CreateDetailView(os, os.GetObjects<Gadget>().Single(g => g.Name == "x1")));
+            Assert.Contains("Gadget x1", one);
+            Assert.Contains("-begin recipients" + Environment.NewLine + "x1@example.org" + Environment.NewLine + "-end", one);
+            var many = send(app.CreateListView(os, typeof(Gadget), true)); // every selected object's recipients
+            Assert.True(many.Contains("x1@example.org") && many.Contains("x2@example.org") && !many.Contains("Gadget"));
         }
 
         static void Raise(Control c, string method, EventArgs e) { typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e }); }
