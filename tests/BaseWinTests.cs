@@ -43,6 +43,13 @@ namespace IxreTro.Tests
         public PickList List { get { return list; } set { SetPropertyValue("List", ref list, value); } }
         public MailContextInfo GetMailContextInfo() { return new MailContextInfo(Name + "@example.org", "Gadget " + Name, "Hallo"); }
     }
+    public class Widget : BaseObject
+    {
+        public Widget(Session session) : base(session) { }
+        string name;
+        [DevExpress.Persistent.Validation.RuleRequiredField("WidgetName", DevExpress.Persistent.Validation.DefaultContexts.Save, "Name fehlt")]
+        public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
+    }
     public class GadgetModule : ModuleBase { }
     public class GadgetToggleController : ViewController
     {
@@ -97,6 +104,15 @@ namespace IxreTro.Tests
             Assert.Equal(new[] { "a", "b" }, app.CreateObjectSpace().GetObjects<Gadget>().Select(g => g.Name).OrderBy(n => n));
             Application.RaiseIdle(EventArgs.Empty);
             Assert.All(forms, f => { Assert.False(f.Text.StartsWith("*")); f.Close(); });
+
+            var os3 = app.CreateObjectSpace(); // a refused save shows its view again
+            var widget = app.CreateDetailView(os3, os3.CreateObject<Widget>());
+            app.ShowViewStrategy.ShowView(new ShowViewParameters(widget), new ShowViewSource(null, null));
+            Frame shown = null;
+            app.ViewShown += (s, e) => shown = e.TargetFrame;
+            Assert.Contains("Name fehlt", Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => app.MainWindow.Actions.OfType<SimpleAction>().Single(x => x.Id == "SaveAll").DoExecute()).Message);
+            Assert.Same(widget, shown.View);
+            ((Form)shown.Template).Close();
         }
 
         [Fact]

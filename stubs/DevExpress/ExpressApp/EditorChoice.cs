@@ -30,7 +30,7 @@ namespace DevExpress.ExpressApp.Model
         static IEnumerable<Tuple<Type, PropertyEditorAttribute>> Editors()
         {
             var own = typeof(PropertyEditorAttribute).Assembly;
-            foreach (var a in AppDomain.CurrentDomain.GetAssemblies().Where(a => a == own || a.GetReferencedAssemblies().Any(n => n.Name == own.GetName().Name)))
+            foreach (var a in AppDomain.CurrentDomain.GetAssemblies().Where(a => a == own || !a.IsDynamic && a.GetReferencedAssemblies().Any(n => n.Name == own.GetName().Name)))
             {
                 Tuple<Type, PropertyEditorAttribute>[] found;
                 lock (registered)
