@@ -98,8 +98,8 @@ namespace IxreTro.Tests
             Application.RaiseIdle(EventArgs.Empty);
             Assert.All(forms, f => Assert.StartsWith("* ", f.Text));
 
-            var panel = ((DevExpress.ExpressApp.Win.Templates.MainFormTemplateBase)app.MainWindow.Template).FramePanel;
-            var key = new object[] { new Message(), Keys.Control | Keys.Shift | Keys.S }; // Ctrl+Shift+S in the main window
+            var panel = ((DevExpress.ExpressApp.Win.Templates.ViewFormTemplate)forms[0]).FramePanel;
+            var key = new object[] { new Message(), Keys.Control | Keys.Shift | Keys.S }; // Ctrl+Shift+S in a window
             Assert.True((bool)panel.GetType().GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, key));
             Assert.Equal(new[] { "a", "b" }, app.CreateObjectSpace().GetObjects<Gadget>().Select(g => g.Name).OrderBy(n => n));
             Application.RaiseIdle(EventArgs.Empty);

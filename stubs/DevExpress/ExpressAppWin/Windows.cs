@@ -35,10 +35,10 @@ namespace DevExpress.ExpressApp.Win.Templates
             Controls.Add(toolbar);
         }
         public ToolStrip Toolbar { get { return toolbar; } }
-        /// <summary>A key that is an active simple action's Shortcut (e.g. "CtrlShiftS") runs the action.</summary>
+        /// <summary>A key that is the Shortcut (e.g. "CtrlShiftS") of an active simple action of the frame or of the main window runs the action.</summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            var action = frame?.Actions.OfType<SimpleAction>().FirstOrDefault(a => a.Active && a.Enabled && !string.IsNullOrEmpty(a.Shortcut)
+            var action = frame?.Actions.Concat(frame.Application?.MainWindow?.Actions ?? Enumerable.Empty<ActionBase>()).OfType<SimpleAction>().FirstOrDefault(a => a.Active && a.Enabled && !string.IsNullOrEmpty(a.Shortcut)
                 && (Keys)Enum.Parse(typeof(Keys), a.Shortcut.Replace("Ctrl", "Control,").Replace("Shift", "Shift,").Replace("Alt", "Alt,")) == keyData);
             if (action == null) return base.ProcessCmdKey(ref msg, keyData);
             Run(action, action.DoExecute);
