@@ -151,8 +151,9 @@ namespace IxreTro.Tests
             Assert.Equal(TimeSpan.FromHours(9.5), gadget.Duration);
             var bar = (TrackBarControl)Assert.IsType<TrackBarPropertyEditor>(editors.Single(e => e.Id == "Level")).Control;
             Assert.Equal(50, bar.Properties.Maximum);
-            bar.Value = 20;
-            Assert.Equal(20, gadget.Level);
+            bar.Width = 120; // 2 pixels a step from x = 10: a click at 13 steps snaps to 15
+            Raise(bar, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 36, 12, 0));
+            Assert.Equal(15, gadget.Level);
             var picker = (FENNELIXFieldPicker)Assert.IsType<FieldPickerPropertyEditor>(editors.Single(e => e.Id == "Member")).Control;
             Assert.Equal(typeof(PickList), picker.Properties.ClassType);
             Assert.IsType<StringPropertyEditor>(editors.Single(e => e.Id == "Name"));
