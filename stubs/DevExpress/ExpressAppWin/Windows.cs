@@ -35,6 +35,15 @@ namespace DevExpress.ExpressApp.Win.Templates
             Controls.Add(toolbar);
         }
         public ToolStrip Toolbar { get { return toolbar; } }
+        /// <summary>A key that is the Shortcut (e.g. "CtrlShiftS") of an active simple action of the frame or of the main window runs the action.</summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            var action = frame?.Actions.Concat(frame.Application?.MainWindow?.Actions ?? Enumerable.Empty<ActionBase>()).OfType<SimpleAction>().FirstOrDefault(a => a.Active && a.Enabled && !string.IsNullOrEmpty(a.Shortcut)
+                && (Keys)Enum.Parse(typeof(Keys), a.Shortcut.Replace("Ctrl", "Control,").Replace("Shift", "Shift,").Replace("Alt", "Alt,")) == keyData);
+            if (action == null) return base.ProcessCmdKey(ref msg, keyData);
+            Run(action, action.DoExecute);
+            return true;
+        }
 
         public void SetFrame(Frame frame)
         {
@@ -102,6 +111,8 @@ namespace DevExpress.ExpressApp.Win.Templates
                 var bar = BarActionItemsFactoryProvider.Instance.CreateBarActionItemsFactory(barManager).CreateItem(action);
                 item = new ToolStripButton(action.Caption ?? action.Id) { ToolTipText = action.ToolTip };
                 item.Click += (s, e) => Run(action, () => bar.Control.PerformClick());
+                var check = bar.Control as BarCheckItem;
+                if (check != null) { var button = (ToolStripButton)item; button.Checked = check.Checked; check.CheckedChanged += (s, e) => button.Checked = check.Checked; }
             }
             item.Name = action.Id;
             EventHandler update = (s, e) => { item.Visible = action.Active; item.Enabled = action.Enabled; };
