@@ -57,7 +57,8 @@ namespace IxreTro.Tests
             app.UpdateDatabase();
             return app;
         }
-        static Window Show(XafApplication app, View view)
+        /// <summary>The view in a window of its own, with every controller, as the program shows it.</summary>
+        internal static Window Show(XafApplication app, View view)
         {
             var window = app.CreateWindow(TemplateContext.View, app.CreateControllers(typeof(Controller)), false);
             window.SetView(view);

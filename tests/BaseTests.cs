@@ -65,13 +65,7 @@ namespace IxreTro.Tests
             app.UpdateDatabase();
             return app;
         }
-        static Window Show(XafApplication app, View view)
-        {
-            var window = app.CreateWindow(TemplateContext.View, app.CreateControllers(typeof(Controller)), false);
-            window.SetView(view);
-            view.CreateControls();
-            return window;
-        }
+        static Window Show(XafApplication app, View view) => AppTests.Show(app, view);
 
         [Fact]
         public void MakeDefaultKeepsOneDefault()
