@@ -117,6 +117,11 @@ namespace IxreTro.Tests
             Assert.DoesNotContain("Berichttitel", text);
             Assert.DoesNotContain("Zusatzbild", text);
             Assert.Contains("Objektbez", text);
+
+            settings.IsTitelblattActive = settings.IsImpressumActive = true;
+            settings.IsWatermarkTitelblattActive = false; // the Impressum keeps its own watermark switch
+            report = ReportUtil.Instance.GenerateProtocolReport(prot, settings, map);
+            Assert.Equal(new[] { 2 }, Enumerable.Range(0, report.Pages.Count).Where(i => report.Pages[i].Watermark != null));
         }
     }
 }

@@ -86,7 +86,7 @@ namespace IxreTro.Module.Win.Reports {
 			if (settings.IsTitelblattActive && settings.IsWatermarkTitelblattActive) {
 				repMain.Pages[0].AssignWatermark(CreateTitelblattWatermark(settings));
 			}
-			if (settings.IsImpressumActive && settings.IsWatermarkTitelblattActive) {
+			if (settings.IsImpressumActive && settings.IsWatermarkImpressumActive) {
 				repMain.Pages[2].AssignWatermark(CreateImpressumWatermark(settings));
 			}
 			repMain.PrintingSystem.ContinuousPageNumbering = true;

@@ -115,7 +115,7 @@ namespace FENNELIX.Base.Security {
                 // Role names are matched exactly and case-sensitively against AllowedRoles.
                 if ((!((ISecurityUserWithRoles)SecuritySystem.CurrentUser).Roles.
                     Any(r => restr.AllowedRoles.Contains(r.Name)))) {
-                    // HideField keeps the item in place but disables it through Enabled = false.
+                    // ReadOnly keeps the item in place but disables it through Enabled = false.
                     if (restr.RestrictionForOtherRoles == OtherRolesAccessType.ReadOnly) {
                         appearanceRules.Add(new RestrictedAppearanceRule {
                             DeclaringType = view.ObjectTypeInfo.Type,
