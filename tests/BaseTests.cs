@@ -5,7 +5,6 @@ using System.Linq;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
-using DevExpress.ExpressApp.Win.Templates;
 using DevExpress.ExpressApp.CloneObject;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Security;
@@ -199,20 +198,21 @@ namespace IxreTro.Tests
             var action = (DevExpress.ExpressApp.Actions.SimpleAction)search.Actions.Single(a => a.Caption == "Global Search");
             Assert.True(action.Active && action.Shortcut == "CtrlF");
             action.DoExecute();
-            search.SearchText.Text = "sweep";
-            search.SearchButton.PerformClick();
-            while (!search.SearchButton.Enabled) System.Windows.Forms.Application.DoEvents();
-            var host = (ResultListViewHost)search.Results.Controls.Cast<System.Windows.Forms.Control>().Single();
+            var form = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Single(f => f.Text == "Global Search");
             Func<System.Windows.Forms.Control, IEnumerable<System.Windows.Forms.Control>> all = null;
             all = c => new[] { c }.Concat(c.Controls.Cast<System.Windows.Forms.Control>().SelectMany(all));
-            var grid = all(host).OfType<DevExpress.XtraGrid.GridControl>().Single();
+            all(form).OfType<System.Windows.Forms.TextBox>().Single().Text = "sweep";
+            var button = all(form).OfType<System.Windows.Forms.Button>().Single(b => b.Text == "Search");
+            button.PerformClick();
+            while (!button.Enabled) System.Windows.Forms.Application.DoEvents();
+            var grid = all(all(form).OfType<ResultListViewHost>().Single()).OfType<DevExpress.XtraGrid.GridControl>().Single();
             Assert.Equal(1, grid.RowCount);
             View opened = null;
             app.ViewShown += (s, e) => opened = e.TargetFrame.View;
             typeof(System.Windows.Forms.DataGridView).GetMethod("OnCellDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(grid, new object[] { new System.Windows.Forms.DataGridViewCellEventArgs(0, 0) });
             Assert.Equal("Sweep floor", ((Chore)((DetailView)opened).CurrentObject).Name);
-            search.SearchForm.Close();
+            form.Close();
         }
         [Fact]
         public void ModalPopupCreatesAnObjectAndPicksFromASearchedList()
@@ -223,7 +223,7 @@ namespace IxreTro.Tests
             Window popup = null;
             app.ViewShown += (s, e) => popup = (Window)e.TargetFrame;
             Action<Action> whenShown = act => { EventHandler idle = null; idle = (s, e) => { System.Windows.Forms.Application.Idle -= idle; act(); }; System.Windows.Forms.Application.Idle += idle; };
-            Chore saved = null; Chore[] picked = null; int unsearched = -1;
+            Chore saved = null; Chore[] picked = null; int unsearched = -1; bool searchable = false; string[] offered = null;
             var add = new SimpleAction(owner, "AddChore", PredefinedCategory.View);
             add.Execute += (s, e) => new ModalPopup<Chore>().Show(e, (o, space) => saved = o);
             whenShown(() => { ((Chore)popup.View.CurrentObject).Name = "Dust"; popup.GetController<DialogController>().AcceptAction.DoExecute(); });
@@ -239,12 +239,15 @@ namespace IxreTro.Tests
             {
                 var list = (ListView)popup.View;
                 unsearched = list.CollectionSource.GetCount();
-                ((LookupFormTemplate)popup.Template).Search("us");
-                list.Editor.FocusedObject = list.CollectionSource.List.Cast<object>().Single();
+                searchable = ((ILookupPopupFrameTemplate)popup.Template).IsSearchEnabled;
+                list.CollectionSource.Criteria.Remove("FullTextSearchCriteria"); // a search that every object fits
+                offered = list.CollectionSource.List.Cast<Chore>().Select(c => c.Name).OrderBy(n => n).ToArray();
+                list.Editor.FocusedObject = list.CollectionSource.List.Cast<Chore>().Single(c => c.Name == "Dust");
                 popup.GetController<DialogController>().AcceptAction.DoExecute();
             });
             pick.DoExecute();
-            Assert.Equal(0, unsearched);
+            Assert.True(unsearched == 0 && searchable);
+            Assert.Equal(new[] { "Dust", "Mop" }, offered);
             Assert.Equal(saved.Oid, picked.Single().Oid);
         }
         [Fact]

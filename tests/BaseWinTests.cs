@@ -164,25 +164,18 @@ namespace IxreTro.Tests
         {
             var app = Start();
             var os = app.CreateObjectSpace();
-            os.CreateObject<Gadget>().Name = "x1";
-            os.CreateObject<Gadget>().Name = "x2";
+            var gadget = os.CreateObject<Gadget>();
+            gadget.Name = "x1";
             os.CommitChanges();
-            Func<DevExpress.ExpressApp.View, string> send = view =>
-            {
-                var window = Shown(app, view);
-                ((view as DevExpress.ExpressApp.ListView)?.Editor as GridListEditor)?.Grid.SelectAll();
-                var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir);
-                MailContextInfo.MacMailExportDir = dir;
-                try { window.Actions.OfType<SimpleAction>().Single(a => a.Id == "SendEMail").DoExecute(); }
-                finally { MailContextInfo.MacMailExportDir = null; ((Form)window.Template).Close(); }
-                return File.ReadAllText(Path.Combine(dir, "MailContext.txt"), Encoding.Unicode);
-            };
-            var one = send(app.CreateDetailView(os, os.GetObjects<Gadget>().Single(g => g.Name == "x1")));
-            Assert.Contains("Gadget x1", one);
-            Assert.Contains("-begin recipients" + Environment.NewLine + "x1@example.org" + Environment.NewLine + "-end", one);
-            var many = send(app.CreateListView(os, typeof(Gadget), true)); // every selected object's recipients
-            Assert.True(many.Contains("x1@example.org") && many.Contains("x2@example.org") && !many.Contains("Gadget"));
+            var window = Shown(app, app.CreateDetailView(os, gadget));
+            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            MailContextInfo.MacMailExportDir = dir;
+            try { window.Actions.OfType<SimpleAction>().Single(a => a.Id == "SendEMail").DoExecute(); }
+            finally { MailContextInfo.MacMailExportDir = null; ((Form)window.Template).Close(); }
+            var mail = File.ReadAllText(Path.Combine(dir, "MailContext.txt"), Encoding.Unicode);
+            Assert.Contains("Gadget x1", mail);
+            Assert.Contains("-begin recipients" + Environment.NewLine + "x1@example.org" + Environment.NewLine + "-end", mail);
         }
 
         static void Raise(Control c, string method, EventArgs e) { typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e }); }

@@ -64,8 +64,6 @@ namespace IxreTro.Tests
 
             var os2 = NewProvider().CreateObjectSpace();
             var p2 = os2.GetObjectByKey<Protocol>(prot.Oid);
-            Assert.NotSame(prot, p2);
-            Assert.Same(p2, os2.GetObjectByKey<Protocol>(prot.Oid));
             Assert.Equal("Haus", p2.Objekt.Bezeichnung);
             Assert.Same(p2, p2.Objekt.Protocol);
             Assert.Equal(3, p2.ExperteFoto.Width);

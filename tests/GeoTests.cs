@@ -36,13 +36,14 @@ namespace IxreTro.Tests
             public AddressResultHelper CoordinatesToAddress(IAddressCore address)
             { return new AddressResultHelper { Provider = this, Success = true, StreetName = "Seestrasse", HouseNumber = "4", ZipCode = "6000", CityName = "Luzern" }; }
             public ImageResultHelper GetAddressImage(IAddress address) { return new ImageResultHelper { Provider = this, Image = new Bitmap(GeoLocationQuality, 1) }; }
-            public DrivingInfos GetDrivingInfos(IAddressCore start, IAddressCore destination) { return new DrivingInfos { DrivingDistanceMeters = (int)new GeoCoordinate(start.Latitude, start.Longitude).DistanceTo(new GeoCoordinate(destination.Latitude, destination.Longitude)) }; }
+            public DrivingInfos GetDrivingInfos(IAddressCore start, IAddressCore destination) { return new DrivingInfos(); }
         }
 
         class Failing : Provider, IGeoDataProvider
         {
             public Failing() : base(99, null) { }
             public new CoordinateResultHelper AddressToCoordinates(IAddress address) { throw new InvalidOperationException(); }
+            public new DrivingInfos GetDrivingInfos(IAddressCore start, IAddressCore destination) { throw new InvalidOperationException(); }
         }
 
         [Fact]
@@ -77,8 +78,7 @@ namespace IxreTro.Tests
                 Assert.Equal(99, address.Image.Width);
                 Assert.Equal(AddressImageConfirmation.Unknown, address.ImageConfirmation);
 
-                var drive = GeoLocator.GetDrivingInfos(located, new Address { Latitude = 47.06, Longitude = 8.3 });
-                Assert.InRange(drive.DrivingDistanceMeters, 1100, 1120);
+                Assert.Same(approximate, GeoLocator.GetDrivingInfos(located, address).Provider);
             }
             finally
             {

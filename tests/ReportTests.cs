@@ -84,7 +84,11 @@ namespace IxreTro.Tests
         {
             var os = Update();
             var prot = os.GetObjects<Protocol>().Single();
-            foreach (var d in prot.Pictures.SelectMany(p => p.DetailPictures)) d.ShowInReport = d.Number == 1; // Breit and Klaffend, not Fein and Mittel
+            foreach (var d in prot.Pictures.SelectMany(p => p.DetailPictures))
+            {
+                d.ShowInReport = d.Number == 1; // Breit and Klaffend, not Fein and Mittel; Breit made the picture's free text
+                if (d.Rissklasse == Rissklasse.Breit) { d.Rissklasse = Rissklasse.Unspecified; d.Picture.FreitextRissklasse = "Wasserflecken"; }
+            }
             new AdditionalPicture(os.GetUnitOfWork()) { Protocol = prot, Name = "Zusatzbild", Image = prot.ExperteFoto };
             var settings = os.GetCustomSettings(); // everything on
             var map = os.GetObjects<ReportDataV2>().ToDictionary(r => (ReportSection)Enum.Parse(typeof(ReportSection), r.DisplayName.Split('.')[1]), r => r.Oid);
@@ -92,7 +96,7 @@ namespace IxreTro.Tests
             var report = ReportUtil.Instance.GenerateProtocolReport(prot, settings, map);
             var pages = ExportPdf(report);
             var text = string.Join(" ", pages);
-            foreach (var t in new[] { "Berichttitel", "Objektbez", "Auf123", "BezAuftraggeber", "AndereAnw", "Rissklasse: Klaffend", "ExperteZ3", "Zusatzbild" })
+            foreach (var t in new[] { "Berichttitel", "Objektbez", "Auf123", "BezAuftraggeber", "AndereAnw", "Rissklasse: Klaffende Risse", "Rissklasse: Wasserflecken", "Übrige Schäden", "ExperteZ3", "Zusatzbild" })
                 Assert.Contains(t, text);
             Assert.DoesNotContain("Rissklasse: Fein", text);
             using (var pdf = PdfDocument.Open(Pdf))

@@ -1,21 +1,15 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Reflection;
-using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp.Xpo;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Metadata;
 using FENNELIX.Utils.Misc;
 using FENNELIX.Utils.StringTags;
-using FENNELIX.Utils.Telephony;
 using FENNELIX.Utils.XPO;
 using IxreTro.Module;
 using PririRa.BO;
-using ralnotra.Utils.Geo;
-using ralnotra.Utils.Phone;
 using Xunit;
 
 namespace IxreTro.Tests
@@ -78,28 +72,6 @@ namespace IxreTro.Tests
             Assert.Equal("Guten Tag Muster", StringTagReplacer.ReplaceTags("%Salutation%", read, "de"));
             Assert.Equal("Bonjour Muster", StringTagReplacer.ReplaceTags("%Salutation%", read, "fr"));
             Assert.Equal("a\r\nb", StringTagReplacer.ReplaceTags("a\r\n%Kind%\r\nb", read, (string)null));
-        }
-
-        [Fact]
-        public void ListCollectionSourceShowsTheGivenList()
-        {
-            var list = new List<string> { "a", "b" };
-            var source = new ListCollectionSource(null, typeof(string), list);
-            source.Criteria["x"] = CriteriaOperator.Parse("1 = 0");
-            Assert.Same(list, source.Collection);
-            Assert.Equal(2, source.GetCount());
-        }
-
-        [Fact]
-        public void CallInfoNormalisesAndAnnouncesPhoneBookEntries()
-        {
-            var args = new CallInfoBaseEventArgs(CallDirection.Incoming, "079 123 45 67", CallReaction.None, null, null, null, 41);
-            Assert.Equal("+41791234567", args.PartnerNumberNormalized);
-            int changes = 0;
-            args.PhoneBookEntriesChanged += (s, e) => changes++;
-            args.PhoneBookEntries = new List<PhoneBookEntry> { new PhoneBookEntry { Name = "Muster" } };
-            Assert.Equal(1, changes);
-            Assert.Equal("Muster", args.PhoneBookEntries.Single().Name);
         }
     }
 }

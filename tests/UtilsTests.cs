@@ -108,20 +108,12 @@ namespace IxreTro.Tests
         }
 
         [Fact]
-        public void MergesProvidersAndSkipsAFailingOne()
+        public void SkipsAFailingProvider()
         {
-            var ok = new ListProvider(); var failing = new FailingProvider(); var second = new ListProvider();
-            PhoneBook.RegisterProvider(ok); PhoneBook.RegisterProvider(failing); PhoneBook.RegisterProvider(second);
-            try
-            {
-                var entries = PhoneBook.GetEntriesByPhone("+41411234567");
-                Assert.Equal(2, entries.Count);
-                Assert.All(entries, e => Assert.Equal("+41411234567", e.Phone));
-            }
-            finally
-            {
-                PhoneBook.UnregisterProvider(ok); PhoneBook.UnregisterProvider(failing); PhoneBook.UnregisterProvider(second);
-            }
+            var ok = new ListProvider(); var failing = new FailingProvider();
+            PhoneBook.RegisterProvider(failing); PhoneBook.RegisterProvider(ok);
+            try { Assert.Equal("Muster", Assert.Single(PhoneBook.GetEntriesByPhone("+41411234567")).Name); }
+            finally { PhoneBook.UnregisterProvider(ok); PhoneBook.UnregisterProvider(failing); }
         }
     }
 

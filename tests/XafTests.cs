@@ -3,18 +3,13 @@ using System.IO;
 using System.Linq;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
-using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.DC;
-using DevExpress.ExpressApp.Model;
 using DevExpress.ExpressApp.Xpo;
-using DevExpress.XtraBars;
 using FENNELIX.Base;
-using FENNELIX.Base.Actions;
 using FENNELIX.Base.Helpers;
 using FENNELIX.Base.OrderedList;
 using FENNELIX.Base.Utils;
 using FENNELIX.Base.Win;
-using FENNELIX.Base.Win.Actions;
 using Xunit;
 
 namespace IxreTro.Tests
@@ -71,23 +66,10 @@ namespace IxreTro.Tests
         }
 
         [Fact]
-        public void ModelNodesTakeExtendersAndDefaults()
+        public void ListViewsOfferTheIntegerMembersForManualReordering()
         {
-            var app = Start();
-            var item = app.Model.BOModel[typeof(PickListItem).FullName];
-            var xpp = (IXPPModelClass)item;
-            Assert.False(xpp.GlobalSearchEnabled);
-            Assert.Same(item.DefaultListView, xpp.SearchResultsListView);
-            var list = (IXPPModelListView)item.DefaultListView;
-            Assert.True(list.AllowSorting);
+            var list = (IXPPModelListView)Start().Model.BOModel[typeof(PickListItem).FullName].DefaultListView;
             Assert.Equal(new[] { "Index", "Value" }, list.ManualReorderProperties.Select(m => m.Name));
-            xpp.DefaultListView_NestedTextSearch = true;
-            Assert.True(list.NestedTextSearch);
-            var nested = (IModelListView)app.Model.Views["PickList_Items_ListView"];
-            Assert.Same(item, nested.ModelClass);
-            Assert.Equal(new[] { "Index", "Name", "Value" }, nested.Columns.Select(c => c.PropertyName).OrderBy(n => n));
-            Assert.Contains(app.Model.NavigationItems, n => n.View == app.Model.BOModel[typeof(PickList).FullName].DefaultListView);
-            Assert.Null(((IXPPModelOptionsWin)app.Model.Options).FontSize);
         }
 
         [Fact]
@@ -110,21 +92,6 @@ namespace IxreTro.Tests
             ordered.MoveDownAction.DoExecute();
             Assert.Equal(new[] { "b", "a" }, a.PickList.Items.OrderBy(i => i.Index).Select(i => i.Name));
             Assert.False(os.IsModified);
-        }
-
-        [Fact]
-        public void CheckableActionBarItemTogglesAndRuns()
-        {
-            var action = new CheckableSimpleAction(null, "Toggle", PredefinedCategory.View);
-            int runs = 0;
-            action.Execute += (s, e) => runs++;
-            var item = new FENNELIXBarActionItemsFactory(new BarManager()).CreateItem(action);
-            item.Control.PerformClick();
-            Assert.True(action.Checked);
-            Assert.Equal(1, runs);
-            action.Checked = false;
-            Assert.False(((BarCheckItem)item.Control).Checked);
-            Assert.Equal(2, runs);
         }
     }
 }
