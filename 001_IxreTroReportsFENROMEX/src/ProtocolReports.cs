@@ -1,6 +1,7 @@
-// The seven protocol reports each client ships (ReportSection names them); compiled into every client's
-// report assembly. Plain layouts: bands with labels and pictures bound to the data ReportUtil hands
-// them, one bookmark per section listed in the table of contents.
+// Placeholder for the clients' missing report layouts: the seven protocol reports each client ships
+// (ReportSection names them), compiled into every client's report assembly. Plain layouts: bands with
+// labels and pictures bound to the data ReportUtil hands them, one bookmark per section listed in the
+// table of contents.
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
