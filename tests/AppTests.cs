@@ -158,35 +158,55 @@ namespace IxreTro.Tests
             Assert.Single(app.CreateObjectSpace().GetObjects<CustomSettings>());
         }
         [Fact]
+        public void TextbausteinWindowsOpenForNewAndExisting()
+        {
+            var app = Started();
+            app.ShowViewStrategy = new ShowViewStrategyBase(app);
+            var os = app.CreateObjectSpace();
+            os.CreateObject<Textbaustein>().Titel = "A";
+            os.CommitChanges();
+            var list = Show(app, app.CreateListView(os, typeof(Textbaustein), true));
+            Frame shown = null;
+            app.ViewShown += (s, e) => { shown = e.TargetFrame; shown.View.CreateControls(); };
+            var newAction = list.GetController<NewObjectViewController>().NewObjectAction;
+            newAction.DoExecute(newAction.Items.Single(i => (Type)i.Data == typeof(Textbaustein)));
+            ((Textbaustein)shown.View.CurrentObject).Titel = "B";
+            shown.GetController<ModificationsController>().SaveAction.DoExecute();
+            list.View.CurrentObject = os.GetObjects<Textbaustein>().Single(t => t.Titel == "A");
+            list.GetController<ListViewProcessCurrentObjectController>().ProcessCurrentObjectAction.DoExecute();
+            Assert.Equal("A", ((Textbaustein)shown.View.CurrentObject).Titel);
+            Assert.Equal(new[] { "A", "B" }, app.CreateObjectSpace().GetObjects<Textbaustein>().Select(t => t.Titel).OrderBy(t => t));
+        }
+        [Fact]
         public void TextbausteineArePickedInAPopupLinkedAfterTheLastAndMoved()
         {
             var app = Started();
             app.ShowViewStrategy = new ShowViewStrategyBase(app);
             var os = app.CreateObjectSpace();
-            foreach (var t in new[] { "A", "B" }) os.CreateObject<Textbaustein>().Titel = t;
+            foreach (var t in new[] { "A", "B", "C" }) os.CreateObject<Textbaustein>().Titel = t;
             os.CommitChanges();
             var commission = os.GetObjects<Commission>().Single();
             var links = ((DetailView)Show(app, app.CreateDetailView(os, commission)).View).GetItems<ListPropertyEditor>().Single(l => l.PropertyName == "TextbausteinLinks").Frame;
             Frame popup = null;
             app.ViewShown += (s, e) => popup = e.TargetFrame;
-            foreach (var title in new[] { "B", "A" })
+            foreach (var title in new[] { "A", "B", "C" })
             {
                 ((PopupWindowShowAction)links.Actions.Single(a => a.Caption == "Textbausteine")).ShowPopupWindow();
                 var all = (ListView)popup.View;
-                Assert.Equal(2, all.CollectionSource.GetCount());
+                Assert.Equal(3, all.CollectionSource.GetCount());
                 all.Editor.FocusedObject = all.CollectionSource.List.Cast<Textbaustein>().Single(t => t.Titel == title);
                 popup.GetController<DialogController>().AcceptAction.DoExecute();
             }
             var read = app.CreateObjectSpace().GetObjectByKey<Commission>(commission.Oid).TextbausteinLinks;
-            Assert.Equal(new[] { "B:1", "A:2" }, read.OrderBy(l => l.Index).Select(l => l.Textbaustein.Titel + ":" + l.Index));
+            Assert.Equal(new[] { "A:10", "B:20", "C:30" }, read.OrderBy(l => l.Index).Select(l => l.Textbaustein.Titel + ":" + l.Index));
 
             var ordered = links.GetController<FENNELIX.Base.OrderedList.OrderedListViewController>();
-            links.View.CurrentObject = commission.TextbausteinLinks.Single(l => l.Textbaustein.Titel == "A");
+            links.View.CurrentObject = commission.TextbausteinLinks.Single(l => l.Textbaustein.Titel == "C");
             ordered.MoveUpAction.DoExecute();
             ordered.BeforeMove += (object s, object o, ref bool cancel) => cancel = true;
             ordered.MoveDownAction.DoExecute();
             read = app.CreateObjectSpace().GetObjectByKey<Commission>(commission.Oid).TextbausteinLinks;
-            Assert.Equal(new[] { "A:10", "B:20" }, read.OrderBy(l => l.Index).Select(l => l.Textbaustein.Titel + ":" + l.Index));
+            Assert.Equal(new[] { "A:10", "C:20", "B:30" }, read.OrderBy(l => l.Index).Select(l => l.Textbaustein.Titel + ":" + l.Index));
         }
     }
 }

@@ -1,6 +1,7 @@
 namespace IxreTro.Module.Win.Controllers {
     using DevExpress.ExpressApp;
     using DevExpress.ExpressApp.Actions;
+    using FENNELIX.Utils.OrderedList;
     using PririRa.BO;
     using System;
     using System.ComponentModel;
@@ -45,10 +46,9 @@ namespace IxreTro.Module.Win.Controllers {
             if (lst.Count > 0) {
                 var uow = SharedUtil.GetUnitOfWork(ObjectSpace);
                 commission = uow.GetObjectByKey<Commission>(commission.Oid);
-                var newIndex = uow.Query<TextbausteinLink>().Where(tl => tl.Commission.Oid == commission.Oid).Max(tl => (int?)tl.Index) ?? 0;
                 foreach (Textbaustein item in lst) {
                     var nitem = uow.GetObjectByKey<Textbaustein>(item.Oid);
-                    CreateTextbausteinLink(nitem, ++newIndex);
+                    CreateTextbausteinLink(nitem, OrderedListHelper.GetIndexForLastPosition(null, nameof(TextbausteinLink.Index), commission.TextbausteinLinks));
                 }
                 uow.CommitChanges();
             }
@@ -85,6 +85,7 @@ namespace IxreTro.Module.Win.Controllers {
             // 
             this.Actions.Add(this.actionOpenTextbausteinSelection);
             this.TargetObjectType = typeof(TextbausteinLink);
+            this.TargetViewId = "Commission_TextbausteinLinks_ListView";
             this.TargetViewNesting = DevExpress.ExpressApp.Nesting.Nested;
             this.TargetViewType = DevExpress.ExpressApp.ViewType.ListView;
             this.TypeOfView = typeof(DevExpress.ExpressApp.ListView);
