@@ -269,16 +269,16 @@ namespace IxreTro.Tests
             Application.RaiseIdle(EventArgs.Empty);
             int column = grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index;
             var from = grid.GetCellDisplayRectangle(column, 2, false);
-            var to = grid.GetCellDisplayRectangle(column, 0, false);
+            var to = grid.GetCellDisplayRectangle(column, 1, false);
             Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X + 2, from.Y + 2, 0));
             var over = grid.PointToScreen(new System.Drawing.Point(to.X + 2, to.Y + 2));
             var data = new DataObject(((DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView).CalcHitInfo(new System.Drawing.Point(from.X + 2, from.Y + 2)));
             Raise(grid, "OnDragOver", new DragEventArgs(data, 1, over.X, over.Y, DragDropEffects.All, DragDropEffects.None));
             var shot = new System.Drawing.Bitmap(grid.Width, grid.Height);
             grid.DrawToBitmap(shot, new System.Drawing.Rectangle(0, 0, grid.Width, grid.Height));
-            Assert.Equal(System.Drawing.Color.Red.ToArgb(), shot.GetPixel(to.X + 5, to.Y).ToArgb()); // the drop line over the first row
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), shot.GetPixel(to.X + 5, to.Y).ToArgb()); // the drop line over the middle row
             Raise(grid, "OnDragDrop", new DragEventArgs(data, 1, over.X, over.Y, DragDropEffects.All, DragDropEffects.Move));
-            Assert.Equal(new[] { "c", "a", "b" }, list.Items.OrderBy(i => i.Index).Select(i => i.Name));
+            Assert.Equal(new[] { "a", "c", "b" }, list.Items.OrderBy(i => i.Index).Select(i => i.Name));
             ((Form)window.Template).Close();
         }
 

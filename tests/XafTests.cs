@@ -50,8 +50,7 @@ namespace IxreTro.Tests
 
             var read = ((XPObjectSpace)NewObjectSpace()).Session;
             var colors = read.FindObject<PickList>(CriteriaOperator.Parse("Name = 'Colors'"));
-            // Adding renumbers the items the collection shows: its filter stays on after a creation, so each new item alone.
-            Assert.Equal(new[] { "Blue:10", "Red:10" }, colors.Items.Select(i => i.Name + ":" + i.Index).OrderBy(n => n));
+            Assert.Equal(new[] { "Red:10", "Blue:20" }, colors.Items.OrderBy(i => i.Index).Select(i => i.Name + ":" + i.Index));
             Assert.Equal("Blue", PickList.FindClosestItem(read, "Colors", "B%").Name);
             Assert.Equal("Red", PickList.FindClosestItem(read, "Colors", "Dark red car").Name);
             Assert.Null(PickList.FindClosestItem(read, "Colors", "Green"));

@@ -82,8 +82,8 @@ namespace FENNELIX.Base.Helpers
                 };
                 refList.Save();
             }
-            // Filtering narrows the shared Items collection itself, so it is cleared after a
-            // match.
+            // Filtering narrows the shared Items collection itself, so it is cleared after the
+            // search, before a new item is added and the list renumbered.
             refList.Items.Filter = CriteriaOperator.Parse("Name LIKE ?", entry);
             PickListItem item;
             if (refList.Items.Count > 0)
@@ -93,6 +93,7 @@ namespace FENNELIX.Base.Helpers
             }
             else
             {
+                refList.Items.Filter = null;
                 // Adding to Items sets the item's PickList through the association and raises
                 // ListChanged, which renumbers Index.
                 item = new PickListItem(session) {Name = entry};
