@@ -128,6 +128,39 @@ namespace IxreTro.Tests
         }
 
         [Fact]
+        public void OverrideListOffersTheSettingsOwnType()
+        {
+            var app = Started();
+            var os = app.CreateObjectSpace();
+            var setting = os.FindObject<StringSetting>(CriteriaOperator.Parse("FullName = ?", SettingsHandler.ExternalPictureDirectory));
+            var overrides = ((DetailView)Show(app, app.CreateDetailView(os, setting)).View).GetItems<ListPropertyEditor>().Single(l => l.PropertyName == "OverrideSettings").Frame;
+            Assert.Equal(new[] { typeof(StringSetting) }, overrides.GetController<NewObjectViewController>().NewObjectAction.Items.Select(i => i.Data));
+        }
+
+        [Fact]
+        public void CustomSettingsWindowShowsImportedValues()
+        {
+            var app = Started();
+            var os = app.CreateObjectSpace();
+            var window = Show(app, app.CreateDetailView(os, os.GetObjects<CustomSettings>().Single()));
+            using (var w = new StreamWriter(Path.Combine(dir, SharedUtil.CustomSettingsFileName)))
+                new XmlSerializer(typeof(CustomSettingsDTO)).Serialize(w, new CustomSettingsDTO { WatermarkTitelblattAlignment = System.Drawing.ContentAlignment.TopLeft });
+            var toc = (CheckEdit)((DetailView)window.View).GetItems<PropertyEditor>().Single(p => p.Id == "IsTOCActive").Control;
+            Assert.True(toc.Checked);
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                var dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(f => f.Modal);
+                if (dialog == null) return;
+                System.Windows.Forms.Application.Idle -= idle;
+                dialog.AcceptButton.PerformClick();
+            };
+            System.Windows.Forms.Application.Idle += idle;
+            window.Actions.OfType<SimpleAction>().Single(a => a.Id == "ImportSettings").DoExecute();
+            Assert.False(toc.Checked);
+        }
+
+        [Fact]
         public void RulesRefuseSavesAndDeletes()
         {
             var app = Started();

@@ -210,9 +210,8 @@ namespace IxreTro.Tests
             Assert.False(grid.OptionsCustomization.AllowSort);
             Assert.True(grid.OptionsCustomization.AllowGroup);
             grid.GroupSummary[0].SummaryType = DevExpress.Data.SummaryItemType.Max;
-            window.View.SaveModel();
+            window.Close();
             Assert.Equal(DevExpress.Data.SummaryItemType.Max, ((IModelColumnExtender)model.Columns["Level"]).GroupFooterSummaryType);
-            ((Form)window.Template).Close();
         }
 
         [Fact]

@@ -83,8 +83,16 @@ namespace DevExpress.ExpressApp.Editors
         public object PropertyValue
         {
             get { return CurrentObject == null ? null : MemberInfo.GetValue(CurrentObject); }
-            set { if (CurrentObject != null) { MemberInfo.SetValue(CurrentObject, value); ValueStored?.Invoke(this, EventArgs.Empty); } }
+            set
+            {
+                if (CurrentObject == null) return;
+                Storing = true;
+                try { MemberInfo.SetValue(CurrentObject, value); } finally { Storing = false; }
+                ValueStored?.Invoke(this, EventArgs.Empty);
+            }
         }
+        /// <summary>While the editor stores its value (the object's change notification is its own).</summary>
+        internal bool Storing { get; private set; }
         protected override void OnCurrentObjectChanged() { base.OnCurrentObjectChanged(); ReadValue(); }
         protected virtual void OnAllowEditChanged() { }
         /// <summary>Shows the member's value in the control.</summary>
@@ -109,7 +117,9 @@ namespace DevExpress.ExpressApp.Editors
             var app = Application;
             if (Frame == null && app != null)
             {
-                var model = (IModelListView)app.Model.Views[ObjectType.Name + "_" + PropertyName + "_ListView"];
+                var cls = app.Model.BOModel[ObjectType.FullName];
+                while (cls.OwnMembers[PropertyName] == null) cls = cls.BaseClass; // the class that declares the collection
+                var model = (IModelListView)app.Model.Views[cls.TypeInfo.Name + "_" + PropertyName + "_ListView"];
                 var source = new PropertyCollectionSource(View.ObjectSpace, ObjectType, CurrentObject, MemberInfo);
                 ListView = app.CreateListView(model.Id, source, false);
                 Frame = app.CreateNestedFrame(this, TemplateContext.NestedFrame);

@@ -42,9 +42,10 @@ namespace DevExpress.ExpressApp
         /// <summary>Sets the same Active flag on every controller.</summary>
         public void SetControllersActive(string key, bool value) { foreach (var c in Controllers) c.Active[key] = value; }
 
-        /// <summary>Shows the view: controllers of the old view deactivate, those fitting the new one activate.</summary>
+        /// <summary>Shows the view: the old view saves its model (it closes), its controllers deactivate, those fitting the new one activate.</summary>
         public void SetView(View view)
         {
+            if (View != null && View != view) View.SaveModel();
             foreach (var c in Controllers) c.Suspend();
             foreach (var c in Controllers.Where(c => c.IsActivated && c is ViewController)) c.Deactivate();
             if (View != null) { View.ControlsCreated -= View_ControlsCreated; View.SelectionChanged -= View_SelectionChanged; }

@@ -439,7 +439,7 @@ namespace DevExpress.ExpressApp.Model.Core
                     c.Add(list, typeof(IModelListView), name + "_ListView").Values["ModelClass"] = cls;
                     c.Add(list, typeof(IModelListView), name + "_LookupListView").Values["ModelClass"] = cls;
                     c.Add(list, typeof(IModelDetailView), name + "_DetailView").Values["ModelClass"] = cls;
-                    foreach (var m in cls.AllMembers.Where(m => IsCollection(m.MemberInfo)))
+                    foreach (var m in cls.OwnMembers.Where(m => IsCollection(m.MemberInfo))) // named after the declaring class
                     {
                         var item = app.BOModel[m.Type.GetGenericArguments()[0].FullName];
                         if (item != null) c.Add(list, typeof(IModelListView), name + "_" + m.Name + "_ListView").Values["ModelClass"] = item;

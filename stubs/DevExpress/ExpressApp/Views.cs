@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.Editors;
@@ -147,6 +148,7 @@ namespace DevExpress.ExpressApp
     /// <summary>One object, shown by one view item per visible member.</summary>
     public class DetailView : CompositeView
     {
+        INotifyPropertyChanged followed;
         public DetailView(IModelDetailView model, IObjectSpace objectSpace, object obj, bool isRoot)
             : base(objectSpace, obj.GetType(), model, isRoot)
         {
@@ -155,9 +157,23 @@ namespace DevExpress.ExpressApp
         public new IModelDetailView Model { get { return (IModelDetailView)base.Model; } }
         protected override void OnCurrentObjectChanged()
         {
+            Follow(CurrentObject as INotifyPropertyChanged);
             foreach (var i in Items) i.CurrentObject = CurrentObject;
             base.OnCurrentObjectChanged();
         }
+        /// <summary>The editors show what code changes on the object (its change notifications).</summary>
+        void Follow(INotifyPropertyChanged obj)
+        {
+            if (followed != null) followed.PropertyChanged -= ObjectChanged;
+            followed = obj;
+            if (obj != null) obj.PropertyChanged += ObjectChanged;
+        }
+        void ObjectChanged(object sender, PropertyChangedEventArgs e)
+        {
+            foreach (var p in Items.OfType<PropertyEditor>().Where(p => !p.Storing && (string.IsNullOrEmpty(e.PropertyName) || p.PropertyName == e.PropertyName)))
+                p.ReadValue();
+        }
+        public override void Dispose() { Follow(null); base.Dispose(); }
         /// <summary>The items' controls, in item order (laid out by the window).</summary>
         protected override object CreateControlsCore()
         {
