@@ -114,18 +114,30 @@ namespace IxreTro.Tests
         {
             var app = Start();
             var os = app.CreateObjectSpace();
-            var security = new SecurityStrategy();
-            security.Logon(new SecuritySystemUser("anna", new SecuritySystemRoleBase { Name = "Clerk" }));
+            var security = SignIn(new SecuritySystemRoleBase { Name = "Clerk" });
             Assert.False(security.IsUserAdmin());
             Assert.True(security.IsUserInAnyRole(new[] { "Boss", "clerk " }));
             Func<bool> secretEditable = () => ((DetailView)Show(app, app.CreateDetailView(os, os.CreateObject<Chore>())).View)
                 .GetItems<PropertyEditor>().Single(p => p.Id == "Secret").AllowEdit;
             Assert.False(secretEditable());
-            security.Logon(new SecuritySystemUser("bob", new SecuritySystemRoleBase { Name = "Boss" }));
+            security = SignIn(new SecuritySystemRoleBase { Name = "Boss" });
             Assert.Equal(new[] { "Boss" }, security.GetUserRoleNames());
             Assert.True(secretEditable());
-            security.Logon(new SecuritySystemUser("root", new SecuritySystemRoleBase { Name = "Admins", IsAdministrative = true }));
+            SignIn(new SecuritySystemRoleBase { Name = "Admins", IsAdministrative = true });
             Assert.True(SecuritySystemExtensions.IsCurrentUserAdmin() && secretEditable());
+        }
+        /// <summary>A signed-in user with roles, where a security system in use puts it.</summary>
+        class SignedIn : ISecurityStrategyBase, ISecurityUserWithRoles
+        {
+            public object User { get { return this; } }
+            public IList<ISecurityRole> Roles { get; set; }
+        }
+        static SignedIn SignIn(params ISecurityRole[] roles)
+        {
+            var user = new SignedIn { Roles = roles };
+            SecuritySystem.Instance = user;
+            SecuritySystem.CurrentUser = user;
+            return user;
         }
 
         [Fact]

@@ -307,7 +307,7 @@ namespace IxreTro.Tests
             Assert.Same(report, FENNELIX.Base.Win.CustomView.CustomControlHandler.FindCustomForm("report"));
             main.DocumentManager.View.ActivateDocument(main.DocumentManager.View.Documents[0].Control);
             Assert.True(FENNELIX.Base.Win.CustomView.CustomControlHandler.TryActivateCustomForm("report"));
-            Assert.Same(report, main.DocumentManager.View.ActiveDocument.Control);
+            Assert.Same(report.Parent, FindControl<TabControl>(main).SelectedTab);
             Assert.False(FENNELIX.Base.Win.CustomView.CustomControlHandler.TryActivateCustomForm("none"));
             main.Close();
         }

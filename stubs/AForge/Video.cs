@@ -22,7 +22,6 @@ namespace AForge.Video {
 		event NewFrameEventHandler NewFrame;
 		string Source { get; }
 		bool IsRunning { get; }
-		int FramesReceived { get; }
 		void Start();
 		void SignalToStop();
 		void WaitForStop();
@@ -54,9 +53,6 @@ namespace AForge.Video.DirectShow {
 	public class VideoCapabilities {
 		internal VideoCapabilities(int width, int height) { FrameSize = new Size(width, height); }
 		public Size FrameSize { get; }
-		public int AverageFrameRate => 10;
-		public int MaximumFrameRate => 10;
-		public int BitCount => 24;
 	}
 
 	public class VideoCaptureDevice : IVideoSource {
@@ -76,7 +72,6 @@ namespace AForge.Video.DirectShow {
 		public VideoCapabilities[] VideoCapabilities { get; }
 		public VideoCapabilities VideoResolution { get; set; }
 		public bool ProvideSnapshots { get; set; }
-		public int FramesReceived => frames;
 		public bool IsRunning => thread != null && thread.IsAlive;
 
 		public void Start() {

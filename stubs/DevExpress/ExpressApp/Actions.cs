@@ -183,7 +183,6 @@ namespace DevExpress.ExpressApp.Actions
         public PopupWindowShowActionExecuteEventArgs(ActionBase action, Window popupWindow) : base(action) { PopupWindow = popupWindow; }
         public Window PopupWindow { get; private set; }
         public IList PopupWindowViewSelectedObjects { get { return PopupWindow?.View?.SelectedObjects ?? new object[0]; } }
-        public object PopupWindowViewCurrentObject { get { return PopupWindow?.View?.CurrentObject; } }
     }
     public delegate void PopupWindowShowActionExecuteEventHandler(object sender, PopupWindowShowActionExecuteEventArgs e);
 

@@ -126,7 +126,6 @@ namespace DevExpress.ExpressApp
         }
 
         public virtual void Logon() { LoggedOn?.Invoke(this, new LogonEventArgs(null)); }
-        public virtual void Logoff() { LoggedOff?.Invoke(this, EventArgs.Empty); }
 
         public virtual void Dispose()
         {

@@ -18,7 +18,6 @@ namespace DevExpress.ExpressApp.Utils
         public event EventHandler<EventArgs> Changed;
         public bool this[string key] { get { bool v; return !items.TryGetValue(key, out v) || v; } set { SetItemValue(key, value); } }
         public bool ResultValue { get { return items.Values.All(v => v); } }
-        public IEnumerable<string> GetKeys() { return items.Keys; }
         public void SetItemValue(string key, bool value)
         {
             bool old = ResultValue;

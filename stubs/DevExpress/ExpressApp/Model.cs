@@ -117,7 +117,6 @@ namespace DevExpress.ExpressApp.Model
         IModelBOModelClassMembers OwnMembers { get; }
         CalculatedModelNodeList<IModelMember> AllMembers { get; }
         IModelListView DefaultListView { get; set; }
-        IModelListView DefaultLookupListView { get; set; }
         IModelDetailView DefaultDetailView { get; set; }
     }
     public interface IModelBOModelClassMembers : IModelNode, IModelList<IModelMember> { }
@@ -220,7 +219,6 @@ namespace DevExpress.ExpressApp.Model
         public static string Get_Caption(IModelClass c) { return c.TypeInfo.FindAttribute<XafDisplayNameAttribute>()?.DisplayName ?? c.TypeInfo.Name; }
         public static string Get_ImageName(IModelClass c) { return c.TypeInfo.FindAttribute<ImageNameAttribute>()?.ImageName; }
         public static IModelListView Get_DefaultListView(IModelClass c) { return (IModelListView)c.Application.Views[c.TypeInfo.Name + "_ListView"]; }
-        public static IModelListView Get_DefaultLookupListView(IModelClass c) { return (IModelListView)c.Application.Views[c.TypeInfo.Name + "_LookupListView"]; }
         public static IModelDetailView Get_DefaultDetailView(IModelClass c) { return (IModelDetailView)c.Application.Views[c.TypeInfo.Name + "_DetailView"]; }
     }
     [DomainLogic(typeof(IModelMember))]

@@ -127,26 +127,12 @@ namespace DevExpress.ExpressApp.Xpo
             if (obj is XPBaseObject) Session.MarkChanged((XPBaseObject)obj);
         }
 
-        public virtual XPNestedObjectSpace CreateNestedObjectSpace() { return new XPNestedObjectSpace(this); }
-
         public void Dispose()
         {
             if (IsDisposed) return;
             IsDisposed = true;
             Session.Dispose();
             Disposed?.Invoke(this, EventArgs.Empty);
-        }
-    }
-
-    /// <summary>An object space whose commits go into its parent object space (a NestedUnitOfWork).</summary>
-    public class XPNestedObjectSpace : XPObjectSpace, INestedObjectSpace
-    {
-        public XPNestedObjectSpace(XPObjectSpace parent) : base(parent.Session.BeginNestedUnitOfWork()) { ParentObjectSpace = parent; }
-        public IObjectSpace ParentObjectSpace { get; private set; }
-        public override object GetObject(object obj)
-        {
-            var o = obj as XPBaseObject;
-            return o != null && o.Session == ((XPObjectSpace)ParentObjectSpace).Session ? ((NestedUnitOfWork)Session).GetNestedObject(o) : base.GetObject(obj);
         }
     }
 

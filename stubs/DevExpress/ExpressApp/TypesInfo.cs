@@ -1,5 +1,5 @@
 // Stand-in for DevExpress XAF types info (outside code, not available here): type and member
-// descriptions built by reflection, with attributes the modules may add.
+// descriptions built by reflection.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,7 +43,6 @@ namespace DevExpress.ExpressApp.DC
         void SetValue(object obj, object value);
         T FindAttribute<T>(bool recursive = true) where T : Attribute;
         IEnumerable<T> FindAttributes<T>(bool recursive = true) where T : Attribute;
-        void AddAttribute(Attribute attribute);
     }
 
     public sealed class XafTypesInfo : ITypesInfo
@@ -95,7 +94,6 @@ namespace DevExpress.ExpressApp.DC
 
         class MemberInfo : IMemberInfo
         {
-            readonly List<Attribute> added = new List<Attribute>();
             public readonly PropertyInfo[] Path;
             public MemberInfo(ITypeInfo owner, string name, Type type, PropertyInfo[] path) { Owner = owner; Name = name; MemberType = type; Path = path; }
             public string Name { get; private set; }
@@ -116,9 +114,8 @@ namespace DevExpress.ExpressApp.DC
             public T FindAttribute<T>(bool recursive = true) where T : Attribute { return FindAttributes<T>(recursive).FirstOrDefault(); }
             public IEnumerable<T> FindAttributes<T>(bool recursive = true) where T : Attribute
             {
-                return added.OfType<T>().Concat(Path[Path.Length - 1].GetCustomAttributes<T>(recursive));
+                return Path[Path.Length - 1].GetCustomAttributes<T>(recursive);
             }
-            public void AddAttribute(Attribute attribute) { added.Add(attribute); }
         }
     }
 }

@@ -59,7 +59,6 @@ namespace DevExpress.ExpressApp
             ControlsCreated?.Invoke(this, EventArgs.Empty);
         }
         protected abstract object CreateControlsCore();
-        public void LoadModel() { LoadModelCore(); }
         protected abstract void LoadModelCore();
         public void Refresh() { RefreshCore(); }
         protected abstract void RefreshCore();

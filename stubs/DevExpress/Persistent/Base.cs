@@ -2,7 +2,6 @@
 // business classes, type lookup by name, file data contract, object cloning, security contracts.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using DevExpress.Xpo;
@@ -46,14 +45,7 @@ namespace DevExpress.Persistent.Base
         public bool Value { get; private set; }
     }
 
-    public interface IFileData
-    {
-        string FileName { get; set; }
-        int Size { get; }
-        void LoadFromStream(string fileName, Stream stream);
-        void SaveToStream(Stream stream);
-        void Clear();
-    }
+    public interface IFileData { }
 
     public static class ReflectionHelper
     {

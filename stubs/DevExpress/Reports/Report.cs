@@ -65,7 +65,6 @@ namespace DevExpress.XtraReports.UI {
 		protected override void InsertItem(int index, Band item) { item.SetParent(owner); base.InsertItem(index, item); }
 		protected override void RemoveItem(int index) { this[index].SetParent(null); base.RemoveItem(index); }
 		public void AddRange(Band[] bands) { foreach (var b in bands) Add(b); }
-		public T GetBandByType<T>() where T : Band => this.OfType<T>().FirstOrDefault();
 	}
 
 	public class XRControl : Component {
@@ -83,7 +82,6 @@ namespace DevExpress.XtraReports.UI {
 		[NoLayout] public float WidthF { get => SizeF.Width; set => SizeF = new SizeF(value, SizeF.Height); }
 		[NoLayout] public float HeightF { get => SizeF.Height; set => SizeF = new SizeF(SizeF.Width, value); }
 		[NoLayout] public RectangleF BoundsF { get => new RectangleF(LocationF, SizeF); set { LocationF = value.Location; SizeF = value.Size; } }
-		[NoLayout] public float BottomF => TopF + HeightF;
 		[NoLayout] public float RightF => LeftF + WidthF;
 		/// <summary>The font; null takes the parent's.</summary>
 		public Font Font { get; set; }
@@ -119,7 +117,6 @@ namespace DevExpress.XtraReports.UI {
 
 	public class XRLabel : XRControl { }
 	public class XRTableCell : XRLabel { }
-	public class XRPanel : XRControl { }
 	public class XRPageInfo : XRLabel {
 		/// <summary>What to print; TextFormatString formats it ({0} = page number, {1} = page count).</summary>
 		public PageInfo PageInfo { get; set; } = PageInfo.NumberOfTotal;
@@ -160,7 +157,6 @@ namespace DevExpress.XtraReports.UI {
 		public string DataMember { get; set; }
 		internal object CurrentRow;
 		public virtual object GetCurrentRow() => CurrentRow;
-		public object GetCurrentColumnValue(string columnName) => ReportData.Walk(GetCurrentRow(), columnName);
 	}
 
 	/// <summary>A nested report printed for each row of its parent, over the list DataMember names.</summary>

@@ -83,12 +83,6 @@ namespace DevExpress.Xpo
             return true;
         }
 
-        public object GetPropertyValue(string propertyName)
-        {
-            var p = GetType().GetProperty(propertyName);
-            return p == null ? null : p.GetValue(this, null);
-        }
-
         protected T GetDelayedPropertyValue<T>(string propertyName)
         {
             object v;

@@ -48,8 +48,6 @@ namespace DevExpress.Xpo
             Stamp++;
         }
 
-        public bool IsNewObject(object theObject) { return ((XPBaseObject)theObject).isNew; }
-        public bool IsObjectToSave(object theObject) { return toSave.Contains(theObject); }
         public bool IsObjectToDelete(object theObject) { return toDelete.Contains(theObject); }
         internal bool HasChanges { get { return toSave.Count > 0 || toDelete.Count > 0; } }
 
@@ -314,7 +312,6 @@ namespace DevExpress.Xpo
         public override bool InTransaction { get { return true; } }
         public void CommitChanges() { Commit(); }
         public override void CommitTransaction() { Commit(); }
-        public NestedUnitOfWork BeginNestedUnitOfWork() { return new NestedUnitOfWork(this); }
     }
 
     /// <summary>Works on copies of its parent's objects; a commit copies the changes into the parent (not the database).</summary>
@@ -343,12 +340,6 @@ namespace DevExpress.Xpo
             }
             finally { o.IsLoading = false; }
             return (T)(object)o;
-        }
-
-        public T GetParentObject<T>(T nestedObject)
-        {
-            XPBaseObject p;
-            return parentOf.TryGetValue((XPBaseObject)(object)nestedObject, out p) ? (T)(object)p : default(T);
         }
 
         static void Copy(XPBaseObject from, XPBaseObject to, Func<XPBaseObject, XPBaseObject> map)

@@ -68,7 +68,6 @@ namespace DevExpress.XtraBars.Docking2010 {
 namespace DevExpress.XtraBars.Docking2010.Views {
 	public class DocumentProperties {
 		public DefaultBoolean UseFormIconAsDocumentImage { get; set; }
-		public DefaultBoolean AllowClose { get; set; }
 	}
 	public class BaseDocument {
 		internal BaseDocument(DocumentManager manager, Control control) { Manager = manager; Control = control; }
@@ -90,7 +89,6 @@ namespace DevExpress.XtraBars.Docking2010.Views {
 		public DocumentManager Manager => manager;
 		public IList<BaseDocument> Documents => documents.AsReadOnly();
 		public IList<BaseDocument> FloatDocuments { get; } = new List<BaseDocument>();
-		public BaseDocument ActiveDocument => documents.FirstOrDefault(d => d.Page != null && d.Page == tabs?.SelectedTab);
 
 		public BaseDocument AddDocument(Control control) {
 			var doc = new BaseDocument(manager, control);

@@ -60,20 +60,6 @@ namespace DevExpress.XtraEditors {
 		}
 	}
 
-	/// <summary>A panel with its Text as a caption bar above the content.</summary>
-	public class GroupControl : PanelControl {
-		int CaptionHeight => Font.Height + 6;
-		public override Rectangle DisplayRectangle {
-			get { var r = base.DisplayRectangle; return new Rectangle(r.X + 2, r.Y + CaptionHeight, r.Width - 4, r.Height - CaptionHeight - 2); }
-		}
-		protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); Invalidate(); }
-		protected override void OnPaint(PaintEventArgs e) {
-			base.OnPaint(e);
-			e.Graphics.FillRectangle(SystemBrushes.ControlLight, 1, 1, Width - 2, CaptionHeight);
-			TextRenderer.DrawText(e.Graphics, Text, Font, new Rectangle(4, 1, Width - 8, CaptionHeight), ForeColor, TextFormatFlags.VerticalCenter);
-		}
-	}
-
 	public class SplitGroupPanel : PanelControl {
 		public SplitGroupPanel() { BorderStyle = BorderStyles.NoBorder; }
 	}

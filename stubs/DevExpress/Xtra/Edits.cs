@@ -159,7 +159,6 @@ namespace DevExpress.XtraEditors {
 		protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupBase();
 		public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
 		protected Form PopupForm { get; private set; }
-		public bool IsPopupOpen => PopupForm != null && PopupForm.Visible;
 		/// <summary>The control shown in the popup; none by default.</summary>
 		protected virtual Control CreatePopupControl() => null;
 		protected virtual Form CreatePopupForm() {
@@ -239,30 +238,6 @@ namespace DevExpress.XtraEditors {
 			}
 			Combo.DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
 			Combo.Enabled = !Properties.ReadOnly;
-		}
-	}
-
-	/// <summary>A drop-down list of Properties.DataSource; EditValue is the ValueMember of the chosen row.</summary>
-	public class LookUpEdit : BaseEdit {
-		readonly ComboBox combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-		public LookUpEdit() {
-			Host(combo);
-			combo.SelectedIndexChanged += (s, e) => SetValueFromInner(combo.SelectedIndex < 0 ? null : string.IsNullOrEmpty(Properties.ValueMember) ? combo.SelectedItem : combo.SelectedValue);
-			Height = combo.PreferredHeight;
-		}
-		protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemLookUpEdit();
-		public new RepositoryItemLookUpEdit Properties => (RepositoryItemLookUpEdit)base.Properties;
-		protected override void ShowValue(object value) {
-			if (value == null) combo.SelectedIndex = -1;
-			else if (string.IsNullOrEmpty(Properties.ValueMember)) combo.SelectedItem = value;
-			else combo.SelectedValue = value;
-		}
-		protected internal override void OnPropertiesChanged() {
-			base.OnPropertiesChanged();
-			if (combo.DataSource == Properties.DataSource) return;
-			combo.DisplayMember = Properties.DisplayMember ?? "";
-			combo.ValueMember = Properties.ValueMember ?? "";
-			combo.DataSource = Properties.DataSource;
 		}
 	}
 

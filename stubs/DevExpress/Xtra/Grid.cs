@@ -47,7 +47,6 @@ namespace DevExpress.XtraGrid.Columns {
 		public int Width { get => Column.Width; set => Column.Width = value; }
 		public int SortIndex { get; set; } = -1;
 		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-		public int AbsoluteIndex => Column.Index;
 	}
 
 	public class GridColumnCollection : IEnumerable<GridColumn> {

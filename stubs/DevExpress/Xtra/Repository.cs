@@ -104,7 +104,6 @@ namespace DevExpress.XtraEditors.Repository {
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
 		public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
-		public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
 		public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
 		public bool ReadOnly { get => readOnly; set { readOnly = value; OnPropertiesChanged(); } }
 		public BorderStyles BorderStyle { get => border; set { border = value; OnPropertiesChanged(); } }
@@ -127,7 +126,6 @@ namespace DevExpress.XtraEditors.Repository {
 
 	public class RepositoryItemTextEdit : RepositoryItem {
 		public MaskProperties Mask { get; } = new MaskProperties();
-		public string NullText { get; set; }
 	}
 	public class RepositoryItemMemoEdit : RepositoryItemTextEdit { }
 
@@ -146,12 +144,6 @@ namespace DevExpress.XtraEditors.Repository {
 	public class RepositoryItemComboBox : RepositoryItemPopupBase {
 		public RepositoryItemComboBox() { Items.Changed += OnPropertiesChanged; }
 		public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
-	}
-	public class RepositoryItemLookUpEdit : RepositoryItemPopupBase {
-		object dataSource;
-		public object DataSource { get => dataSource; set { dataSource = value; OnPropertiesChanged(); } }
-		public string DisplayMember { get; set; }
-		public string ValueMember { get; set; }
 	}
 
 	public enum TimeEditStyle { SpinButtons, TouchUI }

@@ -52,14 +52,13 @@ namespace DevExpress.Utils {
 	/// <summary>Colours, font, image and text options of a control; Changed tells the owner to repaint.</summary>
 	public class AppearanceObject {
 		public static Font DefaultFont { get; set; } = Control.DefaultFont;
-		Color back, back2, fore, border; Font font; Image image; FontStyle delta;
+		Color back, fore, border; Font font; Image image; FontStyle delta;
 		ContentAlignment imageAlign = ContentAlignment.MiddleCenter;
 		public AppearanceObject() { TextOptions.Changed = OnChanged; }
 		public event EventHandler Changed;
 		public AppearanceOptions Options { get; } = new AppearanceOptions();
 		public TextOptions TextOptions { get; } = new TextOptions();
 		public Color BackColor { get => back; set { back = value; Options.UseBackColor = true; OnChanged(); } }
-		public Color BackColor2 { get => back2; set { back2 = value; OnChanged(); } }
 		public Color ForeColor { get => fore; set { fore = value; Options.UseForeColor = true; OnChanged(); } }
 		public Color BorderColor { get => border; set { border = value; Options.UseBorderColor = true; OnChanged(); } }
 		public Font Font { get => font; set { font = value; Options.UseFont = true; OnChanged(); } }
