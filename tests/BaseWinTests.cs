@@ -203,9 +203,8 @@ namespace IxreTro.Tests
             Assert.False(grid.OptionsCustomization.AllowSort);
             Assert.True(grid.OptionsCustomization.AllowGroup);
             grid.GroupSummary[0].SummaryType = DevExpress.Data.SummaryItemType.Max;
-            window.View.SaveModel();
+            window.Close();
             Assert.Equal(DevExpress.Data.SummaryItemType.Max, ((IModelColumnExtender)model.Columns["Level"]).GroupFooterSummaryType);
-            ((Form)window.Template).Close();
         }
 
         [Fact]
@@ -301,7 +300,7 @@ namespace IxreTro.Tests
             Assert.Same(report, FENNELIX.Base.Win.CustomView.CustomControlHandler.FindCustomForm("report"));
             main.DocumentManager.View.ActivateDocument(main.DocumentManager.View.Documents[0].Control);
             Assert.True(FENNELIX.Base.Win.CustomView.CustomControlHandler.TryActivateCustomForm("report"));
-            Assert.Same(report, main.DocumentManager.View.ActiveDocument.Control);
+            Assert.Same(report.Parent, FindControl<TabControl>(main).SelectedTab);
             Assert.False(FENNELIX.Base.Win.CustomView.CustomControlHandler.TryActivateCustomForm("none"));
             main.Close();
         }
