@@ -128,6 +128,25 @@ namespace IxreTro.Tests
         }
 
         [Fact]
+        public void CommissionListReportsEveryProtocolOfTheFocusedCommission()
+        {
+            var app = Started();
+            var os = app.CreateObjectSpace();
+            var second = (Protocol)new DevExpress.Persistent.Base.Cloner().CloneTo(os.GetObjects<Protocol>().Single(), typeof(Protocol));
+            second.Bezeichnung = "Zweitbericht";
+            os.CommitChanges();
+            app.ShowMainWindow();
+            var list = (ListView)app.MainWindow.View;
+            list.Editor.FocusedObject = list.CollectionSource.List.Cast<Commission>().Single();
+            var cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir; // the commission view writes to C:\Temp\IxreTro (a folder so named here)
+            try { ((SimpleAction)app.MainWindow.Actions.Single(a => a.Caption == "Alle Berichte ausgeben")).DoExecute(); }
+            finally { Environment.CurrentDirectory = cwd; app.MainWindow.Close(); }
+            foreach (var name in new[] { "Berichtbez", "Zweitbericht" })
+                Assert.True(File.Exists(Path.Combine(dir, @"C:\Temp\IxreTro", name + ".pdf")), name);
+        }
+
+        [Fact]
         public void RulesRefuseSavesAndDeletes()
         {
             var app = Started();

@@ -243,7 +243,9 @@ namespace DevExpress.ExpressApp
             var model = (IModelListView)Model.Views[listViewId];
             var editor = CreateListEditor(model, collectionSource);
             (editor as IComplexListEditor)?.Setup(collectionSource, this);
-            return OnViewCreated(new ListView(model, collectionSource, editor, isRoot));
+            var view = new ListView(model, collectionSource, editor, isRoot);
+            if (model.MasterDetailMode == Persistent.Base.MasterDetailMode.ListViewAndDetailView) view.CreateEditView = o => CreateDetailView(view.ObjectSpace, o, false);
+            return OnViewCreated(view);
         }
         public ListView CreateListView(IObjectSpace objectSpace, Type type, bool isRoot)
         {

@@ -148,6 +148,7 @@ namespace DevExpress.ExpressApp.Model
         bool IsFooterVisible { get; set; }
         /// <summary>The list editor set in the model (null: the platform's grid).</summary>
         Type EditorType { get; set; }
+        MasterDetailMode MasterDetailMode { get; set; }
     }
     public interface IModelDetailView : IModelObjectView
     {
@@ -233,6 +234,16 @@ namespace DevExpress.ExpressApp.Model
     {
         public static string Get_Caption(IModelView v) { return (v as IModelObjectView)?.ModelClass?.Caption ?? v.Id; }
         public static string Get_ImageName(IModelView v) { return (v as IModelObjectView)?.ModelClass?.ImageName; }
+    }
+    [DomainLogic(typeof(IModelListView))]
+    public static class ModelListViewLogic
+    {
+        /// <summary>The class's [DefaultListViewOptions] mode for its default list view; other lists show the list only.</summary>
+        public static MasterDetailMode Get_MasterDetailMode(IModelListView v)
+        {
+            var options = v.ModelClass?.DefaultListView == v ? v.ModelClass.TypeInfo.FindAttribute<DefaultListViewOptionsAttribute>() : null;
+            return options?.MasterDetailMode ?? MasterDetailMode.ListViewOnly;
+        }
     }
     [DomainLogic(typeof(IModelMemberViewItem))]
     public static class ModelMemberViewItemLogic

@@ -37,15 +37,20 @@ namespace DevExpress.ExpressApp.SystemModule
         public IObjectSpace ObjectSpace { get; private set; }
     }
 
-    /// <summary>Save: commits the changes of the detail view's object space.</summary>
+    /// <summary>Save: commits the changes of the detail view's object space (also a master-detail list's, which its EditView shares).</summary>
     public class ModificationsController : ViewController
     {
         public ModificationsController()
         {
-            SaveAction = new SimpleAction(this, "Save", PredefinedCategory.Edit) { Caption = "Save", ImageName = "MenuBar_Save", TargetViewType = ViewType.DetailView };
+            SaveAction = new SimpleAction(this, "Save", PredefinedCategory.Edit) { Caption = "Save", ImageName = "MenuBar_Save" };
             SaveAction.Execute += (s, e) => View.ObjectSpace.CommitChanges();
         }
         public SimpleAction SaveAction { get; private set; }
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            SaveAction.Active["Edits"] = View is DetailView || (View as ListView)?.Model?.MasterDetailMode == MasterDetailMode.ListViewAndDetailView;
+        }
     }
 
     /// <summary>Delete: the selected objects, once the Delete rules allow it; a root view saves at once (a detail view then closes).</summary>

@@ -115,8 +115,10 @@ namespace DevExpress.ExpressApp
     /// <summary>The objects of a collection source, shown by its list editor.</summary>
     public class ListView : CompositeView
     {
-        /// <summary>The detail view of the current object, where the list shows one beside it.</summary>
-        public DetailView EditView { get; set; }
+        /// <summary>The detail view of the current object, where the list shows one beside it (made by CreateEditView as the current object changes).</summary>
+        public DetailView EditView { get; private set; }
+        internal Func<object, DetailView> CreateEditView;
+        internal event EventHandler EditViewChanged;
         public ListView(IModelListView model, CollectionSourceBase collectionSource, ListEditor editor, bool isRoot)
             : base(collectionSource.ObjectSpace, collectionSource.ObjectType, model, isRoot)
         {
@@ -140,8 +142,18 @@ namespace DevExpress.ExpressApp
             Editor.DataSource = CollectionSource.Collection;
             return control;
         }
+        protected override void OnCurrentObjectChanged()
+        {
+            if (CreateEditView != null)
+            {
+                EditView?.Dispose();
+                EditView = CurrentObject == null ? null : CreateEditView(CurrentObject);
+                EditViewChanged?.Invoke(this, EventArgs.Empty);
+            }
+            base.OnCurrentObjectChanged();
+        }
         protected override void RefreshCore() { CollectionSource.Reload(); Editor?.Refresh(); }
-        public override void Dispose() { Editor?.Dispose(); CollectionSource.Dispose(); base.Dispose(); }
+        public override void Dispose() { EditView?.Dispose(); Editor?.Dispose(); CollectionSource.Dispose(); base.Dispose(); }
     }
 
     /// <summary>One object, shown by one view item per visible member.</summary>

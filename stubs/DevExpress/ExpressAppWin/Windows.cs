@@ -1,6 +1,6 @@
 // Stand-in for DevExpress XAF for WinForms (outside code, not available here): the plain WinForms shape of
-// frames (a toolbar of the frame's active actions over its view: a list's grid, or a detail view's editors
-// one under the other), the windows views open in (popups with their OK/Cancel buttons), and the value
+// frames (a toolbar of the frame's active actions over its view: a list's grid, over its focused object's
+// detail view in master-detail mode, or a detail view's editors one under the other), the windows views open in (popups with their OK/Cancel buttons), and the value
 // editors of a detail view's members.
 using System;
 using System.Drawing;
@@ -70,7 +70,28 @@ namespace DevExpress.ExpressApp.Win.Templates
             var control = detail != null ? LayOut(detail) : view.Control as Control;
             if (control == null) return;
             control.Dock = DockStyle.Fill;
+            var list = view as ListView;
+            if (list?.Model?.MasterDetailMode == Persistent.Base.MasterDetailMode.ListViewAndDetailView) control = WithEditView(list, control);
             content.Controls.Add(control);
+        }
+
+        /// <summary>The list over the detail view of its current object (its EditView, following the focus).</summary>
+        static Control WithEditView(ListView list, Control control)
+        {
+            var split = new SplitContainerControl { Dock = DockStyle.Fill, Horizontal = false, SplitterPosition = 220 };
+            split.Panel1.Controls.Add(control);
+            EventHandler show = (s, e) =>
+            {
+                foreach (var c in split.Panel2.Controls.Cast<Control>().ToList()) c.Dispose();
+                if (list.EditView == null) return;
+                list.EditView.CreateControls();
+                var detail = LayOut(list.EditView);
+                detail.Dock = DockStyle.Fill;
+                split.Panel2.Controls.Add(detail);
+            };
+            list.EditViewChanged += show;
+            show(list, EventArgs.Empty);
+            return split;
         }
 
         /// <summary>Runs an action; a refusal (a broken rule, any error) is shown as a message.</summary>

@@ -27,6 +27,14 @@ namespace DevExpress.Persistent.Base
         public bool IsNavigationItem { get; private set; }
         public string GroupName { get; private set; }
     }
+    public enum MasterDetailMode { ListViewOnly, ListViewAndDetailView }
+    /// <summary>Options of the class's default list view: in ListViewAndDetailView mode it shows the focused object's detail view beside the list.</summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
+    public sealed class DefaultListViewOptionsAttribute : Attribute
+    {
+        public DefaultListViewOptionsAttribute(MasterDetailMode masterDetailMode) { MasterDetailMode = masterDetailMode; }
+        public MasterDetailMode MasterDetailMode { get; private set; }
+    }
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
     public sealed class CreatableItemAttribute : Attribute
     {

@@ -11,6 +11,7 @@ namespace PririRa.BO
     /// The commission (Auftrag) with its protocols and its ordered text fragments (<see cref="TextbausteinLink"/>)
     /// </summary>
     [DefaultClassOptions]
+    [DefaultListViewOptions(MasterDetailMode.ListViewAndDetailView)]
     [OptimisticLocking(false)]
     public class Commission : BaseObject, IOrderedListOwner
     {
