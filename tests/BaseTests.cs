@@ -157,7 +157,11 @@ namespace IxreTro.Tests
             var clone = window.GetController<CloneObjectViewController>();
             Assert.IsType<CloneObjectViewControllerExt>(clone);
             clone.CloneObjectAction.DoExecute(clone.CloneObjectAction.Items[0]);
-            Assert.Equal(new[] { "begin source Sweep", "begin destination", "end destination Sweep", "end source Sweep" }, Chore.CloneCalls);
+            var order = new[] { "begin source Sweep", "begin destination", "end destination Sweep", "end source Sweep" };
+            Assert.Equal(order, Chore.CloneCalls);
+            Chore.CloneCalls.Clear();
+            new FENNELIXCloner().CloneToExisting(chore, os.CreateObject<Chore>());
+            Assert.Equal(order, Chore.CloneCalls);
         }
 
         class Handler : INavCommandHandler

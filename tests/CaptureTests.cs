@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.CloneObject;
 using DevExpress.ExpressApp.Xpo;
 using DevExpress.Xpo;
+using FENNELIX.Base;
 using IxreTro.Module;
 using IxreTro.Module.Win;
 using IxreTro.Module.Win.Controllers;
@@ -48,7 +50,7 @@ namespace IxreTro.Tests
         Protocol Open(int count)
         {
             var uow = new XPObjectSpaceProvider(connection).CreateObjectSpace().GetUnitOfWork();
-            var prot = new Protocol(uow) { Bezeichnung = "P", Commission = new Commission(uow) { Bezeichnung = "C" } };
+            var prot = new Protocol(uow) { Bezeichnung = "P", Commission = new Commission(uow) { Bezeichnung = "C" }, Buerostandort = new Standort(uow), Aufnahmedatum = DateTime.Today };
             for (int i = 1; i <= count; i++)
             {
                 var pic = new Picture(uow) { Protocol = prot, Number = i, Title = "p" + i, Stockwerk = "EG", Image = Pic(80, 60) };
@@ -107,11 +109,11 @@ namespace IxreTro.Tests
         public void ExternalDetailsAreResizedOrShownAsPlaceholder()
         {
             var prot = Open(1);
-            using (var big = Pic(400, 300)) big.Save(Path.Combine(SharedUtil.DefaultExtPicFolder, "101.png"));
+            using (var big = new Bitmap(400, 300)) big.Save(Path.Combine(SharedUtil.DefaultExtPicFolder, "101.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg); // a JPEG without resolution
             Call("CreateDetailWithExtPicture", "101", Rissklasse.Fein, 0.5, 0.25);
             Call("CreateDetailWithExtPicture", "999", Rissklasse.Breit, 0.1, 0.1);
             var details = Pictures(prot)[0].DetailPictures.OrderBy(d => d.Index).ToArray();
-            using (var resized = Image.FromFile(Path.Combine(SharedUtil.DefaultExtPicFolder, "101.png"))) Assert.Equal(60, resized.Height);
+            using (var resized = Image.FromFile(Path.Combine(SharedUtil.DefaultExtPicFolder, "101.jpg"))) Assert.Equal(60, resized.Height);
             Assert.True(details[0].ShowInReport);
             Assert.Equal(0.25, details[0].FlagY);
             Assert.False(details[1].ShowInReport);
@@ -119,7 +121,47 @@ namespace IxreTro.Tests
                 Assert.Equal(placeholder.Size, details[1].Image.Size);
         }
 
+        [Fact]
+        public void NewDetailOnAPictureWithoutFreeTextClassOffersUnspecified()
+        {
+            Open(1);
+            SharedUtil.PreviousRissklasse = Rissklasse.Unspecified;
+            Rissklasse? offered = null;
+            EventHandler cancel = (s, e) =>
+            {
+                foreach (var nd in System.Windows.Forms.Application.OpenForms.OfType<NewDetailForm>().ToArray()) { offered = nd.Rissklasse; nd.Close(); }
+            };
+            System.Windows.Forms.Application.Idle += cancel;
+            try { Call("mainPictureBox_Click", form, EventArgs.Empty); }
+            finally { System.Windows.Forms.Application.Idle -= cancel; }
+            Assert.Equal(Rissklasse.Unspecified, offered);
+        }
+
         class App : XafApplication { }
+
+        [Fact]
+        public void CaptureScreenOpensOnAClonedProtocolWithItsImages()
+        {
+            var prot = Open(2);
+            var app = new App { ConnectionString = connection };
+            app.Modules.AddRange(new ModuleBase[] { new IxreTroWindowsFormsModule(), new FENNELIXMainBaseModule() });
+            AutoMapper.Mapper.Reset(); // the module initializes it again
+            app.Setup();
+            View copyView = null;
+            app.ViewShown += (s, e) => copyView = e.TargetFrame.View;
+            var os = app.CreateObjectSpace();
+            var frame = app.CreateFrame(TemplateContext.View);
+            frame.SetView(app.CreateDetailView(os, os.GetObject(prot)));
+            var clone = frame.GetController<CloneObjectViewController>();
+            clone.CloneObjectAction.DoExecute(clone.CloneObjectAction.Items[0]);
+            copyView.ObjectSpace.CommitChanges();
+            form.Dispose();
+            form = new MainForm { Protocol = new XPObjectSpaceProvider(connection).CreateObjectSpace().GetObjectByKey<Protocol>(((Protocol)copyView.CurrentObject).Oid) };
+            form.Show();
+            var pics = Pictures(form.Protocol);
+            Assert.Equal(new[] { "p1", "p2" }, pics.Select(p => p.Title));
+            Assert.All(pics.Concat<PictureBase>(pics[1].DetailPictures), p => Assert.True(System.IO.File.Exists(File(p))));
+        }
 
         [Fact]
         public void ImportedAdditionalPicturesAreNumberedAfterTheLast()

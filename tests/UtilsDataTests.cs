@@ -56,12 +56,14 @@ namespace IxreTro.Tests
         {
             var uow = NewUnitOfWork();
             var thing = new TaggedThing(uow) { Colour = Color.Red, Kind = typeof(Picture), Member = typeof(TaggedThing).GetProperty("Name") };
+            var none = new TaggedThing(uow);
             uow.CommitChanges();
 
             var read = NewUnitOfWork().GetObjectByKey<TaggedThing>(thing.Oid);
             Assert.Equal(Color.Red.ToArgb(), read.Colour.ToArgb());
             Assert.Equal(typeof(Picture), read.Kind);
             Assert.Equal(typeof(TaggedThing).GetProperty("Name"), read.Member);
+            Assert.Null(NewUnitOfWork().GetObjectByKey<TaggedThing>(none.Oid).Member);
             Assert.Equal(-65536, new ColorValueConverter().ConvertToStorageType(Color.Red));
             Assert.Null(new ColorValueConverter().ConvertFromStorageType("red"));
         }

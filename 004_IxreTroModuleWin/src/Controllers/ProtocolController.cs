@@ -72,7 +72,6 @@ namespace IxreTro.Module.Win.Controllers {
                 Protocol = session.GetObjectByKey<Protocol>(currentProtocol.Oid),
                 Name = Path.GetFileNameWithoutExtension(file)
             };
-            if (picture.Image.HorizontalResolution == 0) ((System.Drawing.Bitmap)picture.Image).SetResolution(96, 96); // a copied bitmap has none under Mono's libgdiplus
             picture.Save();
             session.CommitTransaction();
             picture.Image.Dispose();

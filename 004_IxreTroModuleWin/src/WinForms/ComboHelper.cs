@@ -17,7 +17,7 @@ namespace IxreTro.Module.Win.WinForms {
             if (clearIfHasItems)
                 cb.Items.Clear();
             foreach (var pair in dict) {
-                string text = (nameOverrides != null && nameOverrides.ContainsKey(pair.Key)) ? nameOverrides[pair.Key] : pair.Value;
+                string text = (nameOverrides != null && nameOverrides.ContainsKey(pair.Key)) ? (nameOverrides[pair.Key] ?? string.Empty) : pair.Value;
                 cb.Items.Add(new ComboItem() { Text = text, Tag = pair.Key });
             }
         }

@@ -34,7 +34,7 @@ namespace FENNELIX.Utils.Misc
         /// </summary>
         public void CloneToExisting(IXPSimpleObject source, IXPSimpleObject target) {
             targetObject = target;
-            base.DefaultCloneTo(source, target.GetType());
+            CloneTo(source, target.GetType());
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace FENNELIX.Utils.XPO
 
         public override object ConvertFromStorageType(object value)
         {
-            if (value != null && value is string)
+            if (!string.IsNullOrEmpty(value as string))
             {
                 string[] split = value.ToString().Split(new char[] {';'});
                 string types = split[0];

@@ -219,7 +219,7 @@ namespace IxreTro.Module
             var destRect = new Rectangle(0, 0, width, height);
             var destImage = new Bitmap(width, height);
 
-            destImage.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+            destImage.SetResolution(image.HorizontalResolution > 0 ? image.HorizontalResolution : 96, image.VerticalResolution > 0 ? image.VerticalResolution : 96); // a JPEG without one, or a copied bitmap, has none under Mono's libgdiplus
 
             using (Graphics graphics = Graphics.FromImage(destImage))
             {

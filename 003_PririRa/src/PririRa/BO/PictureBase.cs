@@ -13,11 +13,12 @@ using DevExpress.Xpo.DB;
 using DevExpress.Xpo.DB.Helpers;
 using IxreTro.Module;
 using FENNELIX.Settings;
+using FENNELIX.Utils.Misc;
 
 namespace PririRa.BO
 {
     [DeferredDeletion(false)]
-    public class PictureBase : BaseObject
+    public class PictureBase : BaseObject, ICloneSupport
     {
         public PictureBase()
             : base()
@@ -593,6 +594,18 @@ namespace PririRa.BO
             }
 
         }
+
+        /// <summary>
+        /// A clone carries its source's image, written to its own file when it is saved.
+        /// </summary>
+        void ICloneSupport.EndUseAsCloneDestination(object sourceObject)
+        {
+            if (!External)
+                Image = ((PictureBase)sourceObject).Image;
+        }
+        void ICloneSupport.BeginUseAsCloneDestination() { }
+        void ICloneSupport.BeginUseAsCloneSource() { }
+        void ICloneSupport.EndUseAsCloneSource(object clonedObject) { }
 
         protected override void OnDeleted()
         {
