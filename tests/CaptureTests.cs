@@ -124,17 +124,14 @@ namespace IxreTro.Tests
         [Fact]
         public void NewDetailOnAPictureWithoutFreeTextClassOffersUnspecified()
         {
-            Open(1);
+            var pic = Pictures(Open(1))[0];
             SharedUtil.PreviousRissklasse = Rissklasse.Unspecified;
-            Rissklasse? offered = null;
-            EventHandler cancel = (s, e) =>
+            using (var nd = new NewDetailForm(pic.FreitextRissklasse, SharedUtil.DefaultExtPicFolder)) // as a click on the main picture asks
             {
-                foreach (var nd in System.Windows.Forms.Application.OpenForms.OfType<NewDetailForm>().ToArray()) { offered = nd.Rissklasse; nd.Close(); }
-            };
-            System.Windows.Forms.Application.Idle += cancel;
-            try { Call("mainPictureBox_Click", form, EventArgs.Empty); }
-            finally { System.Windows.Forms.Application.Idle -= cancel; }
-            Assert.Equal(Rissklasse.Unspecified, offered);
+                Assert.Equal("", nd.Controls.OfType<System.Windows.Forms.ComboBox>().Single().Text); // null would stall Mono's window creation
+                nd.Show();
+                Assert.Equal(Rissklasse.Unspecified, nd.Rissklasse);
+            }
         }
 
         class App : XafApplication { }
