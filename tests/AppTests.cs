@@ -135,6 +135,12 @@ namespace IxreTro.Tests
             var setting = os.FindObject<StringSetting>(CriteriaOperator.Parse("FullName = ?", SettingsHandler.ExternalPictureDirectory));
             var overrides = ((DetailView)Show(app, app.CreateDetailView(os, setting)).View).GetItems<ListPropertyEditor>().Single(l => l.PropertyName == "OverrideSettings").Frame;
             Assert.Equal(new[] { typeof(StringSetting) }, overrides.GetController<NewObjectViewController>().NewObjectAction.Items.Select(i => i.Data));
+            var limit = overrides.GetController<FENNELIX.Base.LimitNewObjectChoiceViewController>();
+            limit.Active["Test"] = false; // the list's controllers switched off and on again
+            limit.Active["Test"] = true;
+            var count = os.GetObjects<StringSetting>().Count;
+            overrides.GetController<NewObjectViewController>().NewObjectAction.DoExecute(null);
+            Assert.Equal(count + 1, os.GetObjects<StringSetting>().Count);
         }
 
         [Fact]

@@ -228,6 +228,10 @@ namespace IxreTro.Tests
             typeof(System.Windows.Forms.DataGridView).GetMethod("OnCellDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(grid, new object[] { new System.Windows.Forms.DataGridViewCellEventArgs(0, 0) });
             Assert.Equal("Sweep floor", ((Chore)((DetailView)opened).CurrentObject).Name);
+            ((IXPPModelClass)app.Model.BOModel[typeof(Chore).FullName]).GlobalSearchActiveCriteria = "IsDefault ="; // a query that fails
+            button.PerformClick();
+            for (var until = DateTime.Now.AddSeconds(20); !button.Enabled && DateTime.Now < until; ) System.Windows.Forms.Application.DoEvents();
+            Assert.True(button.Enabled);
             form.Close();
         }
         [Fact]
@@ -241,16 +245,18 @@ namespace IxreTro.Tests
             Action<Action> whenShown = act => { EventHandler idle = null; idle = (s, e) => { System.Windows.Forms.Application.Idle -= idle; act(); }; System.Windows.Forms.Application.Idle += idle; };
             Chore saved = null; Chore[] picked = null; int unsearched = -1; bool searchable = false; string[] offered = null;
             var add = new SimpleAction(owner, "AddChore", PredefinedCategory.View);
-            add.Execute += (s, e) => new ModalPopup<Chore>().Show(e, (o, space) => saved = o);
+            add.Execute += (s, e) => new ModalPopup<Chore>().Show(e, (o, space) => { saved = o; o.Duration = TimeSpan.FromMinutes(5); });
             whenShown(() => { ((Chore)popup.View.CurrentObject).Name = "Dust"; popup.GetController<DialogController>().AcceptAction.DoExecute(); });
             add.DoExecute();
-            Assert.Equal("Dust", app.CreateObjectSpace().GetObjectByKey<Chore>(saved.Oid).Name);
+            var stored = app.CreateObjectSpace().GetObjectByKey<Chore>(saved.Oid);
+            Assert.Equal("Dust", stored.Name);
+            Assert.Equal(TimeSpan.FromMinutes(5), stored.Duration); // what the accept callback set is saved with it
 
             var other = app.CreateObjectSpace();
             foreach (var n in new[] { "Mop", "Brush" }) { var c = other.CreateObject<Chore>(); c.Name = n; c.IsDefault = n == "Brush"; }
             other.CommitChanges();
             var pick = new SimpleAction(owner, "PickChore", PredefinedCategory.View);
-            pick.Execute += (s, e) => ModalPopup<Chore>.ShowListSelection(e, "Chore_ListView", (a, space) => picked = a, CriteriaOperator.Parse("IsDefault = false"));
+            pick.Execute += (s, e) => ModalPopup<Chore>.ShowListSelection(e, "Chore_ListView", (a, space) => { picked = a; a.Single().Duration = TimeSpan.FromMinutes(9); }, CriteriaOperator.Parse("IsDefault = false"));
             whenShown(() =>
             {
                 var list = (ListView)popup.View;
@@ -265,6 +271,7 @@ namespace IxreTro.Tests
             Assert.True(unsearched == 0 && searchable);
             Assert.Equal(new[] { "Dust", "Mop" }, offered);
             Assert.Equal(saved.Oid, picked.Single().Oid);
+            Assert.Equal(TimeSpan.FromMinutes(9), app.CreateObjectSpace().GetObjectByKey<Chore>(saved.Oid).Duration);
         }
         [Fact]
         public void NestedSearchAndCreationLimitFollowTheModel()

@@ -66,6 +66,7 @@ namespace FENNELIX.Base {
             if (ctrl != null) {
                 ctrl.CollectDescendantTypes -= new EventHandler<CollectTypesEventArgs>(LimitNewObjectChoiceViewController_CollectDescendantTypes);
                 ctrl.CollectCreatableItemTypes -= new EventHandler<CollectTypesEventArgs>(LimitNewObjectChoiceViewController_CollectDescendantTypes);
+                ctrl.ObjectCreating -= new EventHandler<ObjectCreatingEventArgs>(ctrl_ObjectCreating);
             }
             base.OnDeactivated();
         }

@@ -78,15 +78,16 @@ namespace FENNELIX.Base.GlobalSearch
                 // The query runs off the calling thread. LongRunning asks for a dedicated thread
                 // rather than a pool thread.
                 var task = Task<CollectionSource>.Factory.StartNew(() => GetCollectionSource(option, searchText), TaskCreationOptions.LongRunning);
-                var continueTask = task.ContinueWith(a => PrepareAndPassResultsFrame(a.Result, option.ModelClassNode.SearchResultsListView.Id, showResultsFrameMethod, finishedMethod), TaskScheduler.FromCurrentSynchronizationContext());
+                var continueTask = task.ContinueWith(a => PrepareAndPassResultsFrame(a.IsFaulted ? null : a.Result, option.ModelClassNode.SearchResultsListView.Id, showResultsFrameMethod, finishedMethod), TaskScheduler.FromCurrentSynchronizationContext());
                 taskCount++;
             }
         }
         private object PrepareAndPassResultsFrame(CollectionSource collectionSource, string listViewId, Action<Frame> showResultsFrameMethod, Action finishedMethod)
         {
             // Non-empty results are passed on together with their object space. Empty ones are
-            // disposed here because nothing else holds them.
-            if (collectionSource.GetCount() > 0)
+            // disposed here because nothing else holds them. A failed search brings none, and is
+            // counted like an empty one.
+            if (collectionSource?.GetCount() > 0)
             {
                 Frame frame = _Application.CreateFrame(TemplateContext.NestedFrame);
                 frame.CreateTemplate();
@@ -102,8 +103,8 @@ namespace FENNELIX.Base.GlobalSearch
             }
             else
             {
-                collectionSource.ObjectSpace.Dispose();
-                collectionSource.Dispose();
+                collectionSource?.ObjectSpace.Dispose();
+                collectionSource?.Dispose();
             }
             taskCount--;
             if (taskCount == 0)

@@ -55,7 +55,7 @@ namespace FENNELIX.Base.Utils
             {
                 if (obj.IsDefault)
                 {
-                    var newDefault = ObjectSpace.GetObjects(View.ObjectTypeInfo.Type).OfType<IDefaultObject>().FirstOrDefault(i => i != obj);
+                    var newDefault = ObjectSpace.GetObjects(View.ObjectTypeInfo.Type).OfType<IDefaultObject>().FirstOrDefault(i => !e.Objects.Contains(i));
                     if (newDefault != null)
                     {
                         newDefault.IsDefault = true;

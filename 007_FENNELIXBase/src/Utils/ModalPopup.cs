@@ -63,9 +63,7 @@ namespace FENNELIX.Base.Utils
                 if (successAction != null)
                     successAction(e.AcceptActionArgs.SelectedObjects.OfType<BOType>().ToArray(), os);
 
-                // Clean up the objectspaces
-                if (ownsOS)
-                    os.Dispose();
+                // An own object space is saved by the dialog and disposed by the list view that owns it
             };
 
             actionArgs.ShowViewParameters.Controllers.Add(dlgController);
@@ -168,9 +166,6 @@ namespace FENNELIX.Base.Utils
             dialogClosedNormally = true;
             if (_SuccessAction != null)
                 _SuccessAction(o, _ObjectSpace);
-
-            if (ownsOS)
-                _ObjectSpace.Dispose();
         }
     }
 }

@@ -44,6 +44,7 @@ namespace FENNELIX.Base.Utils {
             FilterController filterController = Frame.GetController<FilterController>();
             // Removing a new delegate for the same method detaches the one added in OnActivated.
             filterController.FullTextFilterAction.Active.Changed -= new EventHandler<EventArgs>(Active_Changed);
+            fullTextFilterAction.Execute -= new ParametrizedActionExecuteEventHandler(fullTextFilterAction_Execute);
             base.OnDeactivated();
         }
         void fullTextFilterAction_Execute(object sender, ParametrizedActionExecuteEventArgs e) {
