@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Threading;
+using System.Threading.Tasks;
 using ralnotra.Utils.Geo;
 using ralnotra.Utils.Phone;
 using Xunit;
@@ -84,6 +86,47 @@ namespace IxreTro.Tests
             {
                 foreach (var p in new IGeoDataProvider[] { precise, near, approximate, empty, failing }) GeoLocator.UnregisterProvider(p);
             }
+        }
+
+        [Fact]
+        public async Task FinishesTheWorkItStartsWhenNotSynchronized()
+        {
+            var provider = new Provider(0, new GeoCoordinate(47.05, 8.30));
+            int started = 0; var finished = new SemaphoreSlim(0);
+            EventHandler<EventArgs> onStarted = (s, e) => started++, onFinished = (s, e) => finished.Release();
+            GeoLocator.Enabled = true; GeoLocator.Synchronized = false; GeoLocator.RegisterProvider(provider);
+            GeoLocator.WorkStarted += onStarted; GeoLocator.WorkFinished += onFinished;
+            try
+            {
+                var address = new Address { StreetName = "Seestrasse", HouseNumber = "4", ZipCode = "6000" };
+                await Task.Run(() => GeoLocator.AddressToCoordinates(address));
+                Assert.True(finished.Wait(5000));
+                Assert.Equal(47.05, address.Latitude);
+
+                Assert.Equal(8.30, (await GeoLocator.AddressToCoordinates("Seestrasse 4, 6000 Luzern")).Longitude);
+                Assert.True(finished.Wait(5000));
+
+                GeoLocator.GetAddressImage(address);
+                Assert.True(finished.Wait(5000));
+                Assert.Equal(AddressImageConfirmation.NoImage, address.ImageConfirmation);
+                Assert.Equal(3, started);
+            }
+            finally
+            {
+                GeoLocator.WorkStarted -= onStarted; GeoLocator.WorkFinished -= onFinished;
+                GeoLocator.UnregisterProvider(provider);
+            }
+        }
+
+        [Fact]
+        public void AssignsAccuracyAndMissingImage()
+        {
+            var source = new Address { StreetName = "Seestrasse", HouseNumber = "4", ZipCode = "6000" };
+            source.SetCoordinates(47.05, 8.30, CoordinateReliability.SingleSource, 25);
+            var dest = new Address { Image = new Bitmap(1, 1) };
+            dest.AssignFrom(source);
+            Assert.Equal(25, dest.AccuracyMeters);
+            Assert.Null(dest.Image);
         }
     }
 }

@@ -24,6 +24,19 @@ namespace IxreTro.Tests
         }
 
         [Fact]
+        public void ReadsTheAmountWhateverTheCulture()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var esr = new ESRCodeLine { Amount = 172.50, RefNo = "12345", ClientNo = "01-162-8" };
+                Assert.Equal(172.50, new ESRCodeLine { CodeLine = esr.CodeLine }.Amount);
+            }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        }
+
+        [Fact]
         public void ReadsAReferenceOnlyLine()
         {
             var esr = new ESRCodeLine { RefNo = "4711", ClientNo = "01-162-8" };

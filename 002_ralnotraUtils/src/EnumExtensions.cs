@@ -12,7 +12,7 @@ namespace ralnotra.Utils
         {
             return enumValue.GetType()
                             .GetMember(enumValue.ToString())
-                            .First()
+                            .FirstOrDefault()?
                             .GetCustomAttributes(false)
                             .OfType<TAttribute>()
                             .FirstOrDefault();

@@ -19,6 +19,7 @@ namespace ralnotra.Utils
         [Conditional("DEBUG")]
         public static void ArgumentNotNullOrEmpty(string value, string propertyName)
         {
+            if (value == null) throw new ArgumentNullException(propertyName);
             if (value == string.Empty)
             {
                 throw new ArgumentException(string.Format("String.Empty is not a valid value for '{0}'.", propertyName));

@@ -351,7 +351,7 @@ namespace ralnotra.Utils.ESR
                                     fCurrency = ESRCurrency.CHF;
                                 else
                                     fCurrency = ESRCurrency.EUR;
-                                fAmount = Convert.ToDouble(fIntCodeLine.Substring(2, 8) + "." + fIntCodeLine.Substring(10, 2));
+                                fAmount = Convert.ToDouble(fIntCodeLine.Substring(2, 8) + "." + fIntCodeLine.Substring(10, 2), System.Globalization.CultureInfo.InvariantCulture);
                                 i = 14;
                                 if (Modulo10(fIntCodeLine.Substring(0, 12)) != Convert.ToInt32(fIntCodeLine.Substring(12, 1)))
                                 {

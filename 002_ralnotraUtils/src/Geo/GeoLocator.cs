@@ -70,6 +70,14 @@ namespace ralnotra.Utils.Geo
 
         #endregion
 
+        /// <summary>
+        /// Scheduler der Fortsetzungen bei Synchronized = false: der Synchronisationskontext des Aufrufers, oder der Standard-Scheduler, falls der Aufrufer keinen hat.
+        /// </summary>
+        static TaskScheduler ContinuationScheduler
+        {
+            get { return System.Threading.SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : TaskScheduler.Default; }
+        }
+
         #region AddressToCoordinates
 
         /// <summary>
@@ -104,7 +112,7 @@ namespace ralnotra.Utils.Geo
             }
             else
             {
-                var task = Task.Factory.ContinueWhenAll(tasks, (taskResults) => ProcessAddressToCoordinatesResult(taskResults, address), System.Threading.CancellationToken.None, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
+                var task = Task.Factory.ContinueWhenAll(tasks, (taskResults) => ProcessAddressToCoordinatesResult(taskResults, address), System.Threading.CancellationToken.None, TaskContinuationOptions.None, ContinuationScheduler);
             }
         }
         /// <summary>
@@ -133,7 +141,7 @@ namespace ralnotra.Utils.Geo
                 taskList.Add(currentTask);
             }
 
-            return await Task<GeoCoordinate>.Factory.ContinueWhenAll(taskList.ToArray(), (taskResults) =>
+            var coordinate = await Task<GeoCoordinate>.Factory.ContinueWhenAll(taskList.ToArray(), (taskResults) =>
                 {
                     var bestProvider =  taskResults.OfType<Task<CoordinateResultHelper>>()
                         .Where(r => !r.IsFaulted && r.Result != null && r.Result.Coordinate != null && !r.Result.Coordinate.IsEmpty)
@@ -142,6 +150,8 @@ namespace ralnotra.Utils.Geo
                     if (bestProvider.Count() == 0) return new GeoCoordinate();
                     return bestProvider.First().Result.Coordinate;
                 });
+            RaiseWorkFinished();
+            return coordinate;
         }
 
         private static void ProcessAddressToCoordinatesResult(Task[] taskResults, IAddress address)
@@ -249,7 +259,7 @@ namespace ralnotra.Utils.Geo
             }
             else
             {
-                var task = Task.Factory.ContinueWhenAll(tasks, (taskResults) => ProcessCoordinatesToAddressResult(taskResults, address), System.Threading.CancellationToken.None, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
+                var task = Task.Factory.ContinueWhenAll(tasks, (taskResults) => ProcessCoordinatesToAddressResult(taskResults, address), System.Threading.CancellationToken.None, TaskContinuationOptions.None, ContinuationScheduler);
             }
         }
 
@@ -335,14 +345,14 @@ namespace ralnotra.Utils.Geo
 
             var tasks = taskList.ToArray();
 
-            if (Synchronized)
+            if (Synchronized || tasks.Length == 0)
             {
                 Task.WaitAll(tasks);
                 ProcessGetAddressImageResult(tasks, address);
             }
             else
             {
-                var task = Task.Factory.ContinueWhenAll(tasks, (taskResults) => ProcessGetAddressImageResult(taskResults, address), System.Threading.CancellationToken.None, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
+                var task = Task.Factory.ContinueWhenAll(tasks, (taskResults) => ProcessGetAddressImageResult(taskResults, address), System.Threading.CancellationToken.None, TaskContinuationOptions.None, ContinuationScheduler);
             }
         }
 

@@ -27,8 +27,8 @@ namespace ralnotra.Utils.Geo
                 if (dest is IAddress && source is IAddress)
                 {
                     (dest as IAddress).AdditionalInfo = (source as IAddress).AdditionalInfo;
-                    (dest as IAddress).SetCoordinates(source.Latitude, source.Longitude, (source as IAddress).CoordinateReliability);
-                    if ((source as IAddress).Image != null) (dest as IAddress).Image = ((source as IAddress).Image.Clone() as Image);
+                    (dest as IAddress).SetCoordinates(source.Latitude, source.Longitude, (source as IAddress).CoordinateReliability, source.AccuracyMeters);
+                    (dest as IAddress).Image = (source as IAddress).Image != null ? ((source as IAddress).Image.Clone() as Image) : null;
                     (dest as IAddress).ImageConfirmation = (source as IAddress).ImageConfirmation;
                 }
                 else

@@ -24,7 +24,7 @@ namespace ralnotra.Utils.Helpers
                 req.ReadWriteTimeout = 2000; req.Timeout = 2000;
                 req.Headers.Add("Accept-Language:de");
                 resp = (HttpWebResponse)req.GetResponse();
-                var enc = Encoding.GetEncoding(resp.CharacterSet);
+                var enc = string.IsNullOrEmpty(resp.CharacterSet) ? Encoding.UTF8 : Encoding.GetEncoding(resp.CharacterSet);
                 using (var reader = new StreamReader(resp.GetResponseStream(), enc))
                 {
                     result = reader.ReadToEnd();
@@ -36,7 +36,8 @@ namespace ralnotra.Utils.Helpers
             {
                 if (w.Status == WebExceptionStatus.ProtocolError)
                 {
-                    status = (int)((HttpWebResponse)w.Response).StatusCode;
+                    resp = (HttpWebResponse)w.Response;
+                    status = (int)resp.StatusCode;
                 }
             }
             finally { if (resp != null) resp.Close(); }

@@ -58,8 +58,9 @@ namespace ralnotra.Utils.Phone.Providers
             {
                 strIn = req.GetResponse().GetResponseStream();
             }
-            catch
+            catch (Exception e)
             {
+                (e as WebException)?.Response?.Close();
                 return output;
             }
 
@@ -90,6 +91,7 @@ namespace ralnotra.Utils.Phone.Providers
             {
                 throw new Exception("Unable to parse results from echo112.com", ex);
             }
+            finally { strIn.Close(); }
 
             return output;
         }

@@ -35,7 +35,7 @@ namespace ralnotra.Utils.Phone.Providers
 
             int status;
             string dataResult = Downloader.DownloadString(string.Format(UrlScheme,
-                               normalizedPhone, _ApiKey), out status);
+                               Uri.EscapeDataString(normalizedPhone), _ApiKey), out status);
 
             if (status != 200)
             {
