@@ -116,6 +116,8 @@ namespace IxreTro.Tests
             Assert.True(protocols.Actions.Single(a => a.Caption == "Zusatzfotos").Active);
             Assert.True(lists.Single(l => l.PropertyName == "TextbausteinLinks").Frame.GetController<TextbausteinLinkListController>().IsActivated);
             Assert.False(protocols.GetController<TextbausteinLinkListController>().IsActivated);
+            var none = ((DetailView)Show(app, app.CreateDetailView(os, os.CreateObject<Commission>())).View).GetItems<ListPropertyEditor>().Single(l => l.PropertyName == "Protocols").Frame;
+            Assert.False(none.Actions.Single(a => a.Caption == "Aufnahmen / Kamera").Enabled, "no protocol to take pictures for");
 
             var protocol = Show(app, app.CreateDetailView(os, commission.Protocols.Single()));
             Assert.True(protocol.GetController<ProtocolController>().IsActivated);
@@ -177,6 +179,9 @@ namespace IxreTro.Tests
             finally { Environment.CurrentDirectory = cwd; app.MainWindow.Close(); }
             foreach (var name in new[] { "Berichtbez", "Zweitbericht" })
                 Assert.True(File.Exists(Path.Combine(dir, @"C:\Temp\IxreTro", name + ".pdf")), name);
+
+            var unfocused = Show(app, app.CreateListView(app.CreateObjectSpace(), typeof(Commission), true)); // no commission focused: no detail below the list
+            ((SimpleAction)unfocused.Actions.Single(a => a.Caption == "Alle Berichte ausgeben")).DoExecute();
         }
 
         [Fact]

@@ -134,6 +134,26 @@ namespace IxreTro.Tests
             }
         }
 
+        [Fact]
+        public void PictureInfosKeepTheProtocolsOtherObject()
+        {
+            var prot = Open(1); // a protocol without Zustandsprotokolle
+            prot.AnderesObjekt = "Garten";
+            using (var infos = new PictureInfosInPlace { Picture = Pictures(prot)[0] })
+                Assert.Equal("Garten", prot.AnderesObjekt);
+        }
+
+        [Fact]
+        public void SnapshotBeforeTheFirstFrameIsIgnored()
+        {
+            using (var cam = new CameraForm { StorePicture = (b, a) => throw new InvalidOperationException("nothing to store") })
+            {
+                var player = typeof(CameraForm).GetField("videoSourcePlayer", BindingFlags.NonPublic | BindingFlags.Instance);
+                player.SetValue(cam, Activator.CreateInstance(player.FieldType)); // no frame has arrived yet
+                typeof(CameraForm).GetMethod("btnSnapshot_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cam, new object[] { null, EventArgs.Empty });
+            }
+        }
+
         class App : XafApplication { }
 
         [Fact]
@@ -176,6 +196,11 @@ namespace IxreTro.Tests
             foreach (var f in files) using (var b = Pic(80, 60)) b.Save(f);
             typeof(ProtocolController).GetMethod("ImportAdditionalPictures", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(frame.GetController<ProtocolController>(), new object[] { files });
+            var bad = Path.Combine(dir, "c.png");
+            System.IO.File.WriteAllText(bad, "no image");
+            Assert.ThrowsAny<Exception>(() => typeof(ProtocolController).GetMethod("ImportAdditionalPictures", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(frame.GetController<ProtocolController>(), new object[] { new[] { bad } }));
+            os.CommitChanges(); // the failed import left nothing behind to save
             var read = new XPObjectSpaceProvider(connection).CreateObjectSpace().GetObjects<AdditionalPicture>().OrderBy(p => p.Number);
             Assert.Equal(new[] { "a:1", "b:2" }, read.Select(p => p.Name + ":" + p.Number));
         }

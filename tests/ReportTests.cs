@@ -126,6 +126,10 @@ namespace IxreTro.Tests
             settings.IsWatermarkTitelblattActive = false; // the Impressum keeps its own watermark switch
             report = ReportUtil.Instance.GenerateProtocolReport(prot, settings, map);
             Assert.Equal(new[] { 2 }, Enumerable.Range(0, report.Pages.Count).Where(i => report.Pages[i].Watermark != null));
+
+            settings.IsTitelblattActive = false; // the Impressum is the first page
+            report = ReportUtil.Instance.GenerateProtocolReport(prot, settings, map);
+            Assert.Equal(new[] { 0 }, Enumerable.Range(0, report.Pages.Count).Where(i => report.Pages[i].Watermark != null));
         }
     }
 }

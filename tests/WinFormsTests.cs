@@ -50,6 +50,11 @@ namespace IxreTro.Tests
                 Point nearSecond = items[1].Parent.PointToScreen(new Point(60, 80));
                 Assert.Same(items[1], reel.GetClosest(nearSecond));
                 Assert.NotSame(items[1], reel.GetClosest(nearSecond, items[1]));
+                reel.AppendDummy(); // a drag leaves the last slot, and ends
+                reel.RemoveDummy();
+                var fourth = new LabelControl();
+                reel.Add(fourth);
+                Assert.Equal(new Point(10, 195), fourth.Location);
             }
         }
 
@@ -74,9 +79,25 @@ namespace IxreTro.Tests
                 Assert.Equal(0.0, flag.ScaledY);
                 Assert.Equal(490, flag.AdjustedX);
 
+                DraggableExt.Draggable_MouseDown(flag, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)); // pressed again before the undo
                 flag.UndoDrag();
                 Assert.Same(home, flag.Parent);
                 Assert.Equal(new Point(5, 5), flag.Location);
+            }
+        }
+
+        [Fact]
+        public void FlagIsPaintedWholeWhenOnlyPartIsInvalidated()
+        {
+            using (var flag = new DraggableLabel { Size = new Size(40, 20), Text = "" })
+            using (var bmp = new Bitmap(40, 20))
+            using (var g = Graphics.FromImage(bmp))
+            {
+                var left = new Rectangle(0, 0, 20, 20);
+                g.SetClip(left);
+                typeof(DraggableLabel).GetMethod("OnPaint", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(flag, new object[] { new PaintEventArgs(g, left) });
+                Assert.NotEqual(0, bmp.GetPixel(19, 2).A); // inside the flag's ellipse, outside a circle in the left half
             }
         }
 

@@ -66,7 +66,7 @@ namespace IxreTro.Module.Win.Controllers {
 		private IList<ListPropertyEditor> GetListPropertyEditors() {
 			if (View is ListView) {
 				var editView = ((ListView)View).EditView;
-				return editView.GetItems<ListPropertyEditor>();
+				return editView?.GetItems<ListPropertyEditor>() ?? new List<ListPropertyEditor>();
 			} else if (View is DetailView) {
 				var detailView = View as DetailView;
 				return detailView.GetItems<ListPropertyEditor>() ;
@@ -77,6 +77,7 @@ namespace IxreTro.Module.Win.Controllers {
 		/// </summary>
 		private void EmitProtocols(List<Protocol> selectedProtocols) {
 			var outputDirectory = @"C:\Temp\IxreTro";
+			Directory.CreateDirectory(outputDirectory);
 			var uow = SharedUtil.GetUnitOfWork(this.ObjectSpace);
 			uow.CommitChanges();
 			var settings = uow.Query<CustomSettings>().First();
@@ -106,6 +107,7 @@ namespace IxreTro.Module.Win.Controllers {
 			XtraReport rep = util.GenerateProtocolReport(prot, settings, dict);
 			var filename = $"{prot.Bezeichnung}.pdf";
 			rep.ExportToPdf(Path.Combine(outputDirectory, filename));
+			rep.Dispose();
 		}
 		private void actionSeedDb_Execute(object sender, SimpleActionExecuteEventArgs e) {
 			SharedUtil.DebugSeedDb(this.ObjectSpace);

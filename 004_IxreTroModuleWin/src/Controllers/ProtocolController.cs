@@ -65,15 +65,21 @@ namespace IxreTro.Module.Win.Controllers {
             Debug.Assert(currentProtocol != null);
             Session session = (View.ObjectSpace as XPObjectSpace).Session;
             session.BeginTransaction();
-            var picture = new AdditionalPicture(session) {
-                Aufnahmedatum = System.IO.File.GetCreationTime(file),
-                Number = new XPQuery<AdditionalPicture>(session).Where(p => p.Protocol.Oid == currentProtocol.Oid).Max(p => p.Number) + 1,
-                Image = ImageIO.ImageFromFileNonLocking(file),
-                Protocol = session.GetObjectByKey<Protocol>(currentProtocol.Oid),
-                Name = Path.GetFileNameWithoutExtension(file)
-            };
-            picture.Save();
-            session.CommitTransaction();
+            AdditionalPicture picture;
+            try {
+                picture = new AdditionalPicture(session) {
+                    Aufnahmedatum = System.IO.File.GetCreationTime(file),
+                    Number = (new XPQuery<AdditionalPicture>(session).Where(p => p.Protocol.Oid == currentProtocol.Oid).Max(p => (int?)p.Number) ?? 0) + 1,
+                    Image = ImageIO.ImageFromFileNonLocking(file),
+                    Protocol = session.GetObjectByKey<Protocol>(currentProtocol.Oid),
+                    Name = Path.GetFileNameWithoutExtension(file)
+                };
+                picture.Save();
+                session.CommitTransaction();
+            } catch {
+                session.RollbackTransaction();
+                throw;
+            }
             picture.Image.Dispose();
         }
         private void StorePicture(System.Drawing.Bitmap bmp, params object[] args) {
@@ -82,7 +88,7 @@ namespace IxreTro.Module.Win.Controllers {
             Session session = (View.ObjectSpace as XPObjectSpace).Session;
             var picture = new AdditionalPicture(session) {
                 Aufnahmedatum = DateTime.Now,
-                Number = new XPQuery<AdditionalPicture>(session).Where(p => p.Protocol == currentProtocol).Max(p => p.Number) + 1,
+                Number = (new XPQuery<AdditionalPicture>(session).Where(p => p.Protocol == currentProtocol).Max(p => (int?)p.Number) ?? 0) + 1,
                 Image = bmp,
                 Protocol = currentProtocol
             };

@@ -63,7 +63,7 @@ namespace IxreTro.Module.Win.Controllers {
             Session session = (View.ObjectSpace as XPObjectSpace).Session;
             var picture = new AdditionalPicture(session) {
                 Aufnahmedatum = DateTime.Now,
-                Number = new XPQuery<AdditionalPicture>(session).Where(p => p.Protocol == currentProtocol).Max(p => p.Number) + 1,
+                Number = (new XPQuery<AdditionalPicture>(session).Where(p => p.Protocol == currentProtocol).Max(p => (int?)p.Number) ?? 0) + 1,
                 Image = bmp,
                 Protocol = currentProtocol
             };
@@ -77,6 +77,7 @@ namespace IxreTro.Module.Win.Controllers {
             this.actionAufnahmenKamera.Caption = "Aufnahmen / Kamera";
             this.actionAufnahmenKamera.ConfirmationMessage = null;
             this.actionAufnahmenKamera.Id = "actionAufnahmenKamera";
+            this.actionAufnahmenKamera.SelectionDependencyType = DevExpress.ExpressApp.Actions.SelectionDependencyType.RequireSingleObject;
             this.actionAufnahmenKamera.TargetObjectType = typeof(Protocol);
             this.actionAufnahmenKamera.TargetViewNesting = DevExpress.ExpressApp.Nesting.Nested;
             this.actionAufnahmenKamera.TargetViewType = DevExpress.ExpressApp.ViewType.ListView;
@@ -89,6 +90,7 @@ namespace IxreTro.Module.Win.Controllers {
             this.actionZusatzfotos.Caption = "Zusatzfotos";
             this.actionZusatzfotos.ConfirmationMessage = null;
             this.actionZusatzfotos.Id = "actionZusatzfotos";
+            this.actionZusatzfotos.SelectionDependencyType = DevExpress.ExpressApp.Actions.SelectionDependencyType.RequireSingleObject;
             this.actionZusatzfotos.TargetObjectType = typeof(Protocol);
             this.actionZusatzfotos.TargetViewType = DevExpress.ExpressApp.ViewType.ListView;
             this.actionZusatzfotos.ToolTip = null;

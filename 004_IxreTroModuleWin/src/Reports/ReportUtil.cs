@@ -87,7 +87,7 @@ namespace IxreTro.Module.Win.Reports {
 				repMain.Pages[0].AssignWatermark(CreateTitelblattWatermark(settings));
 			}
 			if (settings.IsImpressumActive && settings.IsWatermarkImpressumActive) {
-				repMain.Pages[2].AssignWatermark(CreateImpressumWatermark(settings));
+				repMain.Pages[extraPageCount - 1].AssignWatermark(CreateImpressumWatermark(settings));
 			}
 			repMain.PrintingSystem.ContinuousPageNumbering = true;
 			return repMain;
@@ -218,6 +218,7 @@ namespace IxreTro.Module.Win.Reports {
 			}
 			var bmp = new Bitmap(BMPWIDTH, BMPHEIGHT);
 			pictureEdit.DrawToBitmap(bmp, new Rectangle(0, 0, BMPWIDTH, BMPHEIGHT));
+			pictureEdit.Dispose();
 			return bmp;
 		}
 		// build flag label to be display on image

@@ -104,6 +104,8 @@ namespace IxreTro.Module.Win.WinForms {
 		}
 		private void btnSnapshot_Click(object sender, EventArgs e) {
 			bmpSnapshot = videoSourcePlayer.GetCurrentVideoFrame();
+			if (bmpSnapshot == null)
+				return;
 
 			if (bmpSnapshot.Width > storedImageWidth) {
 				imgToStore = bmpSnapshot.GetThumbnailImage(storedImageWidth, storedImageHeight, () => false, new IntPtr(0));
@@ -116,6 +118,10 @@ namespace IxreTro.Module.Win.WinForms {
 				this.StoreSnapshot();
 			} else {
 				picSnapshot.SendToBack();
+				picSnapshot.Image = null;
+				if (imgToStore != bmpSnapshot)
+					imgToStore.Dispose();
+				bmpSnapshot.Dispose();
 			}
 		}
 		private void StoreSnapshot() {

@@ -64,6 +64,7 @@ namespace IxreTro.Module.Win.WinForms {
                 controls.Remove(this.dummy);
                 this.dummy.Dispose();
                 this.dummy = null;
+                numElements--;
             }
         }
         public void SetScrollPosition(Point position) {
@@ -96,17 +97,20 @@ namespace IxreTro.Module.Win.WinForms {
             this.scrollable.Controls.Add(control);
             control.Size = new Size(elementWidth, elementHeight);
             control.Location = new Point(x, y);
-            control.Click += this.OnControlClicked;
+            control.Click += this.Control_Click;
             this.controls.Add(control);
             numElements++;
         }
         public void Clear() {
             foreach (ControlBase c in controls) {
-                c.Click -= this.OnControlClicked;
+                c.Click -= this.Control_Click;
                 this.scrollable.Controls.Remove(c);
             }
             controls.Clear();
             numElements = 0;
+        }
+        private void Control_Click(object sender, EventArgs e) {
+            this.OnControlClicked(sender, e);
         }
         public ControlBase GetControl(int index) {
             return this.controls[index];

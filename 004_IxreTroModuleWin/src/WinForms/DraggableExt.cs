@@ -60,12 +60,12 @@ namespace IxreTro.Module.Win.WinForms {
 
 				draggable.Dragging = true;
 				draggable.CursorOffset = e.Location;
-				// Saved in the old parent's coordinates, before any reparenting.
-				oldLocation = draggable.Location;
 
 				// Moving to DragParent lets the control travel outside its original container. The
 				// old parent is remembered for UndoDrag.
 				if (draggable.Parent != draggable.DragParent) {
+					// Saved in the old parent's coordinates, before any reparenting.
+					oldLocation = draggable.Location;
 					oldParent = draggable.Parent;
 					ChangeParent(ctrl, draggable.DragParent);
 				}

@@ -68,11 +68,12 @@ namespace IxreTro.Module.Win.WinForms {
 			} else {
 				mapped = colorMap[Rissklasse.Klaffend];
 			}
-			using (var brush = new SolidBrush(mapped)) {
-				g.FillEllipse(brush, e.ClipRectangle);
-				g.DrawString(this.Text, this.Font, new SolidBrush(Color.Black),
-					new RectangleF(e.ClipRectangle.X, e.ClipRectangle.Y + 2, e.ClipRectangle.Width, e.ClipRectangle.Height - 4),
-					new StringFormat() { Alignment = StringAlignment.Center });
+			using (var brush = new SolidBrush(mapped))
+			using (var format = new StringFormat() { Alignment = StringAlignment.Center }) {
+				g.FillEllipse(brush, this.ClientRectangle);
+				g.DrawString(this.Text, this.Font, Brushes.Black,
+					new RectangleF(this.ClientRectangle.X, this.ClientRectangle.Y + 2, this.ClientRectangle.Width, this.ClientRectangle.Height - 4),
+					format);
 			}
 		}
 	}

@@ -44,9 +44,9 @@ namespace IxreTro.Module.Win.WinForms {
 		public static void FitFormToWorkingArea(Form form) {
 			// Restores Normal first so that the new bounds take visible effect.
 			form.WindowState = FormWindowState.Normal;
-			// Places the form at screen (0,0) rather than at the working area's Location.
-			form.Left = 0;
-			form.Top = 0;
+			// Places the form at the working area's Location, beside a taskbar docked top or left.
+			form.Left = Screen.PrimaryScreen.WorkingArea.Left;
+			form.Top = Screen.PrimaryScreen.WorkingArea.Top;
 			form.Width = Screen.PrimaryScreen.WorkingArea.Width;
 			form.Height = Screen.PrimaryScreen.WorkingArea.Height;
 		}

@@ -196,9 +196,9 @@ namespace IxreTro.Module.Win.WinForms {
         void CreatePictureExt(string extPictureNumber) {
             var newPic = new Picture(currentProtocol.Session) {
                 Protocol = Protocol,
-                Number = currentProtocol.Session.Query<Picture>()
+                Number = (currentProtocol.Session.Query<Picture>()
                     .Where(p => p.Protocol == Protocol)
-                    .Max(p => p.Number) + 1,
+                    .Max(p => (int?)p.Number) ?? 0) + 1,
                 Aufnahmedatum = DateTime.Now,
                 Title = string.Format("Externes Bild {0}", extPictureNumber),
                 Image = null,
@@ -256,7 +256,7 @@ namespace IxreTro.Module.Win.WinForms {
             double scaledX = (double)args[1];
             double scaledY = (double)args[2];
 
-            var maxDetailIndex = new XPQuery<DetailPicture>(currentProtocol.Session).Where(dp => dp.Picture == pic).Max(dp => dp.Index);
+            var maxDetailIndex = new XPQuery<DetailPicture>(currentProtocol.Session).Where(dp => dp.Picture == pic).Max(dp => (int?)dp.Index) ?? 0;
 
             DetailPicture newDet = new DetailPicture(currentProtocol.Session) {
                 Picture = pic,
@@ -280,7 +280,7 @@ namespace IxreTro.Module.Win.WinForms {
         void CreateDetailWithExtPicture(string extPictureNumber, Rissklasse rissklasse, double scaledX, double scaledY) {
             Picture pic = (Picture)selectedPictureBox.Tag;
 
-            var maxDetailIndex = new XPQuery<DetailPicture>(currentProtocol.Session).Where(dp => dp.Picture == pic).Max(dp => dp.Index);
+            var maxDetailIndex = new XPQuery<DetailPicture>(currentProtocol.Session).Where(dp => dp.Picture == pic).Max(dp => (int?)dp.Index) ?? 0;
 
             DetailPicture newDet = new DetailPicture(currentProtocol.Session) {
                 Picture = pic,
@@ -726,7 +726,7 @@ namespace IxreTro.Module.Win.WinForms {
                 newSelectedPictureNumber = SelectedPicture.Number;
             }
 
-            for (int j = 0; j < pic.DetailPictures.Count; j++)
+            for (int j = pic.DetailPictures.Count - 1; j >= 0; j--)
                 pic.DetailPictures[j].Delete();
 
 
@@ -751,7 +751,7 @@ namespace IxreTro.Module.Win.WinForms {
 
             LoadPictures(SelectedPicture is Picture || deleteSelected);
 
-            if (newSelectedPictureNumber == 0 && SelectedPicture is Picture || deleteSelected) {
+            if (newSelectedPictureNumber == 0 && (SelectedPicture is Picture || deleteSelected)) {
                 if (controlReel.GetAllControls().Count > 0)
                     Picture_Click(controlReel.GetControl(0), null);
             }

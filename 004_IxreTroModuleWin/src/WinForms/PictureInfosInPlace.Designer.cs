@@ -66,7 +66,7 @@ namespace IxreTro.Module.Win.WinForms {
             comboObjekt.Items.Clear();
 
             // Falls es Protokolle gibt, welche auf keine Zustandspropertie verweisen -> diese haben ein AnderesObjekt
-            if (!PririRa.BO.BOHelpers.AnyZustandsprotokolle(prot)) {
+            if (!PririRa.BO.BOHelpers.AnyZustandsprotokolle(prot) && string.IsNullOrEmpty(prot.AnderesObjekt)) {
                 prot.AnderesObjekt = "(Anderes Objekt)";
                 prot.Save();
             }
