@@ -38,10 +38,12 @@ namespace IxreTro.Tests
             try
             {
                 new MailContextInfo("a@example.org", "Betreff", "Zeile 1\r\nZeile 2") { Attachments = new[] { attachment } }.OpenMailInClientApp();
+                File.WriteAllText(attachment, "jpg 2");
+                new MailContextInfo("a@example.org", "Betreff", "Zeile 1\r\nZeile 2") { Attachments = new[] { attachment } }.OpenMailInClientApp();
             }
             finally { MailContextInfo.MacMailExportDir = null; }
 
-            Assert.True(File.Exists(Path.Combine(export, "bild.jpg")));
+            Assert.Equal("jpg 2", File.ReadAllText(Path.Combine(export, "bild.jpg")));
             string context = File.ReadAllText(Path.Combine(export, "MailContext.txt"), Encoding.Unicode);
             Assert.StartsWith("-begin subject" + Environment.NewLine + "Betreff" + Environment.NewLine + "-end", context);
             Assert.Contains("-begin recipients" + Environment.NewLine + "a@example.org", context);

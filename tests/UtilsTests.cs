@@ -175,8 +175,8 @@ namespace IxreTro.Tests
 
         [Theory]
         [InlineData(2024, 1, 10, 2, 3, "2024-2-3")]
-        [InlineData(2024, 12, 31, 1, 2, "2024-1-2")]
-        [InlineData(2021, 1, 1, 53, 5, "2021-53-5")]
+        [InlineData(2024, 12, 31, 1, 2, "2025-1-2")]
+        [InlineData(2021, 1, 1, 53, 5, "2020-53-5")]
         [InlineData(2020, 3, 1, 9, 7, "2020-9-7")]
         public void IsoWeekWeekdayAndDisplay(int y, int m, int d, int week, int weekDay, string display)
         {

@@ -64,11 +64,10 @@ namespace FENNELIX.Utils.Mail {
             if (Attachments != null) {
                 List<string> adjustFn = new List<string>();
                 foreach (string a in Attachments) {
-                    // This is a substring test on the path: any path that contains the folder
-                    // string counts as already exported. File.Copy does not overwrite, so an
-                    // existing file of the same name in the folder makes it throw.
-                    if (!a.Contains(MacMailExportDir)) {
-                        File.Copy(a, Path.Combine(MacMailExportDir, Path.GetFileName(a)));
+                    // A file that lies in the folder itself counts as already exported. A copy
+                    // replaces an existing file of the same name in the folder.
+                    if (Path.GetFullPath(a) != Path.GetFullPath(Path.Combine(MacMailExportDir, Path.GetFileName(a)))) {
+                        File.Copy(a, Path.Combine(MacMailExportDir, Path.GetFileName(a)), true);
                         adjustFn.Add(Path.Combine(MacMailExportDir, Path.GetFileName(a)));
                     }
                     else

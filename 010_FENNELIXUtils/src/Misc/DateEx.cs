@@ -173,8 +173,12 @@ namespace FENNELIX.Utils.Misc
             weekNum = ISOWeekNumber(dt);
             weekDay = WeekDay(dt);
 
-            // No zero padding, and the year is always dt.Year even when the week belongs to the
-            // adjacent year. For example, 31 Dec 2024 yields "2024-1-2".
+            // No zero padding. The year is the one the week belongs to, which may be the
+            // adjacent year. For example, 31 Dec 2024 yields "2025-1-2".
+            if (dt.Month == 1 && weekNum > 50)
+                year--;
+            else if (dt.Month == 12 && weekNum == 1)
+                year++;
             sRet = year.ToString("d0") + "-" + weekNum.ToString("d0") + "-"
                 + weekDay.ToString("d0");
 

@@ -45,7 +45,7 @@ namespace FENNELIX.Utils.StringTags
                 else if (evaluationResult is ILocalizedText)
                 {
                     replacement = ((ILocalizedText)evaluationResult).GetTranslation(langCode);
-                    replacement = StringTagReplacer.ReplaceTags(replacement, rootObject, langCode, true, removeEmptyLines, prefix);
+                    replacement = StringTagReplacer.ReplaceTags(replacement, rootObject, langCode, removeDoubleSpaces, removeEmptyLines, prefix);
                 }
                 else if (match.Groups.Count > 2 && !string.IsNullOrEmpty(match.Groups[2].Value))
                     replacement = string.Format("{0:" + match.Groups[2].Value + "}", evaluationResult);
