@@ -80,6 +80,53 @@ namespace IxreTro.Tests
         }
 
         [Fact]
+        public void ReplacedImageOfASavedPictureIsWritten()
+        {
+            var os = NewProvider().CreateObjectSpace();
+            var pic = new Picture(os.GetUnitOfWork()) { Number = 1, Image = Pic(16, 12) };
+            os.CommitChanges();
+            pic.Image = Pic(32, 12);
+            os.CommitChanges();
+            Assert.Equal(32, NewProvider().CreateObjectSpace().GetObjectByKey<Picture>(pic.Oid).Image.Width);
+        }
+
+        [Fact]
+        public void AnotherObjektOnASavedProtocolIsStoredFromEitherSide()
+        {
+            var os = NewProvider().CreateObjectSpace();
+            var prot = new Protocol(os.GetUnitOfWork());
+            var other = new Objekt(os.GetUnitOfWork()) { Bezeichnung = "Neu" };
+            var third = new Objekt(os.GetUnitOfWork()) { Bezeichnung = "Dritt" };
+            os.CommitChanges();
+            prot.Objekt = other;
+            os.CommitChanges();
+            var p = NewProvider().CreateObjectSpace().GetObjectByKey<Protocol>(prot.Oid);
+            Assert.Equal("Neu", p.Objekt.Bezeichnung);
+            Assert.Same(p, p.Objekt.Protocol);
+            third.Protocol = prot;
+            os.CommitChanges();
+            var read = NewProvider().CreateObjectSpace();
+            p = read.GetObjectByKey<Protocol>(prot.Oid);
+            Assert.Equal("Dritt", p.Objekt.Bezeichnung);
+            Assert.Same(p, p.Objekt.Protocol);
+            Assert.Null(read.GetObjectByKey<Objekt>(other.Oid).Protocol);
+        }
+
+        [Fact]
+        public void HashValueTellsSmallImagesApart()
+        {
+            Func<Color, Image> png = color =>
+            {
+                var b = Pic(2, 2);
+                b.SetPixel(0, 0, color);
+                var ms = new MemoryStream();
+                b.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                return Image.FromStream(ms);
+            };
+            Assert.NotEqual(ImageIO.GetHashValue(png(Color.Red)), ImageIO.GetHashValue(png(Color.Blue)));
+        }
+
+        [Fact]
         public void DebugSeedDbFillsAnEmptyDatabase()
         {
             Assert.NotNull(typeof(IxreTro.Module.Win.IxreTroWindowsFormsModule).Assembly); // the program loads the module holding the sample pictures

@@ -68,6 +68,19 @@ namespace IxreTro.Tests
             Assert.Equal(7, provider.CreateObjectSpace().GetObjects<ReportDataV2>().Count);
         }
 
+        [Fact]
+        public void ReportArchiveHoldsReportsWithAndWithoutAModule()
+        {
+            var os = provider.CreateObjectSpace();
+            os.CreateObject<ReportDataV2>().DisplayName = "FENROMEX.TOC";
+            os.CreateObject<ReportDataV2>().DisplayName = "Eigener";
+            foreach (var r in os.GetObjects<ReportDataV2>()) r.Content = new byte[] { 1 };
+            os.CommitChanges();
+            SharedUtil.CreateReportArchive(os);
+            using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(Directory.GetFiles(dir, "Reports_*.zip").Single()))
+                Assert.Equal(new[] { "Eigener/Eigener.repx", "FENROMEX/TOC.repx" }, zip.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>().Where(e => e.IsFile).Select(e => e.Name).OrderBy(n => n));
+        }
+
         /// <summary>The PDF's text, page by page; written where the commission view writes it (a folder literally so named on Linux).</summary>
         string Pdf => Path.Combine(dir, @"C:\Temp\IxreTro", "Berichtbez.pdf");
 

@@ -82,15 +82,18 @@ namespace DevExpress.Persistent.Base
     /// <summary>
     /// Copies a persistent object into a new object (of the target type) of the same session: every
     /// stored member of the same name and type; [Aggregated] references and collections are cloned too.
+    /// A reference to an object already cloned in the same call points to its clone.
     /// </summary>
     public class Cloner
     {
+        readonly Dictionary<object, IXPSimpleObject> cloned = new Dictionary<object, IXPSimpleObject>();
+
         public virtual IXPSimpleObject CreateObject(Session session, Type type)
         {
             return (IXPSimpleObject)Activator.CreateInstance(type, session);
         }
 
-        public IXPSimpleObject CloneTo(IXPSimpleObject sourceObject, Type targetType) { return InternalCloneTo(sourceObject, targetType); }
+        public IXPSimpleObject CloneTo(IXPSimpleObject sourceObject, Type targetType) { cloned.Clear(); return InternalCloneTo(sourceObject, targetType); }
 
         protected virtual IXPSimpleObject InternalCloneTo(IXPSimpleObject sourceObject, Type targetType)
         {
@@ -100,6 +103,7 @@ namespace DevExpress.Persistent.Base
         public virtual IXPSimpleObject DefaultCloneTo(IXPSimpleObject sourceObject, Type targetType)
         {
             var target = CreateObject(sourceObject.Session, targetType);
+            cloned[sourceObject] = target;
             var source = XPClass.Get(sourceObject.GetType());
             var dest = XPClass.Get(targetType);
             foreach (var m in source.Members.Where(m => !m.IsKey))
@@ -108,6 +112,7 @@ namespace DevExpress.Persistent.Base
                 if (tm == null) continue;
                 var value = m.GetValue(sourceObject);
                 if (m.IsAggregated && value is IXPSimpleObject) value = InternalCloneTo((IXPSimpleObject)value, value.GetType());
+                else if (value != null && cloned.ContainsKey(value)) value = cloned[value];
                 tm.SetValue(target, value);
             }
             foreach (var c in source.Collections.Where(c => c.IsAggregated && dest.FindMember(c.Name) != null))

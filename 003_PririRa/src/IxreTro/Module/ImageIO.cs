@@ -68,6 +68,7 @@ namespace IxreTro.Module
 
             // Save the bitmap as a JPG file full path - remember to annotate file name extension as “.JPG”:
             newscaledBmp.Save(file, imageCodecInfo, imageEncoderParameters);
+            newscaledBmp.Dispose();
         }
         /// <summary>
         /// Load a picture and return a object of Image
@@ -164,10 +165,11 @@ namespace IxreTro.Module
             try
             {
                 img.Save(ms, img.RawFormat);
-                Buffer.BlockCopy(ms.ToArray(), 0, imgBytes, 0, nbytes);
+                Buffer.BlockCopy(ms.ToArray(), 0, imgBytes, 0, (int)Math.Min(nbytes, ms.Length));
             }
             catch (Exception ex)
             {
+                throw;
             }
             finally
             {

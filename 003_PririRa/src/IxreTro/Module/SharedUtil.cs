@@ -133,7 +133,7 @@ namespace IxreTro.Module
                 var object1 = uow.ExecuteScalar("SELECT [Content] FROM ReportDataV2 WHERE Oid=@p0", new[] { "@p0" }, new object[] { report.Oid.ToString() });
                 byte[] content = object1 as byte[];
                 var reportDirToken = report.DisplayName.Split('.')[0];
-                var reportNameToken = report.DisplayName.Split('.')[1];
+                var reportNameToken = report.DisplayName.Substring(report.DisplayName.IndexOf('.') + 1);
                 var dirToken = Path.Combine(TempFolder, reportDirToken);
                 Directory.CreateDirectory(dirToken);
                 var file = Path.Combine(dirToken, reportNameToken + ".repx");

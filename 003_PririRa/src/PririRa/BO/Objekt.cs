@@ -48,7 +48,7 @@ namespace PririRa.BO
                 // Set the new value on the aggregator (Protocol) by setting its Objekt member to this object 
                 if (_Protocol != null) _Protocol.Objekt = this;
 
-                SetPropertyValue("Protocol", ref _Protocol, value);
+                OnChanged("Protocol", oldProtocol, _Protocol);
             }
         }
 

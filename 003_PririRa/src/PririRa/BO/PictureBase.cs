@@ -97,6 +97,7 @@ namespace PririRa.BO
         }
 
         Image _Image;
+        bool _ImageChanged;
         [NonPersistent()]
         public Image Image
         {
@@ -136,7 +137,8 @@ namespace PririRa.BO
             }
             set
             {
-                SetPropertyValue("Image", ref _Image, value);
+                if (SetPropertyValue("Image", ref _Image, value))
+                    _ImageChanged = true;
             }
         }
 
@@ -589,8 +591,9 @@ namespace PririRa.BO
             {
                 string filename = Path.Combine(SharedUtil.ImagesFolder, string.Format("{0}.jpg", Oid.ToString()));
 
-                if (!File.Exists(filename))
+                if (_ImageChanged || !File.Exists(filename))
                     ImageIO.SaveBitmap((Bitmap)_Image, filename);
+                _ImageChanged = false;
             }
 
         }
@@ -609,7 +612,6 @@ namespace PririRa.BO
 
         protected override void OnDeleted()
         {
-            base.OnDeleted();
             base.OnDeleted();
 
             if (!External)

@@ -67,7 +67,7 @@ namespace PririRa.BO
 
                 if (oldObjekt != null && oldObjekt.Protocol == this) oldObjekt.Protocol = null;
                 if (_Objekt != null) _Objekt.Protocol = this;
-                SetPropertyValue(nameof(Objekt), ref _Objekt, value);
+                OnChanged(nameof(Objekt), oldObjekt, _Objekt);
             }
         }
 

@@ -215,6 +215,7 @@ namespace IxreTro.Module.DatabaseUpdate
 
                     string repxFile = Path.Combine(subfolder, type.Name + ".repx");
                     instance.SaveLayoutToXml(repxFile);
+                    instance.Dispose();
                 }
 
 				// copy client assets
@@ -243,6 +244,7 @@ namespace IxreTro.Module.DatabaseUpdate
 				{
 					stream.CopyTo(fileStream);
 				}
+				stream.Dispose();
 			}
 		}
 
@@ -297,6 +299,7 @@ namespace IxreTro.Module.DatabaseUpdate
 					if (reportData == null)
 						reportData = new ReportDataV2(uow);
 					DevExpress.ExpressApp.ReportsV2.ReportDataProvider.ReportsStorage.SaveReport(reportData, rep);
+					rep.Dispose();
 				}
 			}
         }
