@@ -69,6 +69,12 @@ namespace FENNELIX.Base.Security {
         protected override void OnViewControlsCreated() {
         }
 
+        protected override void OnDeactivated() {
+            if (appearanceController != null)
+                appearanceController.CollectAppearanceRules -= appearanceController_CollectAppearanceRules;
+            base.OnDeactivated();
+        }
+
         /// <summary>
         /// Runs once per view item or column. e.Name is looked up among detail view items or list
         /// columns. Items that are not property editors, and unknown columns, get no rule.
