@@ -120,6 +120,35 @@ namespace IxreTro.Tests
             Assert.Equal("C:/pics", manager.GetValue<string>(dirName));
         }
 
+        AppSettingsManager LoginManager(string machine, string user, params string[] roles)
+        {
+            var manager = AppSettingsManager.GetInstance(NewProvider().DataLayer);
+            manager.CurrentMachineName = machine;
+            manager.CurrentUserName = user;
+            manager.CurrentRoleNames = roles.Length == 0 ? null : roles;
+            return manager;
+        }
+
+        [Fact]
+        public void UserOverrideKeepsItsValueAndIsFoundOnTheMachine()
+        {
+            AppSettingsManager.GetInstance(NewProvider().DataLayer).EnsureSettingExists<IntSetting>("A.B.Limit", 5, "limit", SettingOverrideMode.MachineOrLogin);
+            LoginManager("M1", "bob").SetValue("A.B.Limit", 7);
+            Assert.Equal(7, LoginManager("M1", "bob").GetValue<int>("A.B.Limit"));
+            LoginManager("M1", "bob").SetValue("A.B.Limit", 8);
+            Assert.Equal(8, LoginManager("M1", "bob").GetValue<int>("A.B.Limit"));
+            Assert.Equal(5, LoginManager("M1", null).GetValue<int>("A.B.Limit"));
+            Assert.Single(LoginManager("M1", "bob").GetSetting<IntSetting>("A.B.Limit").OverrideSettings);
+        }
+
+        [Fact]
+        public void RoleOverrideIsFoundForAnyOfTheUsersRoles()
+        {
+            AppSettingsManager.GetInstance(NewProvider().DataLayer).EnsureSettingExists<IntSetting>("A.B.Pages", 5, "pages", SettingOverrideMode.MachineOrLogin);
+            LoginManager(null, null, "staff").SetValue("A.B.Pages", 7);
+            Assert.Equal(7, LoginManager(null, null, "guest", "staff").GetValue<int>("A.B.Pages"));
+        }
+
         [Fact]
         public void IntAndDoubleSettingsRefuseValuesOutsideTheirLimits()
         {

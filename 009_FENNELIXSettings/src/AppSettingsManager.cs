@@ -32,7 +32,7 @@ namespace FENNELIX.Settings
             if (!existingManagers.TryGetValue(layer, out manager))
             {
                 manager = new AppSettingsManager(layer);
-                existingManagers.TryAdd(layer, manager);
+                manager = existingManagers.GetOrAdd(layer, manager);
             }
             return manager;
         }
@@ -47,6 +47,7 @@ namespace FENNELIX.Settings
                 if (_uow != null)
                     _uow.Dispose();
                 _uow = null;
+                CachedSettings.Clear();
                 _XpoDataLayer = value;
             }
         }
@@ -108,7 +109,7 @@ namespace FENNELIX.Settings
             {
                 s = GetSetting<Setting>(settingFullName);
             }
-            catch
+            catch (ApplicationException)
             {
 
             }

@@ -236,6 +236,8 @@ namespace FENNELIX.Settings
             Setting setting = GetMatchingSetting(ignoreOverrides, true);
             setting._RawValue = value;
             setting.OnChanged("_RawValue");
+            if (setting != this)
+                setting.SetValue(GetValue());
         }
 
         protected byte[] GetRawValue(bool ignoreOverrides = false)
@@ -258,7 +260,8 @@ namespace FENNELIX.Settings
             if (ParentSetting == null && OverrideMode != SettingOverrideMode.None && LiveMode)
             {
                 IEnumerable<Setting> overrides = OverrideSettings.Where(i => true);
-                if (!string.IsNullOrWhiteSpace(machineName))
+                if (!string.IsNullOrWhiteSpace(machineName) &&
+                    (OverrideMode == SettingOverrideMode.Machine || (string.IsNullOrEmpty(userName) && roles == null)))
                     overrides = overrides.Where(s => s.MachineName != null && s.MachineName.ToLower() == machineName.ToLower());
                 if (OverrideMode == SettingOverrideMode.MachineOrLogin)
                 {
@@ -266,9 +269,10 @@ namespace FENNELIX.Settings
                         overrides = overrides.Where(s => s.UserName != null && s.UserName.ToLower() == userName.ToLower());
                     else if (roles != null)
                     {
+                        var candidates = overrides;
                         foreach (var role in roles)
                         {
-                            overrides = overrides.Where(s => s.RoleList != null && s.RoleList.Contains(role));
+                            overrides = candidates.Where(s => s.RoleList != null && s.RoleList.Contains(role));
                             if (overrides.Count() > 0)
                                 break;
                         }
@@ -286,8 +290,8 @@ namespace FENNELIX.Settings
                         {
                             if (userName != null)
                                 newOverride.UserName = userName;
-                            else
-                                newOverride.RoleNames = string.Join(",", RoleNames);
+                            else if (roles != null)
+                                newOverride.RoleNames = string.Join(",", roles);
                         }
                         if (OverrideMode == SettingOverrideMode.Machine ||
                             ((newOverride.RoleNames == null) && (newOverride.UserName == null)))
