@@ -35,13 +35,13 @@ namespace IxreTro.Tests
         PickList list;
         TimeSpan duration;
         public string Name { get { return name; } set { SetPropertyValue("Name", ref name, value); } }
-        [TrackBarSettings(0, 50, 5)] public int Level { get { return level; } set { SetPropertyValue("Level", ref level, value); } }
+        [TrackBarSettings(0, 50, 5, LabelCount = 200)] public int Level { get { return level; } set { SetPropertyValue("Level", ref level, value); } }
         [EditorAlias("ClassMemberEditor"), ClassMemberEditorSettings("TargetType")]
         public string Member { get { return member; } set { SetPropertyValue("Member", ref member, value); } }
         [NonPersistent] public Type TargetType { get { return typeof(PickList); } }
         [NonPersistent] public TimeSpan Duration { get { return duration; } set { SetPropertyValue("Duration", ref duration, value); } }
         public PickList List { get { return list; } set { SetPropertyValue("List", ref list, value); } }
-        public MailContextInfo GetMailContextInfo() { return new MailContextInfo(Name + "@example.org", "Gadget " + Name, "Hallo"); }
+        public MailContextInfo GetMailContextInfo() { return Name == null ? null : new MailContextInfo(Name + "@example.org", "Gadget " + Name, "Hallo"); }
     }
     public class Widget : BaseObject
     {
@@ -55,6 +55,13 @@ namespace IxreTro.Tests
     {
         public GadgetToggleController() { TargetObjectType = typeof(Gadget); Toggle = new FENNELIX.Base.Actions.CheckableSimpleAction(this, "Toggle", PredefinedCategory.View); }
         public FENNELIX.Base.Actions.CheckableSimpleAction Toggle { get; private set; }
+    }
+    public class CustomViewFramesController : ViewController
+    {
+        public static readonly System.Collections.Generic.List<Frame> Frames = new System.Collections.Generic.List<Frame>();
+        public CustomViewFramesController() { TypeOfView = typeof(FENNELIX.Base.Win.CustomView.CustomViewWin); }
+        protected override void OnActivated() { base.OnActivated(); Frames.Add(Frame); }
+        protected override void OnDeactivated() { Frames.Remove(Frame); base.OnDeactivated(); }
     }
     public class NoteEditor : WinPropertyEditor
     {
@@ -151,6 +158,7 @@ namespace IxreTro.Tests
             Assert.Equal(TimeSpan.FromHours(9.5), gadget.Duration);
             var bar = (TrackBarControl)Assert.IsType<TrackBarPropertyEditor>(editors.Single(e => e.Id == "Level")).Control;
             Assert.Equal(50, bar.Properties.Maximum);
+            Assert.Equal(51, bar.Properties.Labels.Count); // more labels asked than values: one a value
             bar.Width = 120; // 2 pixels a step from x = 10: a click at 13 steps snaps to 15
             Raise(bar, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 36, 12, 0));
             Assert.Equal(15, gadget.Level);
@@ -176,6 +184,12 @@ namespace IxreTro.Tests
             var mail = File.ReadAllText(Path.Combine(dir, "MailContext.txt"), Encoding.Unicode);
             Assert.Contains("Gadget x1", mail);
             Assert.Contains("-begin recipients" + Environment.NewLine + "x1@example.org" + Environment.NewLine + "-end", mail);
+
+            window = Shown(app, app.CreateDetailView(os, os.CreateObject<Gadget>())); // no mail context: an empty mail
+            MailContextInfo.MacMailExportDir = dir;
+            try { window.Actions.OfType<SimpleAction>().Single(a => a.Id == "SendEMail").DoExecute(); }
+            finally { MailContextInfo.MacMailExportDir = null; ((Form)window.Template).Close(); }
+            Assert.Contains("-begin recipients" + Environment.NewLine + "-end", File.ReadAllText(Path.Combine(dir, "MailContext.txt"), Encoding.Unicode));
         }
 
         static void Raise(Control c, string method, EventArgs e) { typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e }); }
@@ -275,6 +289,21 @@ namespace IxreTro.Tests
         }
 
         [Fact]
+        public void OrderedRootListLetsGoOfItsWindowWhenTheWindowShowsAnotherView()
+        {
+            var app = Start();
+            var model = (IXPPModelListView)app.Model.Views["PickListItem_ListView"];
+            model.SortMode = ListViewSortMode.ManualReorder;
+            model.ManualReorderProperty = ((IModelListView)model).ModelClass.AllMembers.Single(m => m.Name == "Index");
+            var os = app.CreateObjectSpace();
+            var window = Shown(app, app.CreateListView(os, typeof(PickListItem), true));
+            Assert.True(window.GetController<FENNELIX.Base.OrderedList.OrderedListViewControllerWin>().IsActivated);
+            window.SetView(app.CreateDetailView(os, os.CreateObject<Gadget>()));
+            Raise((Form)window.Template, "OnEnter", EventArgs.Empty); // entering the window reloads no list any more
+            ((Form)window.Template).Close();
+        }
+
+        [Fact]
         public void NavigationCommandsShowACustomViewAndACustomForm()
         {
             var app = Start();
@@ -291,7 +320,12 @@ namespace IxreTro.Tests
             nav.DoExecute(nav.Items.Single(i => i.Model == view));
             var shown = Application.OpenForms.OfType<DevExpress.ExpressApp.Win.Templates.ViewFormTemplate>().Last();
             Assert.NotNull(FindControl<MonthCalendar>(shown));
+            Assert.Single(CustomViewFramesController.Frames); // only the shown window works on the view
             shown.Close();
+            Assert.Empty(CustomViewFramesController.Frames);
+            var calendar = new FENNELIX.Base.Win.CustomView.CustomViewWin(app, typeof(MonthCalendar), "Kalender", "calendar");
+            calendar.CreateControls();
+            Assert.Equal("Kalender", calendar.Caption);
 
             nav.DoExecute(nav.Items.Single(i => i.Model == form));
             Assert.IsType<Form>(main.DocumentManager.View.Documents.Single().Control);

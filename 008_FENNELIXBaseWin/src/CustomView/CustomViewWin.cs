@@ -48,7 +48,6 @@ namespace FENNELIX.Base.Win.CustomView
 			}
 			ctrl.Visible = true;
 			
-			Caption = "Hallo Welt";
 			return ctrl;
 		}
 		protected override void LoadModelCore()
@@ -74,12 +73,10 @@ namespace FENNELIX.Base.Win.CustomView
 
 		public void ExecuteCommand(string cmdArgs, SimpleActionExecuteEventArgs e, ref bool cancelDefault)
 		{
-			DevExpress.ExpressApp.Frame frm = e.Action.Application.CreateFrame(TemplateContext.View);
 			// This uses the same case-insensitive full-name lookup as ShowCustomControl, with the
 			// first match or null.
 			IEnumerable<Type> list = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(a => a.FullName.ToLower() == cmdArgs.ToLower()).Select(a => a);
 			DevExpress.ExpressApp.View view = new CustomViewWin(e.Action.Application, list.FirstOrDefault(), "Caption", "dummy");
-			frm.SetView(view);
 			// The view is handed over through ShowViewParameters, and cancelDefault marks the
 			// command as handled.
 			e.ShowViewParameters.TargetWindow = TargetWindow.Default;

@@ -63,7 +63,9 @@ namespace FENNELIX.Base.Win.GlobalSearch {
         }
         private int GetRowHeight(XafGridView view, int rowHandle) {
             GridViewInfo viewInfo = GetViewInfo(view);
-            return viewInfo.CalcRowHeight(view.GridControl.CreateGraphics(), rowHandle, 0, 0);
+            using(Graphics graphics = view.GridControl.CreateGraphics()) {
+                return viewInfo.CalcRowHeight(graphics, rowHandle, 0, 0);
+            }
         }
         private int GetRowsHeight(XafGridView view) {
             int result = 0;

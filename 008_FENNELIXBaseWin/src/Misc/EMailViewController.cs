@@ -50,10 +50,11 @@ namespace FENNELIX.Base.Win.Misc {
         private void sendByMailAction_Execute(object sender, SimpleActionExecuteEventArgs e) {
             MailContextInfo mci = null;
             if((View is DetailView) || ((View is ListView) && ((ListView)View).SelectedObjects.Count == 1)) {
-                mci = (View.CurrentObject as IMailContextDefaults).GetMailContextInfo();
+                mci = (View.CurrentObject as IMailContextDefaults).GetMailContextInfo() ?? new MailContextInfo();
             }
             else if(View is ListView) {
                 List<string> recipients = new List<string>();
+                List<string> attachments = new List<string>();
                 mci = new MailContextInfo();
                 MailContextInfo mci2;
                 foreach(IMailContextDefaults selectedObject in View.SelectedObjects) {
@@ -63,11 +64,12 @@ namespace FENNELIX.Base.Win.Misc {
                             recipients.AddRange(mci2.Recipients);
                         }
                         if(mci2.Attachments != null) {
-                            recipients.AddRange(mci2.Attachments);
+                            attachments.AddRange(mci2.Attachments);
                         }
                     }
                 }
                 mci.Recipients = recipients.ToArray();
+                mci.Attachments = attachments.ToArray();
             }
             mci.OpenMailInClientApp();
         }

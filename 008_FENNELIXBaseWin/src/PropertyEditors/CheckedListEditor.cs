@@ -125,7 +125,7 @@ namespace FENNELIX.Base.Win.PropertyEditors {
             }
         }
         public override void Dispose() {
-            controlDataSource = null;
+            AssignDataSourceToControl(null);
             if(_LookupCollectionSource != null) {
                 _LookupCollectionSource.Dispose();
             }

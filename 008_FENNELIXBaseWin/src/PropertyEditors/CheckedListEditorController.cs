@@ -42,6 +42,7 @@ namespace FENNELIX.Base.Win.PropertyEditors {
                     }
                 }
                 else {
+                    lpe.ControlCreated -= new EventHandler<EventArgs>(lpe_ControlCreated);
                     lpe.ControlCreated += new EventHandler<EventArgs>(lpe_ControlCreated);
                 }
             }
@@ -63,6 +64,7 @@ namespace FENNELIX.Base.Win.PropertyEditors {
 
         void t_Tick(object sender, EventArgs e) {
             if(View == null) {
+                (sender as System.Windows.Forms.Timer).Dispose();
                 return;
             }
             (sender as System.Windows.Forms.Timer).Enabled = false;

@@ -54,5 +54,12 @@ namespace FENNELIX.Base.Win.PropertyEditors {
             UpdateChoice();
         }        
 
+        protected override void Dispose(bool disposing) {
+            if(currentObj != null) {
+                currentObj.Changed -= new ObjectChangeEventHandler(object_ContentChanged);
+            }
+            base.Dispose(disposing);
+        }
+
     }
 }

@@ -56,7 +56,7 @@ namespace FENNELIX.Base.Win.PropertyEditors {
             }
             if(labelCount >= 2) {
                 int range = control.Properties.Maximum - control.Properties.Minimum;
-                int step = Convert.ToInt32(Math.Round(Convert.ToDouble(range)/(labelCount == 2 ? 1 : labelCount-1),0));
+                int step = Math.Max(1, Convert.ToInt32(Math.Round(Convert.ToDouble(range)/(labelCount == 2 ? 1 : labelCount-1),0)));
                 for(int i=control.Properties.Minimum; i<=control.Properties.Maximum; i+=step) {
                     control.Properties.Labels.Add(new TrackBarLabel(string.Format(labelFormat, i), i));
                 }
@@ -70,7 +70,7 @@ namespace FENNELIX.Base.Win.PropertyEditors {
                 TrackBarViewInfo trackViewInfo = control.GetViewInfo() as TrackBarViewInfo;
                 if(trackViewInfo.HotInfo.HitTest != EditHitTest.MarkHotZone) {
                     int newValue = trackViewInfo.ValueFromPoint(trackViewInfo.ControlToClient(e.Location));
-                    if((newValue % control.Properties.SmallChange) < 3) {
+                    if((newValue % control.Properties.SmallChange) * 2 < control.Properties.SmallChange) {
                         control.Value = newValue - (newValue % control.Properties.SmallChange);
                     }
                     else {
@@ -86,7 +86,7 @@ namespace FENNELIX.Base.Win.PropertyEditors {
                 TrackBarViewInfo trackViewInfo = control.GetViewInfo() as TrackBarViewInfo;
                 if(trackViewInfo.PressedInfo.HitTest == EditHitTest.MarkHotZone) {
                     int newValue = trackViewInfo.ValueFromPoint(trackViewInfo.ControlToClient(e.Location));
-                    if((newValue % control.Properties.SmallChange) < 3) {
+                    if((newValue % control.Properties.SmallChange) * 2 < control.Properties.SmallChange) {
                         control.Value = newValue - (newValue % control.Properties.SmallChange);
                     }
                     else {

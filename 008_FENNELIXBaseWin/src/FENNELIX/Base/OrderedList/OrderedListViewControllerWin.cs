@@ -99,6 +99,10 @@ namespace FENNELIX.Base.OrderedList {
 			catch { }
 		}
 		protected override void OnDeactivated() {
+			Control frameControl = Frame.Template as Control;
+			if(frameControl != null) {
+				frameControl.Enter -= frameControl_Enter;
+			}
 			if(wingrid != null) {
 				wingrid.DragOver -= new DragEventHandler(wingrid_DragOver);
 				wingrid.DragDrop -= new DragEventHandler(wingrid_DragDrop);

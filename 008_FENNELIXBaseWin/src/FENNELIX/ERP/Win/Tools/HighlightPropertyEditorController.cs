@@ -75,8 +75,12 @@ namespace FENNELIX.ERP.Win.Tools {
                         (editor.Control as BaseEdit).Properties.PropertiesChanged -= new EventHandler(Properties_PropertiesChanged);
                     }
                     else if(editor.Control != null) {
-                        (editor.Control as System.Windows.Forms.Control).Enter -= PropertyEditor_Enter;
-                        (editor.Control as System.Windows.Forms.Control).Leave -= PropertyEditor_Leave;
+                        System.Windows.Forms.Control ctrl = editor.Control as System.Windows.Forms.Control;
+                        if(editor.Control is RichEditContainer) {
+                            ctrl = (editor.Control as RichEditContainer).RichEditControl;
+                        }
+                        ctrl.Enter -= PropertyEditor_Enter;
+                        ctrl.Leave -= PropertyEditor_Leave;
                     }
                 }
             }
@@ -93,7 +97,7 @@ namespace FENNELIX.ERP.Win.Tools {
             }
         }
         private void PropertyEditor_Leave(object sender, EventArgs e) {
-            if(sender is RichEditControl) {
+            if(sender is RichEditControl && !(sender as RichEditControl).ReadOnly) {
                 (sender as RichEditControl).ActiveView.BackColor = prevColor;
             }
             else {
