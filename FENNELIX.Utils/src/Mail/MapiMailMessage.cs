@@ -268,11 +268,11 @@ namespace FENNELIX.Utils.Mail
 			public void Dispose() {
 				if (_handle != IntPtr.Zero) {
 					Type t = typeof(MapiMailMessage.MAPIHelperInterop.MapiRecipDesc);
-					int interopAttachSize = Marshal.SizeOf(t);
+					int interopRecipientSize = Marshal.SizeOf(t);
 					long ptr = _handle.ToInt64();
 					for (int i = 0; i < _count; i++) {
 						Marshal.DestroyStructure((IntPtr)ptr, t);
-						ptr += interopAttachSize;
+						ptr += interopRecipientSize;
 					}
 					Marshal.FreeHGlobal(_handle);
 					_handle = IntPtr.Zero;
