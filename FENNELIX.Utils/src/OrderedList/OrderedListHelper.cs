@@ -29,7 +29,7 @@ namespace FENNELIX.Utils.OrderedList
             PropertyInfo propInfo = obj.GetType().GetProperty(propertyName);
             if (propInfo == null)
                 throw new ApplicationException(string.Format("SortProperty '{0}' does not exist in class {1}", propertyName, obj.GetType().FullName));
-            return (int)propInfo.GetValue(obj, null);;
+            return (int)propInfo.GetValue(obj, null);
         }
 
         public static void SetInt(this object obj, string propertyName, int value)
@@ -46,7 +46,7 @@ namespace FENNELIX.Utils.OrderedList
                 return;
 
             ITraversableItem prevItem = null;
-            ITraversableItem currItem = null;
+            ITraversableItem nextItem = null;
             int index = DefaultFirstPositionIndex;
 
             List<object> itemsToSort =
@@ -61,15 +61,15 @@ namespace FENNELIX.Utils.OrderedList
                 if (itemsToSort[i] is ITraversableItem)
                 {
                     if (i == itemsToSort.Count - 1)
-                        currItem = null;
+                        nextItem = null;
                     else
-                        currItem = (ITraversableItem)itemsToSort[i + 1];
+                        nextItem = (ITraversableItem)itemsToSort[i + 1];
 
-                    bool neighboursChanged = ((ITraversableItem)itemsToSort[i]).PreviousItem != prevItem || ((ITraversableItem)itemsToSort[i]).NextItem != currItem;
+                    bool neighboursChanged = ((ITraversableItem)itemsToSort[i]).PreviousItem != prevItem || ((ITraversableItem)itemsToSort[i]).NextItem != nextItem;
                     if (neighboursChanged)
                     {
                         ((ITraversableItem)itemsToSort[i]).PreviousItem = prevItem;
-                        ((ITraversableItem)itemsToSort[i]).NextItem = currItem;
+                        ((ITraversableItem)itemsToSort[i]).NextItem = nextItem;
                         ((ITraversableItem)itemsToSort[i]).NeighboursChanged();
                     }
                     prevItem = (ITraversableItem)itemsToSort[i];
