@@ -58,9 +58,9 @@ namespace FENNELIX.Utils.StringTags
             if (removeDoubleSpaces)
             {
                 // Remove double spaces
-                Regex initial = new Regex(" {2,}");
+                Regex doubleSpaces = new Regex(" {2,}");
 
-                template = initial.Replace(template, " ");
+                template = doubleSpaces.Replace(template, " ");
             }
 
             if (removeEmptyLines)
