@@ -31,11 +31,11 @@ namespace FENNELIX.Utils.XPO
             if (!string.IsNullOrEmpty(value as string))
             {
                 string[] split = value.ToString().Split(new char[] {';'});
-                string types = split[0];
-                string property = split[1];
-                Type type = DevExpress.Persistent.Base.ReflectionHelper.FindType(types);
+                string typeName = split[0];
+                string propertyName = split[1];
+                Type type = DevExpress.Persistent.Base.ReflectionHelper.FindType(typeName);
                 if (type != null)
-                    return type.GetProperty(property);
+                    return type.GetProperty(propertyName);
             }
             return null;
         }
