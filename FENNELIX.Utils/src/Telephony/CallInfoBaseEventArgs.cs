@@ -48,7 +48,7 @@ namespace FENNELIX.Utils.Telephony
         }
 
         /// <summary>
-        /// The normalized telephone number of the partner (normalized to E.164 PhoneDisplayAndInput with optional trunk prefix and stripped off directory assistance prefix
+        /// The normalized telephone number of the partner (normalized to E.164 format with optional trunk prefix and stripped off directory assistance prefix
         /// </summary>
         public string PartnerNumberNormalized
         {
