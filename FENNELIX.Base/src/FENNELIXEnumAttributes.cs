@@ -14,10 +14,10 @@ namespace FENNELIX.Base {
         /// false when the node is not a model class, has no type info or has no attribute.
         /// </summary>
         public static bool Get_GlobalSearchEnabled(IXPPModelClass fennelixNode) {
-            IModelClass z = fennelixNode as IModelClass;
+            IModelClass modelClass = fennelixNode as IModelClass;
             bool result = false;
-            if (z != null) {
-                DevExpress.ExpressApp.DC.ITypeInfo ti = z.TypeInfo;
+            if (modelClass != null) {
+                DevExpress.ExpressApp.DC.ITypeInfo ti = modelClass.TypeInfo;
                 if (ti != null) {
                     FENNELIX.Utils.GlobalSearch.GlobalSearchAttribute gsa = ti.FindAttribute<FENNELIX.Utils.GlobalSearch.GlobalSearchAttribute>(false);
                     if (gsa != null) {
@@ -32,10 +32,10 @@ namespace FENNELIX.Base {
         /// when none is found.
         /// </summary>
         public static string Get_GlobalSearchActiveCriteria(IXPPModelClass fennelixNode) {
-            IModelClass z = fennelixNode as IModelClass;
+            IModelClass modelClass = fennelixNode as IModelClass;
             string result = string.Empty;
-            if (z != null) {
-                DevExpress.ExpressApp.DC.ITypeInfo ti = z.TypeInfo;
+            if (modelClass != null) {
+                DevExpress.ExpressApp.DC.ITypeInfo ti = modelClass.TypeInfo;
                 if (ti != null) {
                     FENNELIX.Utils.GlobalSearch.GlobalSearchAttribute gsa = ti.FindAttribute<FENNELIX.Utils.GlobalSearch.GlobalSearchAttribute>(true);
                     if (gsa != null) {
@@ -50,27 +50,25 @@ namespace FENNELIX.Base {
         /// class's default list view.
         /// </summary>
         public static IModelListView Get_SearchResultsListView(IXPPModelClass fennelixNode) {
-            IModelClass z = (IModelClass)fennelixNode;
-            IModelListView listView = z.DefaultListView;
-            return listView;
+            IModelClass modelClass = (IModelClass)fennelixNode;
+            return modelClass.DefaultListView;
         }
     }
 
     [DomainLogic(typeof(IXPPModelListView))]
     public static class FENNELIXModelListViewLogic {
         public static bool Get_NestedTextSearch(IXPPModelListView item) {
-            IModelListView z = item as IModelListView;
-            if (z != null) {
+            IModelListView listView = item as IModelListView;
+            if (listView != null) {
                 // Every list view of a class takes this default from its class's
                 // DefaultListView_NestedTextSearch setting.
-                bool result = (z.ModelClass as IXPPModelClass).DefaultListView_NestedTextSearch;
-                return result;
+                return (listView.ModelClass as IXPPModelClass).DefaultListView_NestedTextSearch;
             }
             return false;
         }
         public static bool Get_MasterDetailEnableOpen(IXPPModelListView item) {
-            IModelListView z = item as IModelListView;
-            return z != null ? (z.ModelClass as IXPPModelClass).DefaultListView_MasterDetailEnableOpen : false;
+            IModelListView listView = item as IModelListView;
+            return listView != null ? (listView.ModelClass as IXPPModelClass).DefaultListView_MasterDetailEnableOpen : false;
 
         }       
         /// <summary>
@@ -79,9 +77,9 @@ namespace FENNELIX.Base {
         /// </summary>
         public static CalculatedModelNodeList<IModelMember> Get_ManualReorderProperties(IXPPModelListView item) {
             CalculatedModelNodeList<IModelMember> modelMembers = new CalculatedModelNodeList<IModelMember>();
-            IModelListView z = item as IModelListView;
+            IModelListView listView = item as IModelListView;
 
-            IModelClass mc = z.ModelClass;
+            IModelClass mc = listView.ModelClass;
             while (mc != null) {
                 foreach (IModelMember mm in mc.OwnMembers) {
                     if (mm.Type == typeof(System.Int32)) {
