@@ -108,9 +108,9 @@ namespace PririRa.BO
                     if (External == true)
                     {
                         // Bild wird Extern verwaltet! 
-                        Image extpic = _Image;
-                        string fileno = AppSettingsManager.GetInstance(this.Session.DataLayer).GetValue<string>("General.Paths.External picture directory", SharedUtil.DefaultExtPicFolder);
-                        _Image = ImageIO.LoadExtPicture(ExternalPictureNumber, fileno);
+                        Image previousImage = _Image;
+                        string extPicFolder = AppSettingsManager.GetInstance(this.Session.DataLayer).GetValue<string>("General.Paths.External picture directory", SharedUtil.DefaultExtPicFolder);
+                        _Image = ImageIO.LoadExtPicture(ExternalPictureNumber, extPicFolder);
                         if (_Image == null)
                         {
                             _Image = SharedUtil.GetResourceImageByName("IxreTro.Module.Win.Resources.extpic.jpg");
@@ -121,7 +121,7 @@ namespace PririRa.BO
                         else
                         {
                             if (this is DetailPicture)
-                                if (extpic != null)
+                                if (previousImage != null)
                                     ((DetailPicture)this).ShowInReport = true;
                         }
                     }
