@@ -58,9 +58,9 @@ namespace PririRa.BO
         {
             foreach (var p in prot.Pictures)
             {
-                var dpidIndexDict = p.DetailPictures.OrderBy(dp => dp.Index).Select(dp => dp.Oid).ToArray();
+                var orderedDetailOids = p.DetailPictures.OrderBy(dp => dp.Index).Select(dp => dp.Oid).ToArray();
                 int index = 1;
-                foreach (var dpOid in dpidIndexDict)
+                foreach (var dpOid in orderedDetailOids)
                 {
                     var dp = p.DetailPictures.First(d => d.Oid == dpOid);
                     dp.Index = index++;
