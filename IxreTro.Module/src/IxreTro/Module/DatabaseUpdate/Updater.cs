@@ -201,10 +201,10 @@ namespace IxreTro.Module.DatabaseUpdate
 			string clientSpecificFile = files.FirstOrDefault((r) => Path.GetFileName(r).Split('.')[2] == SharedUtil.ClientName);
 			if (clientSpecificFile != null)
 			{
-				var file = Assembly.LoadFile(clientSpecificFile);
+				var reportAssembly = Assembly.LoadFile(clientSpecificFile);
 
 				string reportSubfolder = Path.GetFileName(clientSpecificFile).Split('.')[2];
-				var reportTypes = EnumerateReportTypes(file);
+				var reportTypes = EnumerateReportTypes(reportAssembly);
                 foreach (Type type in reportTypes)
                 {
                     XtraReport instance = (XtraReport)Activator.CreateInstance(type);
@@ -219,7 +219,7 @@ namespace IxreTro.Module.DatabaseUpdate
                 }
 
 				// copy client assets
-				DumpClientAssets(file);
+				DumpClientAssets(reportAssembly);
 			}
             else
             {
