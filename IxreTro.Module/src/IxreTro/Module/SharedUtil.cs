@@ -130,8 +130,7 @@ namespace IxreTro.Module
             Directory.CreateDirectory(TempFolder);
             foreach (ReportDataV2 report in allReports)
             {
-                var object1 = uow.ExecuteScalar("SELECT [Content] FROM ReportDataV2 WHERE Oid=@p0", new[] { "@p0" }, new object[] { report.Oid.ToString() });
-                byte[] content = object1 as byte[];
+                byte[] content = uow.ExecuteScalar("SELECT [Content] FROM ReportDataV2 WHERE Oid=@p0", new[] { "@p0" }, new object[] { report.Oid.ToString() }) as byte[];
                 var reportDirToken = report.DisplayName.Split('.')[0];
                 var reportNameToken = report.DisplayName.Substring(report.DisplayName.IndexOf('.') + 1);
                 var dirToken = Path.Combine(TempFolder, reportDirToken);

@@ -39,7 +39,7 @@ namespace IxreTro.Module.DatabaseUpdate
 
 			//// CUSTOM SETTINGS
 			// import custom settings
-			if (((XPObjectSpace)this.ObjectSpace).GetObjectsCount(typeof(CustomSettings), null) == 0)
+			if (this.ObjectSpace.GetObjectsCount(typeof(CustomSettings), null) == 0)
             {
 				var customSettings = this.ObjectSpace.CreateObject<CustomSettings>();
 
@@ -312,7 +312,7 @@ namespace IxreTro.Module.DatabaseUpdate
 		// must be run after UpdateDatabaseAfterUpdateSchema so DB schema is complete
 		private void SeedDb()
 		{
-			if (((XPObjectSpace)this.ObjectSpace).GetObjectsCount(typeof(Standort), null) != 0)
+			if (this.ObjectSpace.GetObjectsCount(typeof(Standort), null) != 0)
 				return;
 
 			var uow = SharedUtil.GetUnitOfWork(this.ObjectSpace);
