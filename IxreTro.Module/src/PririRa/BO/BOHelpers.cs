@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 
 using IxreTro.Module;
+using IxreTro.Module.Settings;
 using PririRa.BO;
 
 
@@ -30,7 +31,7 @@ namespace PririRa.BO
         public static bool HasExternalImage(this PictureBase pb)
         {
             var settings = FENNELIX.Settings.AppSettingsManager.GetInstance(pb.Session.DataLayer);
-            var extDir = settings.GetValue<string>("General.Paths.External picture directory", SharedUtil.DefaultExtPicFolder);
+            var extDir = settings.GetValue<string>(SettingsHandler.ExternalPictureDirectory, SharedUtil.DefaultExtPicFolder);
             return pb.External && ImageIO.ExistsExtPicture(pb.ExternalPictureNumber, extDir);
         }
 

@@ -12,6 +12,7 @@ using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using DevExpress.Xpo.DB.Helpers;
 using IxreTro.Module;
+using IxreTro.Module.Settings;
 using FENNELIX.Settings;
 using FENNELIX.Utils.Misc;
 
@@ -109,7 +110,7 @@ namespace PririRa.BO
                     {
                         // Bild wird Extern verwaltet! 
                         Image previousImage = _Image;
-                        string extPicFolder = AppSettingsManager.GetInstance(this.Session.DataLayer).GetValue<string>("General.Paths.External picture directory", SharedUtil.DefaultExtPicFolder);
+                        string extPicFolder = AppSettingsManager.GetInstance(this.Session.DataLayer).GetValue<string>(SettingsHandler.ExternalPictureDirectory, SharedUtil.DefaultExtPicFolder);
                         _Image = ImageIO.LoadExtPicture(ExternalPictureNumber, extPicFolder);
                         if (_Image == null)
                         {

@@ -182,7 +182,7 @@ namespace IxreTro.Module.DatabaseUpdate
         /// </summary>
 		private void ImportCustomSettings()
         {
-			string xml = Path.Combine(SharedUtil.GetExecutableDirectory(), "CustomSettings.xml");
+			string xml = Path.Combine(SharedUtil.GetExecutableDirectory(), SharedUtil.CustomSettingsFileName);
 
 			if (File.Exists(xml))
             {
