@@ -73,8 +73,8 @@ namespace IxreTro.Module
         /// <summary>
         /// Load a picture and return a object of Image
         /// </summary>
-        /// <param name="extPictureNumber">the value of PicturePath.edZOPic</param>
-        /// <param name="extPicFolder">the value of FENROMEXSettings.PicturesFolder</param>
+        /// <param name="extPictureNumber">the value of PictureBase.ExternalPictureNumber</param>
+        /// <param name="extPicFolder">the value of the setting SettingsHandler.ExternalPictureDirectory</param>
         /// <returns></returns>
         public static Image LoadExtPicture(string extPictureNumber, string extPicFolder)
         {
@@ -99,8 +99,8 @@ namespace IxreTro.Module
         /// <summary>
         /// Check if a picture exists, if not return null for the filename.
         /// </summary>
-        /// <param name="extPictureNumber">the value of PicturePath.edZOPic</param>
-        /// <param name="extPicFolder">the value of FENROMEXSettings.PicturesFolder</param>
+        /// <param name="extPictureNumber">the value of PictureBase.ExternalPictureNumber</param>
+        /// <param name="extPicFolder">the value of the setting SettingsHandler.ExternalPictureDirectory</param>
         /// <returns></returns>
         public static bool ExistsExtPicture(string extPictureNumber, string extPicFolder)
         {
@@ -110,8 +110,8 @@ namespace IxreTro.Module
         /// <summary>
         /// get the AbsolutPath to a picture, if a picture not exists, return null for the path.
         /// </summary>
-        /// <param name="extPictureNumber">the value of PicturePath.edZOPic</param>
-        /// <param name="extPicFolder">the value of FENROMEXSettings.PicturesFolder</param>
+        /// <param name="extPictureNumber">the value of PictureBase.ExternalPictureNumber</param>
+        /// <param name="extPicFolder">the value of the setting SettingsHandler.ExternalPictureDirectory</param>
         /// <returns></returns>
         public static string GetExtPictureFullPath(string extPictureNumber, string extPicFolder)
         {
