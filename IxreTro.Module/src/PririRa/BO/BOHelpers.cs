@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 
 using IxreTro.Module;
+using IxreTro.Module.Settings;
 using PririRa.BO;
 
 
@@ -30,7 +31,7 @@ namespace PririRa.BO
         public static bool HasExternalImage(this PictureBase pb)
         {
             var settings = FENNELIX.Settings.AppSettingsManager.GetInstance(pb.Session.DataLayer);
-            var extDir = settings.GetValue<string>("General.Paths.External picture directory", SharedUtil.DefaultExtPicFolder);
+            var extDir = settings.GetValue<string>(SettingsHandler.ExternalPictureDirectory, SharedUtil.DefaultExtPicFolder);
             return pb.External && ImageIO.ExistsExtPicture(pb.ExternalPictureNumber, extDir);
         }
 
@@ -58,9 +59,9 @@ namespace PririRa.BO
         {
             foreach (var p in prot.Pictures)
             {
-                var dpidIndexDict = p.DetailPictures.OrderBy(dp => dp.Index).Select(dp => dp.Oid).ToArray();
+                var orderedDetailOids = p.DetailPictures.OrderBy(dp => dp.Index).Select(dp => dp.Oid).ToArray();
                 int index = 1;
-                foreach (var dpOid in dpidIndexDict)
+                foreach (var dpOid in orderedDetailOids)
                 {
                     var dp = p.DetailPictures.First(d => d.Oid == dpOid);
                     dp.Index = index++;

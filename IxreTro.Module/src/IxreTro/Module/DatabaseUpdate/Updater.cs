@@ -39,7 +39,7 @@ namespace IxreTro.Module.DatabaseUpdate
 
 			//// CUSTOM SETTINGS
 			// import custom settings
-			if (((XPObjectSpace)this.ObjectSpace).GetObjectsCount(typeof(CustomSettings), null) == 0)
+			if (this.ObjectSpace.GetObjectsCount(typeof(CustomSettings), null) == 0)
             {
 				var customSettings = this.ObjectSpace.CreateObject<CustomSettings>();
 
@@ -182,7 +182,7 @@ namespace IxreTro.Module.DatabaseUpdate
         /// </summary>
 		private void ImportCustomSettings()
         {
-			string xml = Path.Combine(SharedUtil.GetExecutableDirectory(), "CustomSettings.xml");
+			string xml = Path.Combine(SharedUtil.GetExecutableDirectory(), SharedUtil.CustomSettingsFileName);
 
 			if (File.Exists(xml))
             {
@@ -201,10 +201,10 @@ namespace IxreTro.Module.DatabaseUpdate
 			string clientSpecificFile = files.FirstOrDefault((r) => Path.GetFileName(r).Split('.')[2] == SharedUtil.ClientName);
 			if (clientSpecificFile != null)
 			{
-				var file = Assembly.LoadFile(clientSpecificFile);
+				var reportAssembly = Assembly.LoadFile(clientSpecificFile);
 
 				string reportSubfolder = Path.GetFileName(clientSpecificFile).Split('.')[2];
-				var reportTypes = EnumerateReportTypes(file);
+				var reportTypes = EnumerateReportTypes(reportAssembly);
                 foreach (Type type in reportTypes)
                 {
                     XtraReport instance = (XtraReport)Activator.CreateInstance(type);
@@ -219,7 +219,7 @@ namespace IxreTro.Module.DatabaseUpdate
                 }
 
 				// copy client assets
-				DumpClientAssets(file);
+				DumpClientAssets(reportAssembly);
 			}
             else
             {
@@ -312,7 +312,7 @@ namespace IxreTro.Module.DatabaseUpdate
 		// must be run after UpdateDatabaseAfterUpdateSchema so DB schema is complete
 		private void SeedDb()
 		{
-			if (((XPObjectSpace)this.ObjectSpace).GetObjectsCount(typeof(Standort), null) != 0)
+			if (this.ObjectSpace.GetObjectsCount(typeof(Standort), null) != 0)
 				return;
 
 			var uow = SharedUtil.GetUnitOfWork(this.ObjectSpace);
