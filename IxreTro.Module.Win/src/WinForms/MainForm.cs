@@ -336,8 +336,8 @@ namespace IxreTro.Module.Win.WinForms {
 
                 var clickLoc = mainPictureBox.PointToClient(Cursor.Position);
 
-                var scaledX = (double)clickLoc.X / (double)mainPictureWidth;
-                var scaledY = (double)clickLoc.Y / (double)mainPictureHeight;
+                var scaledX = (double)clickLoc.X / mainPictureWidth;
+                var scaledY = (double)clickLoc.Y / mainPictureHeight;
 
                 string externalPicDir = AppSettingsManager.GetInstance(pic.Session.DataLayer).GetValue<string>("General.Paths.External picture directory", SharedUtil.DefaultExtPicFolder);
 
@@ -550,7 +550,7 @@ namespace IxreTro.Module.Win.WinForms {
                         var reel = (ControlReel)actualMouseControl.Parent;
 
                         if (!reel.IsNegligibleDrag((ControlBase)sender, moveDirection) && Distance(cursorPosAtDragStart, Cursor.Position) > reel.ElementDistance/2.0) {
-                            var closestControl = ((ControlReel)actualMouseControl.Parent).GetClosest(Cursor.Position, (ControlBase)sender);
+                            var closestControl = reel.GetClosest(Cursor.Position, (ControlBase)sender);
                             if (closestControl != null)
                                 newPosPictureObject = (PictureBase)((PictureEdit)closestControl).Tag;
                         }
@@ -781,12 +781,10 @@ namespace IxreTro.Module.Win.WinForms {
         }
 
         DraggableLabel CreateFlagLabelControl(int x, int y, DetailPicture pic) {
-            int myx = x;
-            int myy = y;
             var lbl = new DraggableLabel() {
                 Parent = mainPictureBox,
                 DragParent = mainPictureBox,
-                Location = new Point(myx, myy),
+                Location = new Point(x, y),
                 Tag = pic,
                 Text = string.Format("{0}", pic.Number)
             };
