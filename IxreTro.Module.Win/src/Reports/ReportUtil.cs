@@ -212,8 +212,8 @@ namespace IxreTro.Module.Win.Reports {
 			pictureEdit.BackColor = Color.Transparent;
 			pictureEdit.Properties.Appearance.BackColor = Color.Transparent;
 			pictureEdit.Properties.Appearance.Options.UseBackColor = true;
-			foreach (var pointedHeadPic in pic.DetailPictures) {
-				var flagLabel = CreateFlag(pictureEdit, pointedHeadPic);
+			foreach (var detailPic in pic.DetailPictures) {
+				var flagLabel = CreateFlag(pictureEdit, detailPic);
 				pictureEdit.Controls.Add(flagLabel);
 			}
 			var bmp = new Bitmap(BMPWIDTH, BMPHEIGHT);
