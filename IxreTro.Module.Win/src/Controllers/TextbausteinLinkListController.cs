@@ -54,12 +54,12 @@ namespace IxreTro.Module.Win.Controllers {
             }
         }
 
-        private void CreateTextbausteinLink(Textbaustein tb, int v) {
+        private void CreateTextbausteinLink(Textbaustein tb, int index) {
 
             var uow = (DevExpress.Xpo.UnitOfWork)tb.Session;
-            TextbausteinLink textbaustein = new TextbausteinLink(uow) {
+            TextbausteinLink link = new TextbausteinLink(uow) {
                 Commission = commission,
-                Index = v,
+                Index = index,
                 Textbaustein = tb,
             };
 
