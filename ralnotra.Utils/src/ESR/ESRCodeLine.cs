@@ -198,8 +198,8 @@ namespace ralnotra.Utils.ESR
                 if (fRefNo.Length < 27)
                 {
                     //Fill up to 26 character length left to right with 0s
-                    int num = fRefNo.Length;
-                    for (int i = 0; i < (26 - num); i++)
+                    int length = fRefNo.Length;
+                    for (int i = 0; i < (26 - length); i++)
                     {
                         fRefNo = "0" + fRefNo;
                     }
@@ -256,23 +256,23 @@ namespace ralnotra.Utils.ESR
         /// <returns>The formatted client number</returns>
         public static string NormalizeClientNo(string clientNo)
         {
-            int num1, num2, num3;
+            int prefix, number, check;
             if (clientNo.Contains("-"))
             {
-                string[] p = clientNo.Split('-');
-                if (p.Length < 3) throw new InvalidOperationException("ESR Client number must contain of 3 portions");
-                num1 = Int32.Parse(p[0]);
-                num2 = Int32.Parse(p[1]);
-                num3 = Int32.Parse(p[2]);
+                string[] portions = clientNo.Split('-');
+                if (portions.Length < 3) throw new InvalidOperationException("ESR Client number must contain of 3 portions");
+                prefix = Int32.Parse(portions[0]);
+                number = Int32.Parse(portions[1]);
+                check = Int32.Parse(portions[2]);
             }
             else
             {
                 if (clientNo.Length == 9) return clientNo;
-                num1 = Int32.Parse(clientNo.Substring(0, 2));
-                num2 = Int32.Parse(clientNo.Substring(2, clientNo.Length - 3));
-                num3 = Int32.Parse(clientNo.Substring(clientNo.Length - 1,  1));
+                prefix = Int32.Parse(clientNo.Substring(0, 2));
+                number = Int32.Parse(clientNo.Substring(2, clientNo.Length - 3));
+                check = Int32.Parse(clientNo.Substring(clientNo.Length - 1,  1));
             }
-            return string.Format("{0:00}{1:000000}{2:0}", num1, num2, num3);
+            return string.Format("{0:00}{1:000000}{2:0}", prefix, number, check);
         }
 
         /// <summary>
@@ -297,12 +297,12 @@ namespace ralnotra.Utils.ESR
         /// <returns>Checksum</returns>
         int Modulo10(string no)
         {
-            int num1 = 0;
+            int carry = 0;
             for (int i = 0; i < no.Length; i++)
             {
-                num1 = md[(Convert.ToInt32(no[i].ToString())), num1];
+                carry = md[(Convert.ToInt32(no[i].ToString())), carry];
             }
-            return checkDigit[num1];
+            return checkDigit[carry];
         }
 
         protected string GenerateCodeLine()
@@ -339,8 +339,8 @@ namespace ralnotra.Utils.ESR
                     fAmount = 0.0;
                     fClientNo = "";
                     fIntCodeLine = fCodeLine.Replace(" ", "");
-                    int num1 = fIntCodeLine.Length;
-                    if (fIntCodeLine.Substring(num1 - 1, 1) == ">" && fIntCodeLine.Substring((num1 - 1) - 10, 1) == "+")
+                    int length = fIntCodeLine.Length;
+                    if (fIntCodeLine.Substring(length - 1, 1) == ">" && fIntCodeLine.Substring((length - 1) - 10, 1) == "+")
                     {
                         if (fIntCodeLine.Substring(13, 1) == ">" || fIntCodeLine.Substring(3, 1) == ">")
                         {
