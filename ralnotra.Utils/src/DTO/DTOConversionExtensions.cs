@@ -30,9 +30,9 @@ namespace ralnotra.Utils.DTO
             foreach (PropertyInfo property in to.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (Attribute.IsDefined(property, typeof(WriteOnlyDTOAttribute))) continue;
-                foreach (PropertyInfo obj in businessObject.GetType().GetMember(property.Name, MemberTypes.Property, BindingFlags.Instance | BindingFlags.Public))
+                foreach (PropertyInfo boProperty in businessObject.GetType().GetMember(property.Name, MemberTypes.Property, BindingFlags.Instance | BindingFlags.Public))
                 {
-                    var val = obj.GetValue(businessObject);
+                    var val = boProperty.GetValue(businessObject);
                     //enums are not portable => parse by name
                     if (property.PropertyType.IsEnum)
                     {
@@ -49,7 +49,7 @@ namespace ralnotra.Utils.DTO
                         continue;
                     }
                     //convert images to ByteArray
-                    if (obj.PropertyType == typeof(System.Drawing.Image) || obj.PropertyType.IsSubclassOf(typeof(System.Drawing.Image)))
+                    if (boProperty.PropertyType == typeof(System.Drawing.Image) || boProperty.PropertyType.IsSubclassOf(typeof(System.Drawing.Image)))
                     {
                         if (val != null)
                         {
@@ -84,7 +84,7 @@ namespace ralnotra.Utils.DTO
                         }
                     }
                     //if type is a List, then map all items separately
-                    if (typeof(System.Collections.IList).IsAssignableFrom(obj.PropertyType) && property.PropertyType!=obj.PropertyType)
+                    if (typeof(System.Collections.IList).IsAssignableFrom(boProperty.PropertyType) && property.PropertyType!=boProperty.PropertyType)
                     {
                         System.Collections.IList toList = property.GetValue(to) as System.Collections.IList;
                         Type listType = null;
@@ -102,7 +102,7 @@ namespace ralnotra.Utils.DTO
                         }
                         continue;
                     }
-                    if (!property.PropertyType.IsAssignableFrom(obj.PropertyType))
+                    if (!property.PropertyType.IsAssignableFrom(boProperty.PropertyType))
                     {
                         if(val!=null)
                             property.SetValue(to, val.ToDTO(property.PropertyType, ignoreImages), null);
@@ -140,14 +140,14 @@ namespace ralnotra.Utils.DTO
                 if (Attribute.IsDefined(property, typeof(ReadOnlyAttribute))) continue;
 
                 //find corresponding property
-                foreach (PropertyInfo obj in businessObject.GetType().GetMember(property.Name, MemberTypes.Property, BindingFlags.Instance|BindingFlags.Public))
+                foreach (PropertyInfo boProperty in businessObject.GetType().GetMember(property.Name, MemberTypes.Property, BindingFlags.Instance|BindingFlags.Public))
                 {
-                    if (property.PropertyType.IsAssignableFrom(obj.PropertyType)) //just assign
+                    if (property.PropertyType.IsAssignableFrom(boProperty.PropertyType)) //just assign
                     {
-                        obj.SetValue(businessObject, val, null);
+                        boProperty.SetValue(businessObject, val, null);
                     }
                     //handle special datatypes'
-                    else if (obj.PropertyType == typeof(System.Drawing.Image) || obj.PropertyType.IsSubclassOf(typeof(System.Drawing.Image)))
+                    else if (boProperty.PropertyType == typeof(System.Drawing.Image) || boProperty.PropertyType.IsSubclassOf(typeof(System.Drawing.Image)))
                     {
                         if (val != null)
                         {
@@ -156,12 +156,12 @@ namespace ralnotra.Utils.DTO
                                 using (MemoryStream stream = new MemoryStream((byte[])val))
                                 using (Image image = Image.FromStream(stream))
                                 {
-                                    obj.SetValue(businessObject, image.Clone(), null);
+                                    boProperty.SetValue(businessObject, image.Clone(), null);
                                 }
                             }
                             else
                             {
-                                obj.SetValue(businessObject, ((Image)val).Clone(), null);
+                                boProperty.SetValue(businessObject, ((Image)val).Clone(), null);
                             }
                         }
                     }
