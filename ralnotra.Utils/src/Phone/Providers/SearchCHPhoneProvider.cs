@@ -80,8 +80,8 @@ namespace ralnotra.Utils.Phone.Providers
                     var mailEl = el.Elements().FirstOrDefault(n => n.Name.LocalName == "extra" && n.Attribute("type") != null && n.Attribute("type").Value == "email");
                     if (mailEl != null) { pbEntry.EMail = mailEl.Value; }
 
-                    var sweEl = el.Elements().FirstOrDefault(n => n.Name.LocalName == "extra" && n.Attribute("type") != null && n.Attribute("type").Value == "website");
-                    if (sweEl != null) { pbEntry.Website = sweEl.Value; }
+                    var websiteEl = el.Elements().FirstOrDefault(n => n.Name.LocalName == "extra" && n.Attribute("type") != null && n.Attribute("type").Value == "website");
+                    if (websiteEl != null) { pbEntry.Website = websiteEl.Value; }
                     pbEntry.CountryName = "Schweiz";
 
                     pbEntry.Quality = ProviderQuality;
