@@ -32,7 +32,7 @@ namespace ralnotra.Utils.Helpers
         public static bool AvoidNullableBool(this bool? input)
         {
             if (!input.HasValue) return false;
-            if (input is bool && (bool)input == true) return true;
+            if (input is bool && input == true) return true;
             return false;
         }
 
