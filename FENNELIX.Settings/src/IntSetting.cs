@@ -34,7 +34,7 @@ namespace FENNELIX.Settings
         protected override void OnLoaded()
         {
             base.OnLoaded();
-            _Value = (int)BitConverter.ToInt32(GetRawValue(), 0);
+            _Value = BitConverter.ToInt32(GetRawValue(), 0);
         }
 
         protected override void OnSaving()
