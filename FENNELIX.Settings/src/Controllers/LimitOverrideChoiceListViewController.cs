@@ -11,7 +11,7 @@ using System.Collections.Generic;
 
 namespace FENNELIX.Settings.Controllers
 {
-public class LimitOverrideChoiceListViewController : ViewController<ListView>
+    public class LimitOverrideChoiceListViewController : ViewController<ListView>
     {
         public LimitOverrideChoiceListViewController()
             : base()
