@@ -208,7 +208,6 @@ namespace IxreTro.Tests
             var os = app.CreateObjectSpace();
             foreach (var n in new[] { "Sweep floor", "Sweep yard", "Wash" }) { var c = os.CreateObject<Chore>(); c.Name = n; c.IsDefault = n != "Sweep yard"; }
             os.CommitChanges();
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             var main = app.CreateWindow(TemplateContext.ApplicationWindow, app.CreateControllers(typeof(Controller)), true);
             var search = (GlobalSearchWinWindowController)main.GetController<FENNELIX.Base.GlobalSearch.GlobalSearchWindowController>();
             var action = (DevExpress.ExpressApp.Actions.SimpleAction)search.Actions.Single(a => a.Caption == "Global Search");
@@ -219,8 +218,13 @@ namespace IxreTro.Tests
             all = c => new[] { c }.Concat(c.Controls.Cast<System.Windows.Forms.Control>().SelectMany(all));
             all(form).OfType<System.Windows.Forms.TextBox>().Single().Text = "sweep";
             var button = all(form).OfType<System.Windows.Forms.Button>().Single(b => b.Text == "Search");
+            // Mono posts a WindowsFormsSynchronizationContext's work to the thread of its first control, which may be another test's;
+            // a new control installs one, so the search's continuations are taken here from a context set just before each search
+            var context = new ThisThreadContext();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             button.PerformClick();
-            while (!button.Enabled) System.Windows.Forms.Application.DoEvents();
+            for (var until = DateTime.Now.AddSeconds(20); !button.Enabled && DateTime.Now < until; ) context.RunPosted();
+            Assert.True(button.Enabled);
             var grid = all(all(form).OfType<ResultListViewHost>().Single()).OfType<DevExpress.XtraGrid.GridControl>().Single();
             Assert.Equal(1, grid.RowCount);
             View opened = null;
@@ -229,10 +233,17 @@ namespace IxreTro.Tests
                 .Invoke(grid, new object[] { new System.Windows.Forms.DataGridViewCellEventArgs(0, 0) });
             Assert.Equal("Sweep floor", ((Chore)((DetailView)opened).CurrentObject).Name);
             ((IXPPModelClass)app.Model.BOModel[typeof(Chore).FullName]).GlobalSearchActiveCriteria = "IsDefault ="; // a query that fails
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             button.PerformClick();
-            for (var until = DateTime.Now.AddSeconds(20); !button.Enabled && DateTime.Now < until; ) System.Windows.Forms.Application.DoEvents();
+            for (var until = DateTime.Now.AddSeconds(20); !button.Enabled && DateTime.Now < until; ) context.RunPosted();
             Assert.True(button.Enabled);
             form.Close();
+        }
+        class ThisThreadContext : System.Threading.SynchronizationContext
+        {
+            readonly System.Collections.Concurrent.BlockingCollection<Action> posted = new System.Collections.Concurrent.BlockingCollection<Action>();
+            public override void Post(System.Threading.SendOrPostCallback d, object state) => posted.Add(() => d(state));
+            public void RunPosted() { if (posted.TryTake(out var work, 50)) work(); System.Windows.Forms.Application.DoEvents(); }
         }
         [Fact]
         public void ModalPopupCreatesAnObjectAndPicksFromASearchedList()
