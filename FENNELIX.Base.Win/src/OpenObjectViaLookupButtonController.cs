@@ -59,7 +59,7 @@ namespace FENNELIX.Base.Win {
         }
         private void Control_ButtonClick(object sender, ButtonPressedEventArgs e) {
             if((string) e.Button.Tag == "OpenObject") {
-                System.Windows.Forms.KeyEventArgs args = new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.LButton | System.Windows.Forms.Keys.MButton | System.Windows.Forms.Keys.Back | System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.Control);
+                System.Windows.Forms.KeyEventArgs args = new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Enter | System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.Control);
                 (sender as LookupEdit).SendKey(args);
             }
         }
