@@ -32,7 +32,7 @@ namespace FENNELIX.Base.Win.CustomView
 			doc.Properties.UseFormIconAsDocumentImage = DevExpress.Utils.DefaultBoolean.False;
 			// The image is set from the form icon directly because the form-icon option is
 			// switched off just above.
-			doc.Image = (Image)frm.Icon.ToBitmap();
+			doc.Image = frm.Icon.ToBitmap();
 			doc.ImageIndex = 0;
 
 			// The tag is what FindBaseDocumentWithCustomForm matches on, so a form shown without
@@ -89,9 +89,9 @@ namespace FENNELIX.Base.Win.CustomView
 		{
 			// Types from all loaded assemblies are matched by full name, ignoring case. The first
 			// match must derive from Form and have a public parameterless constructor.
-			IEnumerable<Type> list = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(a => a.FullName.ToLower() == (cmdArgs.ToLower())).Select(a=>a);
+			IEnumerable<Type> matchingTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(a => a.FullName.ToLower() == (cmdArgs.ToLower())).Select(a=>a);
 
-			var frm = (Form)Activator.CreateInstance(list.FirstOrDefault());
+			var frm = (Form)Activator.CreateInstance(matchingTypes.FirstOrDefault());
 			// No formID is passed, so each command run opens a new untagged document.
 			ShowCustomForm(frm, e.Action.Application, e.Action.Controller.Frame.Template as DevExpress.ExpressApp.Templates.IWindowTemplate);
 			
