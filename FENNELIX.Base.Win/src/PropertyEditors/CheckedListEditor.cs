@@ -57,9 +57,9 @@ namespace FENNELIX.Base.Win.PropertyEditors {
         }
         protected override void AssignDataSourceToControl(object dataSource) {
             if(controlDataSource != dataSource) {
-                IBindingList currenDataSource = controlDataSource as IBindingList;
-                if(currenDataSource != null) {
-                    currenDataSource.ListChanged -= new ListChangedEventHandler(dataSource_ListChanged);
+                IBindingList previousDataSource = controlDataSource as IBindingList;
+                if(previousDataSource != null) {
+                    previousDataSource.ListChanged -= new ListChangedEventHandler(dataSource_ListChanged);
                 }
                 controlDataSource = dataSource as IList;
                 IBindingList currentDataSource = controlDataSource as IBindingList;
