@@ -56,15 +56,15 @@ namespace FENNELIX.Base.Win.Misc {
                 List<string> recipients = new List<string>();
                 List<string> attachments = new List<string>();
                 mci = new MailContextInfo();
-                MailContextInfo mci2;
+                MailContextInfo selectedMci;
                 foreach(IMailContextDefaults selectedObject in View.SelectedObjects) {
-                    mci2 = selectedObject.GetMailContextInfo();
-                    if(mci2 != null) {
-                        if(mci2.Recipients != null) {
-                            recipients.AddRange(mci2.Recipients);
+                    selectedMci = selectedObject.GetMailContextInfo();
+                    if(selectedMci != null) {
+                        if(selectedMci.Recipients != null) {
+                            recipients.AddRange(selectedMci.Recipients);
                         }
-                        if(mci2.Attachments != null) {
-                            attachments.AddRange(mci2.Attachments);
+                        if(selectedMci.Attachments != null) {
+                            attachments.AddRange(selectedMci.Attachments);
                         }
                     }
                 }
