@@ -75,7 +75,7 @@ namespace FENNELIX.Base.Win.CustomView
 		{
 			// This uses the same case-insensitive full-name lookup as ShowCustomControl, with the
 			// first match or null.
-			IEnumerable<Type> matchingTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(a => a.FullName.ToLower() == cmdArgs.ToLower()).Select(a => a);
+			IEnumerable<Type> matchingTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(a => a.FullName.ToLower() == cmdArgs.ToLower());
 			DevExpress.ExpressApp.View view = new CustomViewWin(e.Action.Application, matchingTypes.FirstOrDefault(), "Caption", "dummy");
 			// The view is handed over through ShowViewParameters, and cancelDefault marks the
 			// command as handled.

@@ -36,7 +36,6 @@ namespace FENNELIX.Base.Win.PropertyEditors {
             control.HotTrackSelectMode = HotTrackSelectMode.SelectItemOnHotTrack;
             control.HotTrackItems = true;
             control.CheckOnClick = true;
-            control.HotTrackSelectMode = HotTrackSelectMode.SelectItemOnHotTrack;
             control.ItemCheck += new DevExpress.XtraEditors.Controls.ItemCheckEventHandler(control_ItemCheck);
             Refresh();
             return control;
