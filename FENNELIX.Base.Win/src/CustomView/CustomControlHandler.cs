@@ -89,7 +89,7 @@ namespace FENNELIX.Base.Win.CustomView
 		{
 			// Types from all loaded assemblies are matched by full name, ignoring case. The first
 			// match must derive from Form and have a public parameterless constructor.
-			IEnumerable<Type> matchingTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(a => a.FullName.ToLower() == (cmdArgs.ToLower())).Select(a=>a);
+			IEnumerable<Type> matchingTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).Where(a => a.FullName.ToLower() == (cmdArgs.ToLower()));
 
 			var frm = (Form)Activator.CreateInstance(matchingTypes.FirstOrDefault());
 			// No formID is passed, so each command run opens a new untagged document.
