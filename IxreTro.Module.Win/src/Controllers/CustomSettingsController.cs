@@ -33,7 +33,7 @@ namespace IxreTro.Module.Win.Controllers {
                 Filter = ".json files (*.json)|*.json|All files (*.*)|*.*",
                 InitialDirectory = SharedUtil.LocalAppDataClient,
                 RestoreDirectory = true,
-                FileName = "CustomSettings.xml"
+                FileName = SharedUtil.CustomSettingsFileName
             };
             DialogResult dlgres = saveFileDialog.ShowDialog();
             if (dlgres == DialogResult.OK) {
@@ -50,7 +50,7 @@ namespace IxreTro.Module.Win.Controllers {
                 Filter = ".json files (*.json)|*.json|All files (*.*)|*.*",
                 InitialDirectory =SharedUtil.LocalAppDataClient ,
                 RestoreDirectory = true,
-                FileName = "CustomSettings.xml",
+                FileName = SharedUtil.CustomSettingsFileName,
                 CheckFileExists = true
             };
             DialogResult dlgres = openFileDialog.ShowDialog();

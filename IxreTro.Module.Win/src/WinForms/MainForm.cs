@@ -14,6 +14,7 @@ using DevExpress.LookAndFeel;
 using System.Linq;
 using PririRa.Shared;
 using FENNELIX.Settings;
+using IxreTro.Module.Settings;
 using AForge.Video.DirectShow;
 using System.Reflection;
 using DevExpress.ExpressApp.Win.Templates;
@@ -212,7 +213,7 @@ namespace IxreTro.Module.Win.WinForms {
             newPic.Session.CommitTransaction();
 
             try {
-                var externalDir = AppSettingsManager.GetInstance(newPic.Session.DataLayer).GetValue<string>("General.Paths.External picture directory", SharedUtil.DefaultExtPicFolder);
+                var externalDir = AppSettingsManager.GetInstance(newPic.Session.DataLayer).GetValue<string>(SettingsHandler.ExternalPictureDirectory, SharedUtil.DefaultExtPicFolder);
                 var fullpath = ImageIO.GetExtPictureFullPath(extPictureNumber, externalDir);
                 ImageIO.ResizeBitmapFile(fullpath);
             }
@@ -224,7 +225,7 @@ namespace IxreTro.Module.Win.WinForms {
 
         void btnNewPicture_Click(object sender, EventArgs e) {
             var dal = currentProtocol.Session.DataLayer;
-            string externalPicDir = AppSettingsManager.GetInstance(dal).GetValue<string>("General.Paths.External picture directory", SharedUtil.DefaultExtPicFolder);
+            string externalPicDir = AppSettingsManager.GetInstance(dal).GetValue<string>(SettingsHandler.ExternalPictureDirectory, SharedUtil.DefaultExtPicFolder);
 
             NewPictureForm npForm = new NewPictureForm(externalPicDir);
             var result = npForm.ShowDialog();
@@ -301,7 +302,7 @@ namespace IxreTro.Module.Win.WinForms {
             newDet.Session.CommitTransaction();
 
             try {
-                var externalDir = AppSettingsManager.GetInstance(newDet.Session.DataLayer).GetValue<string>("General.Paths.External picture directory", SharedUtil.DefaultExtPicFolder);
+                var externalDir = AppSettingsManager.GetInstance(newDet.Session.DataLayer).GetValue<string>(SettingsHandler.ExternalPictureDirectory, SharedUtil.DefaultExtPicFolder);
                 var fullpath = ImageIO.GetExtPictureFullPath(extPictureNumber, externalDir);
                 ImageIO.ResizeBitmapFile(fullpath);
             }
@@ -339,7 +340,7 @@ namespace IxreTro.Module.Win.WinForms {
                 var scaledX = (double)clickLoc.X / mainPictureWidth;
                 var scaledY = (double)clickLoc.Y / mainPictureHeight;
 
-                string externalPicDir = AppSettingsManager.GetInstance(pic.Session.DataLayer).GetValue<string>("General.Paths.External picture directory", SharedUtil.DefaultExtPicFolder);
+                string externalPicDir = AppSettingsManager.GetInstance(pic.Session.DataLayer).GetValue<string>(SettingsHandler.ExternalPictureDirectory, SharedUtil.DefaultExtPicFolder);
 
                 NewDetailForm ndForm = new NewDetailForm(pic.FreitextRissklasse, externalPicDir);
                 var result = ndForm.ShowDialog();
