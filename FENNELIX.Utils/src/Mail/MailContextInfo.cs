@@ -66,9 +66,10 @@ namespace FENNELIX.Utils.Mail {
                 foreach (string a in Attachments) {
                     // A file that lies in the folder itself counts as already exported. A copy
                     // replaces an existing file of the same name in the folder.
-                    if (Path.GetFullPath(a) != Path.GetFullPath(Path.Combine(MacMailExportDir, Path.GetFileName(a)))) {
-                        File.Copy(a, Path.Combine(MacMailExportDir, Path.GetFileName(a)), true);
-                        adjustFn.Add(Path.Combine(MacMailExportDir, Path.GetFileName(a)));
+                    string exported = Path.Combine(MacMailExportDir, Path.GetFileName(a));
+                    if (Path.GetFullPath(a) != Path.GetFullPath(exported)) {
+                        File.Copy(a, exported, true);
+                        adjustFn.Add(exported);
                     }
                     else
                         adjustFn.Add(a);
