@@ -167,10 +167,6 @@ namespace IxreTro.Module
                 img.Save(ms, img.RawFormat);
                 Buffer.BlockCopy(ms.ToArray(), 0, imgBytes, 0, (int)Math.Min(nbytes, ms.Length));
             }
-            catch (Exception ex)
-            {
-                throw;
-            }
             finally
             {
                 ms.Dispose();
